@@ -1,0 +1,22 @@
+using WelbeVel.Core.Interface;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace WelbeVel.Plugin.Bond.Views
+{
+    /// <summary>
+    /// ConvBondComprehensiveView.xaml 的交互逻辑
+    /// </summary>
+    public partial class ConvBondComprehensiveView : UserControl, IPluginView
+    {
+        /// <summary>
+        /// The factory creates this by name via Activator, so a public parameterless constructor
+        /// must stay.
+        /// </summary>
+        public ConvBondComprehensiveView()
+        {
+            InitializeComponent();
+
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using System.Windows;
+using System.Windows.Controls;
+using WelbeVel.Core.Interface;
+
+namespace WelbeVel.Plugin.Bond.Views
+{
+    /// <summary>
+    /// DetailBondModuleTransactionView.xaml 的交互逻辑
+    /// </summary>
+    public partial class DetailBondModuleTransactionView : UserControl, IPluginView
+    {
+        public DetailBondModuleTransactionView()
+        {
+            // Builds the XAML tree, including the DataGridCJXX field, which is null before this
+            // call.
+            InitializeComponent();
+        }
+    }
+}

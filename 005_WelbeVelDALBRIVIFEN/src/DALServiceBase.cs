@@ -1,0 +1,54 @@
+using WelbeVel.Base.Utils;
+using WelbeVel.Core.Services;
+using WelbeVel.Core.Business;
+using WelbeVel.Base.Enums;
+using WelbeVel.Common;
+using WelbeVel.Core.Business.Service;
+using WelbeVel.Core.Services.Service;
+using WelbeVel.DAL.Base;
+using Caliburn.Micro;
+using WelbeVel.Common.ConnectModel.QuoteStocksA.l1;
+
+namespace WelbeVel.DAL.BRIVIFEN
+{
+    /// <summary>
+    /// service基础
+    /// </summary>
+    public class DALServiceBase : IDALServiceBase
+    {
+        /// <summary>
+        /// Raised by onData. A handler that throws stops onData and reaches its caller.
+        /// </summary>
+        public event OnDataDel OnDALData;
+
+
+        /// <summary>
+        /// Each service resolves ClientAppContext from the container at construction, so the
+        /// container must be set up first.
+        /// </summary>
+        public DALServiceBase()
+        {
+            clientAppContext = IoC.Get<ClientAppContext>();
+        }
+
+        /// <summary>
+        /// Empty body: subscribing has no effect here.
+        /// </summary>
+        public void SubScribe(string svrId, string[] topics)
+        { }
+
+        public void UnSubScribe(string svrId, string[] topics)
+        { }
+
+        protected ClientAppContext clientAppContext { get; private set; }
+
+        protected void onData(object o)
+        {
+            // With no handlers, data is dropped silently.
+            if (OnDALData != null)
+            {
+                OnDALData(o);
+            }
+        }
+    }
+}
