@@ -1,5 +1,4 @@
 using WelbeVel.Base;
-using WelbeVel.Base.ServerInfo;
 
 namespace WelbeVel.DAL.Entity
 {

@@ -1,5 +1,4 @@
 using WelbeVel.Base;
-using WelbeVel.Base.ServerInfo;
 using System;
 
 namespace WelbeVel.DAL.Entity

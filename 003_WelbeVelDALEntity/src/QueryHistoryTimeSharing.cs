@@ -1,5 +1,4 @@
 using WelbeVel.Base;
-using WelbeVel.Base.ServerInfo;
 using WelbeVel.Model;
 using System;
 using System.Collections.Generic;

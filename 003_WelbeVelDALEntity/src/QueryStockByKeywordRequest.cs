@@ -1,4 +1,3 @@
-using WelbeVel.Base.Util;
 using System;
 
 namespace WelbeVel.DAL.Entity

@@ -1,4 +1,3 @@
-using WelbeVel.Base.Util;
 using WelbeVel.Model;
 using System;
 

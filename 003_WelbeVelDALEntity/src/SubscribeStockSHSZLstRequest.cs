@@ -1,4 +1,3 @@
-using WelbeVel.Base.Util;
 
 namespace WelbeVel.DAL.Entity
 {
