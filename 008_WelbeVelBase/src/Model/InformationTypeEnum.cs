@@ -1,0 +1,13 @@
+namespace WelbeVel.Model
+{
+    /// <summary>
+    /// 资讯类别。名称即资讯服务的类别代码（请求参数cate）。
+    /// </summary>
+    public enum InformationTypeEnum
+    {
+        /// <summary>
+        /// 最新报价资讯
+        /// </summary>
+        ZXBJZX = 1
+    }
+}
