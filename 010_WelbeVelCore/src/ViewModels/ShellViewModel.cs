@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Caliburn.Micro;
+using WelbeVel.Base.Log;
+using WelbeVel.Core.Business;
+using WelbeVel.Core.Interface;
+using WelbeVel.Model;
+
+namespace WelbeVel.Core.ViewModels
+{
+    /// <summary>
+    /// 主窗口的视图模型：菜单、当前屏幕、连接状态。屏幕按名称经插件工厂创建；
+    /// 响应"SetMenuPage"（参数中的MenuCode）与"ConnectStatus_Changed"信号。
+    /// </summary>
+    public class ShellViewModel : Screen
+    {
+        private const string VMGroup = "Shell";
+        private const string VMGuid = "Shell";
+
+        private readonly ClientAppContext clientAppContext;
+        private IPluginViewModel currentScreen;
+        private bool isExistUnReadMsg;
+        private string connectStatusText;
+
+        /// <summary>
+        /// 一个菜单项：打开哪个模块的哪个屏幕，带什么参数。
+        /// </summary>
+        public class MenuEntry
+        {
+            public string Title { get; set; }
+
+            public string MenuCode { get; set; }
+
+            public string ModuleName { get; set; }
+
+            public string ViewModelName { get; set; }
+
+            public object[] Args { get; set; }
+        }
+
+        public ShellViewModel(ClientAppContext clientAppContext)
+        {
+            this.clientAppContext = clientAppContext;
+            clientAppContext.SignalTools.Subscribe("SetMenuPage", OnSetMenuPage, VMGroup, VMGuid);
+            clientAppContext.SignalTools.Subscribe("ConnectStatus_Changed", OnConnectStatusChanged, VMGroup, VMGuid);
+            OnConnectStatusChanged(null);
+        }
+
+        public BindableCollection<MenuEntry> Menus { get; } = new BindableCollection<MenuEntry>();
+
+        public IPluginViewModel CurrentScreen
+        {
+            get => currentScreen;
+            private set => Set(ref currentScreen, value);
+        }
+
+        /// <summary>
+        /// 是否有未读消息。
+        /// </summary>
+        public bool IsExistUnReadMsg
+        {
+            get => isExistUnReadMsg;
+            set => Set(ref isExistUnReadMsg, value);
+        }
+
+        public string ConnectStatusText
+        {
+            get => connectStatusText;
+            private set => Set(ref connectStatusText, value);
+        }
+
+        /// <summary>
+        /// 打开菜单项对应的屏幕：原屏幕收到关闭通知后关闭，新屏幕收到"初始"。
+        /// </summary>
+        public void OpenMenu(MenuEntry entry)
+        {
+            if (entry == null)
+                return;
+            IPluginViewModel screen;
+            try
+            {
+                screen = ViewModelManager.CreateViewModelInstance(entry.ModuleName, entry.ViewModelName, VMGroup + entry.MenuCode, entry.Args);
+            }
+            catch (Exception ex)
+            {
+                Logger.Error($"打开{entry.Title}失败", ex);
+                return;
+            }
+            var previous = CurrentScreen;
+            clientAppContext.CurShowMenuCode = entry.MenuCode;
+            CurrentScreen = screen;
+            if (previous != null)
+            {
+                previous.ViewStatusChanged(ViewStatusEnum.关闭中);
+                previous.ViewClose(null);
+            }
+            screen.ViewStatusChanged(ViewStatusEnum.初始);
+        }
+
+        private void OnSetMenuPage(object param)
+        {
+            var parameters = param as IDictionary<string, object>;
+            string menuCode = parameters != null && parameters.TryGetValue("MenuCode", out object code) ? code as string : null;
+            var entry = Menus.FirstOrDefault(m => m.MenuCode == menuCode);
+            if (entry == null)
+            {
+                Logger.Warn("没有菜单页：" + menuCode);
+                return;
+            }
+            OpenMenu(entry);
+        }
+
+        private void OnConnectStatusChanged(object obj)
+        {
+            var statuses = clientAppContext.ConnectStatusDic.Values.ToList();
+            int connected = statuses.Count(s => s.ConnectStatus == ConnectStatusEnum.Connected);
+            ConnectStatusText = statuses.Count == 0 ? "未连接" : $"已连接 {connected}/{statuses.Count}";
+        }
+    }
+}
