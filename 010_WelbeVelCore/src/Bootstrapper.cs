@@ -22,7 +22,7 @@ namespace WelbeVel.Core
     /// <summary>
     /// 程序启动（不涉及WPF，Mono下也能运行）：建立各部分程序集的MEF容器并交给Caliburn的IoC，
     /// 创建唯一的ClientAppContext，读取Config目录下的配置，初始化数据访问层，经调度服务连接行情
-    /// 服务并为数据访问层用到的每种服务类型开一个会话，校准业务时间，最后初始化各插件的服务。
+    /// 服务并为数据访问层用到的每种服务类型开一个会话，校准业务时间，初始化各插件的服务，最后启动交易服务。
     /// </summary>
     public class Bootstrapper
     {
@@ -82,6 +82,8 @@ namespace WelbeVel.Core
             dalServiceContext.InitConnServiceContext();
             ClientAppContext.DALServiceContext = dalServiceContext;
             ClientAppContext.UniversalService = new UniversalService();
+            ClientAppContext.MainFrameModuleService = new MainFrameModuleService();
+            ClientAppContext.AppModuleConfigLst = AppModuleConfig.Load(configDirectory);
 
             IsConnected = Connect(configDirectory);
             if (IsConnected)
@@ -93,6 +95,8 @@ namespace WelbeVel.Core
 
             foreach (IPluginFlowFactory factory in GetAllInstances(typeof(IPluginFlowFactory)))
                 factory.InitModuleServices();
+
+            IoC.Get<ITradeService>("TradeService").InitTradeService();
         }
 
         private static ClientAppContext CreateContext(string configDirectory, string userDataDirectory)

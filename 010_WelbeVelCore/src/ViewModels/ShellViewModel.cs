@@ -22,6 +22,7 @@ namespace WelbeVel.Core.ViewModels
         private IPluginViewModel currentScreen;
         private bool isExistUnReadMsg;
         private string connectStatusText;
+        private object tradePageView;
 
         /// <summary>
         /// 一个菜单项：打开哪个模块的哪个屏幕，带什么参数。
@@ -62,6 +63,15 @@ namespace WelbeVel.Core.ViewModels
         {
             get => isExistUnReadMsg;
             set => Set(ref isExistUnReadMsg, value);
+        }
+
+        /// <summary>
+        /// 显示在主窗口下部的交易页面，为null时不显示。
+        /// </summary>
+        public object TradePageView
+        {
+            get => tradePageView;
+            set => Set(ref tradePageView, value);
         }
 
         public string ConnectStatusText
