@@ -1,13 +1,8 @@
 using WelbeVel.Base.Utils;
-using WelbeVel.Core.Services;
 using WelbeVel.Core.Business;
-using WelbeVel.Base.Enums;
 using WelbeVel.Common;
-using WelbeVel.Core.Business.Service;
-using WelbeVel.Core.Services.Service;
 using WelbeVel.DAL.Base;
 using Caliburn.Micro;
-using WelbeVel.Common.ConnectModel.QuoteStocksA.l1;
 
 namespace WelbeVel.DAL.BRIVIFEN
 {

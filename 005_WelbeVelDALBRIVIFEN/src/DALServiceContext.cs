@@ -25,7 +25,6 @@ using WelbeVel.DAL.BRIVIFEN.StockOptional;
 using WelbeVel.DAL.BRIVIFEN.StockSHSZ;
 using WelbeVel.DAL.BRIVIFEN.Universal;
 using WelbeVel.Base.Utils;
-using WelbeVel.Core.Services;
 using Caliburn.Micro;
 
 namespace WelbeVel.DAL.BRIVIFEN

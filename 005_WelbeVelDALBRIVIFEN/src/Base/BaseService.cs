@@ -6,7 +6,6 @@ using WelbeVel.DAL.Entity;
 using WelbeVel.Base.Utils;
 using WelbeVel.Base.Helpers;
 using WelbeVel.Base;
-using WelbeVel.Base.Serialization;
 using WelbeVel.Base.Encrypt;
 using WelbeVel.Base.Archive;
 using WelbeVel.DAL.BRIVIFEN.Common;

@@ -6,6 +6,15 @@ namespace WelbeVel.DAL.BRIVIFEN.Entity
     /// </summary>
     public class Tcp3003ResponseBase
     {
+        /// <summary>
+        /// Code of a successful request.
+        /// </summary>
+        public const string CODE_SUCCESS = "0";
+        /// <summary>
+        /// Code of an edit (206) sent with a stale group version: the server kept its own list and
+        /// returns it in Stocks with the current GrpVer.
+        /// </summary>
+        public const string CODE_SYNC_BEGIN = "2";
         public string Code { get; set; }
         public string Msg { get; set; }
     }

@@ -9,6 +9,7 @@ using System.Linq;
 
 namespace WelbeVel.DAL.BRIVIFEN.Fund
 {
+    using Base = WelbeVel.Base;
     /// <summary>
     /// Requests the fund-of-funds quote list (service 2993) and scales its raw integer fields into
     /// decimals.

@@ -12,6 +12,7 @@ using System.Linq;
 
 namespace WelbeVel.DAL.BRIVIFEN.Future
 {
+    using Log = WelbeVel.Base.Log;
     /// <summary>
     /// Requests commodity-futures categories (service 2981) and futures quote lists (service 3401)
     /// over the binary TCP protocol.

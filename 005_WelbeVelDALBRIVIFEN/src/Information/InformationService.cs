@@ -7,6 +7,8 @@ using System.Collections.Generic;
 
 namespace WelbeVel.DAL.BRIVIFEN.Information
 {
+    using Base = WelbeVel.Base;
+    using Log = WelbeVel.Base.Log;
     /// <summary>
     /// Serves market news, per-stock news, news detail and watch-list news over HTTP; failures are
     /// logged and turned into empty or null results instead of thrown.

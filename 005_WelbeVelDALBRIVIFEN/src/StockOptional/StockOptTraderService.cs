@@ -2,6 +2,7 @@ using WelbeVel.Base;
 using WelbeVel.Base.Helpers;
 using WelbeVel.DAL.BRIVIFEN.Common;
 using WelbeVel.DAL.BRIVIFEN.Entity;
+using WelbeVel.DAL.Common;
 using WelbeVel.DAL.Entity;
 using WelbeVel.DAL.Entity.StockOptional;
 using WelbeVel.DAL.StockOptional;
@@ -13,6 +14,8 @@ using System.Text;
 
 namespace WelbeVel.DAL.BRIVIFEN.StockOptional
 {
+    using Base = WelbeVel.Base;
+    using Log = WelbeVel.Base.Log;
     public class StockOptTraderService : DALServiceBase, IStockOptional
     {
         /// <summary>
@@ -35,6 +38,12 @@ namespace WelbeVel.DAL.BRIVIFEN.StockOptional
         /// value of 0 forces the next upload unless the list's own CRC is 0.
         /// </summary>
         static int stkOptLstUploadedCrc = 0;
+        /// <summary>
+        /// 券商自选股的限制：上送的用户名最长字符数、每个用户的分组个数、每个分组的股票个数。
+        /// </summary>
+        const int QS_MAX_LENGTH_UNAME = 32;
+        const int QS_MAX_STK_OPTIONAL_GROUP_NUM = 25;
+        const int QS_MAX_STK_OPTIONAL_GROUP_STOCK_NUM = 500;
 
         /// <summary>
         /// The packet is a request-type byte, then the sub-type ID, the sub-attributes and the JSON
@@ -584,6 +593,23 @@ namespace WelbeVel.DAL.BRIVIFEN.StockOptional
         }
 
         /// <summary>
+        /// 调整自选股分组显示次序。券商自选股服务没有分组次序的子协议，所以只调整本地分组次序：
+        /// 按iShowOrder排列列出的分组，未列出的分组按原次序排在其后。
+        /// </summary>
+        /// <returns></returns>
+        public SortUserStockOptionalGroupResponse SortUserStockOptionalGroup(string username, List<StockOptGroupModel> grpsInfo, string qsId, string serviceKey = "")
+        {
+            SortUserStockOptionalGroupResponse resp = new SortUserStockOptionalGroupResponse();
+            List<string> sortedKeys = grpsInfo.OrderBy(n => n.iShowOrder).Select(n => n.grpID.ToString()).Where(n => DicKeysSortedList.Contains(n)).Distinct().ToList();
+            sortedKeys.AddRange(DicKeysSortedList.Where(n => !sortedKeys.Contains(n)).ToList());
+            DicKeysSortedList.Clear();
+            DicKeysSortedList.AddRange(sortedKeys);
+            resp.errCode = (int)BrivifenTraderErrCode.OK;
+            resp.errMsg = "";
+            return resp;
+        }
+
+        /// <summary>
         /// 对分组自选股操作
         /// </summary>
         /// <returns></returns>
@@ -811,6 +837,56 @@ namespace WelbeVel.DAL.BRIVIFEN.StockOptional
                 }
             }
             return resp;
+        }
+
+        /// <summary>
+        /// 自选股置顶。券商自选股分组只保存有序的股票代码，没有置顶标志：置顶（setTop非0）把这些股票按给出的次序
+        /// 移到分组最前，取消置顶不改变次序。新次序以覆盖方式保存（见UploadStockOptionalStks）。
+        /// </summary>
+        /// <returns></returns>
+        public SetTopStockOptionalResponse SetTopStockOptional(string username, long grpID, List<string> stksCode, int setTop, string qsId, string serviceKey = "")
+        {
+            SetTopStockOptionalResponse resp = new SetTopStockOptionalResponse();
+            if (setTop != 0)
+            {
+                StockOptionalResponseBase rsp = MoveStocksToFront(username, grpID, stksCode, qsId, serviceKey);
+                resp.errCode = rsp.errCode;
+                resp.errMsg = rsp.errMsg;
+            }
+            else
+            {
+                resp.errCode = (int)BrivifenTraderErrCode.OK;
+                resp.errMsg = "";
+            }
+            resp.grpID = grpID.ToString();
+            resp.grpVer = GroupInfs.ContainsKey(resp.grpID) ? GroupInfs[resp.grpID].GrpVer : null;
+            return resp;
+        }
+
+        /// <summary>
+        /// 自选股排序：分组中的股票按grpStksInfo的次序排列，未列出的股票按原次序排在其后。新次序以覆盖方式保存。
+        /// </summary>
+        /// <returns></returns>
+        public SortStockOptionalResponse SortStockOptional(string username, long grpID, List<StockOptionalGroupStksItem> grpStksInfo, string qsId, string serviceKey = "")
+        {
+            SortStockOptionalResponse resp = new SortStockOptionalResponse();
+            StockOptionalResponseBase rsp = MoveStocksToFront(username, grpID, grpStksInfo.Select(n => n.code).ToList(), qsId, serviceKey);
+            resp.errCode = rsp.errCode;
+            resp.errMsg = rsp.errMsg;
+            resp.grpID = grpID.ToString();
+            resp.grpVer = GroupInfs.ContainsKey(resp.grpID) ? GroupInfs[resp.grpID].GrpVer : null;
+            return resp;
+        }
+
+        /// <summary>
+        /// 把分组中已有的stksCode按给出的次序移到最前，其余股票次序不变，再覆盖上传整个分组。
+        /// </summary>
+        private StockOptionalResponseBase MoveStocksToFront(string username, long grpID, List<string> stksCode, string qsId, string serviceKey)
+        {
+            List<string> stocks = GroupInfs[grpID.ToString()].Stocks ?? new List<string>();
+            List<string> sortedStocks = stksCode.Where(n => stocks.Contains(n)).Distinct().ToList();
+            sortedStocks.AddRange(stocks.Where(n => !sortedStocks.Contains(n)).ToList());
+            return UploadStockOptionalStks(username, new List<long>() { grpID }, sortedStocks, qsId, serviceKey);
         }
 
         /// <summary>

@@ -1,16 +1,15 @@
 using Caliburn.Micro;
 using WelbeVel.Common;
-using WelbeVel.Core.Common;
 using WelbeVel.DAL.BRIVIFEN.Common;
 using WelbeVel.DAL.Entity;
 using WelbeVel.DAL.StockOptional;
 using WelbeVel.Model;
-using WelbeVel.Model.Model;
 using System;
 using System.Collections.Generic;
 
 namespace WelbeVel.DAL.BRIVIFEN.StockOptional
 {
+    using Base = WelbeVel.Base;
     public partial class StockOptionalService : DALServiceBase, IStockOptional
     {
         /// <summary>

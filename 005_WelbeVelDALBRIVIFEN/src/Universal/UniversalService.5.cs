@@ -9,9 +9,7 @@ using WelbeVel.DAL.BRIVIFEN.Entity;
 using WelbeVel.DAL.Entity;
 using WelbeVel.DAL.Universal;
 using WelbeVel.Model;
-using WelbeVel.DAL.BRIVIFEN.TcpFunsions;
 using WelbeVel.Common;
-using WelbeVel.Common.Utility;
 
 namespace WelbeVel.DAL.BRIVIFEN.Universal
 {
