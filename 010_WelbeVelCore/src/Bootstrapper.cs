@@ -81,7 +81,7 @@ namespace WelbeVel.Core
             var dalServiceContext = IoC.Get<IDALServiceContext>();
             dalServiceContext.InitConnServiceContext();
             ClientAppContext.DALServiceContext = dalServiceContext;
-            ClientAppContext.UniversalService = new UniversalService();
+            ClientAppContext.UniversalService = new UniversalQuoteService();
 
             IsConnected = Connect(configDirectory);
             if (IsConnected)

@@ -42,7 +42,7 @@ namespace WelbeVel.Core.Business
         /// <summary>
         /// 行情通用服务，由启动过程创建。
         /// </summary>
-        public UniversalService UniversalService { get; set; }
+        public UniversalQuoteService UniversalService { get; set; }
 
         /// <summary>
         /// 品牌名，用于用户数据目录。
