@@ -189,9 +189,24 @@ namespace WelbeVel.Core
                 {
                     types = ex.Types.Where(t => t != null).ToArray();
                 }
-                catalog.Catalogs.Add(new TypeCatalog(types));
+                catalog.Catalogs.Add(new TypeCatalog(types.Where(IsPart)));
             }
             return catalog;
+        }
+
+        /// <summary>
+        /// 是否MEF部件。成员签名用到加载不了的程序集（如Mono下没有WPF）的类型MEF检查不了，略过。
+        /// </summary>
+        private static bool IsPart(Type type)
+        {
+            try
+            {
+                return new TypeCatalog(type).Parts.Any();
+            }
+            catch (Exception ex) when (ex is FileNotFoundException || ex is TypeLoadException)
+            {
+                return false;
+            }
         }
 
         private object GetInstance(Type serviceType, string key)
