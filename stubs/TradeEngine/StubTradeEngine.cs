@@ -1,6 +1,8 @@
 // Stand-in for the integrated trade engine (an outside program that can't be had): it keeps the run
 // status and mode it is told, answers quick orders and IsTrade from the request and the codes in
-// tradeengine.json, records what it is sent, and raises TradeWindowNotifi through RaiseNotifi.
+// tradeengine.json (program directory), records what it is sent, and raises TradeWindowNotifi
+// through RaiseNotifi.
+using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.IO;
@@ -33,7 +35,7 @@ namespace WelbeVel.Stubs.TradeEngine
 
         public StubTradeEngine()
         {
-            string path = Path.Combine(Path.GetDirectoryName(typeof(StubTradeEngine).Assembly.Location), SettingsFileName);
+            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, SettingsFileName);
             settings = (File.Exists(path) ? NewtonJsonHelper.ToObject<Settings>(File.ReadAllText(path)) : null) ?? new Settings();
             settings.Server = settings.Server ?? new TradeServerInfo();
             settings.TradableCodes = settings.TradableCodes ?? new List<string>();
