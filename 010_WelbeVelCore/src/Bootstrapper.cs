@@ -169,25 +169,36 @@ namespace WelbeVel.Core
         }
 
         /// <summary>
-        /// 目录下WelbeVel开头的程序集，加载不了的类型（如Mono下没有WPF的视图）略过。
+        /// 目录下WelbeVel开头的程序集中的MEF部件。加载或反射不了的类型（如Mono下引用WPF的类型）略过。
         /// </summary>
         private static ComposablePartCatalog CreateCatalog(string baseDirectory)
         {
-            var catalog = new AggregateCatalog();
+            var types = new List<Type>();
             foreach (string file in Directory.GetFiles(baseDirectory, "WelbeVel*.dll"))
             {
-                Type[] types;
+                Type[] assemblyTypes;
                 try
                 {
-                    types = Assembly.LoadFrom(file).GetTypes();
+                    assemblyTypes = Assembly.LoadFrom(file).GetTypes();
                 }
                 catch (ReflectionTypeLoadException ex)
                 {
-                    types = ex.Types.Where(t => t != null).ToArray();
+                    assemblyTypes = ex.Types.Where(t => t != null).ToArray();
                 }
-                catalog.Catalogs.Add(new TypeCatalog(types));
+                foreach (Type type in assemblyTypes)
+                {
+                    try
+                    {
+                        if (new TypeCatalog(type).Parts.Any())
+                            types.Add(type);
+                    }
+                    catch (Exception ex) when (ex is FileNotFoundException || ex is TypeLoadException)
+                    {
+                        Logger.Debug($"略过类型{type.FullName}：{ex.Message}");
+                    }
+                }
             }
-            return catalog;
+            return new TypeCatalog(types);
         }
 
         private object GetInstance(Type serviceType, string key)

@@ -35,7 +35,7 @@ namespace WelbeVel.Base
         {
             if (source == null)
                 return null;
-            if (TryConvert(source, destType, out object converted))
+            if ((!destType.IsClass || destType == typeof(string) || source is IList) && TryConvert(source, destType, out object converted))
                 return converted;
             object dest = Activator.CreateInstance(destType);
             var sourceMembers = readers.GetOrAdd(source.GetType(), t => GetMembers(t, true));
