@@ -8,6 +8,8 @@ using System.Windows;
 
 namespace WelbeVel.Plugin.Bond
 {
+    using FlowFactory = WelbeVel.Core.FlowFactory;
+
     /// <summary>
     /// Shared policy means MEF hands every importer of the "BondFlowFactory" contract the same
     /// instance.

@@ -9,7 +9,6 @@ using WelbeVel.Core.Business;
 using WelbeVel.Core.Interface;
 using WelbeVel.DAL.Entity;
 using WelbeVel.Model;
-using WelbeVel.Model.TradeOrder;
 
 namespace WelbeVel.Plugin.Bond.Business
 {

@@ -4,7 +4,6 @@ using WelbeVel.Core;
 using WelbeVel.Core.Business.Common;
 using WelbeVel.Core.Utils;
 using WelbeVel.Core.ViewModels;
-using WelbeVel.Data.SymbolData;
 using WelbeVel.Frameworks;
 using WelbeVel.Model;
 using System;
@@ -374,7 +373,7 @@ namespace WelbeVel.Plugin.Bond.ViewModels
                 // _startIndex and _pageSize are cast to short, so values above 32767 wrap.
                 // rowcount is filled through ref and becomes the total row count shown by the
                 // grid.
-                _stockPrices = clientAppContext.BondService.QueryConvBondList((short)_startIndex, (short)_pageSize, this.sortId, this.sorttype, varbit, ref rowcount);
+                _stockPrices = clientAppContext.BondService.QueryConvBondList((short)_startIndex, (short)_pageSize, this.sortId, this.sorttype == ListSortDirection.Descending ? SortTypeEnum.Descending : SortTypeEnum.Ascending, varbit, ref rowcount);
             }
             if (_stockPrices != null)
             {

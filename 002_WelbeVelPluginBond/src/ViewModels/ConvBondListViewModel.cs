@@ -9,7 +9,6 @@ using System.Threading.Tasks;
 using WelbeVel.Core.Business.Common;
 using WelbeVel.Model;
 using WelbeVel.Frameworks;
-using WelbeVel.Core.Events;
 
 namespace WelbeVel.Plugin.Bond.ViewModels
 {

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Caliburn.Micro;
 using WelbeVel.Base.Utils;
 using WelbeVel.Base;
-using WelbeVel.Core.Business.Bond;
 using WelbeVel.Core.Interface;
 using WelbeVel.Core.ViewModels;
 using WelbeVel.Model;

@@ -1,6 +1,5 @@
 using WelbeVel.Base;
 using WelbeVel.Base.Utils;
-using WelbeVel.Core.Business.Bond;
 using WelbeVel.Core.Business.Common;
 using WelbeVel.Core.Interface;
 using WelbeVel.Core.ViewModels;

@@ -7,7 +7,6 @@ using WelbeVel.Core.Interface;
 using WelbeVel.Core.ViewModels;
 using WelbeVel.Frameworks;
 using WelbeVel.Model;
-using WelbeVel.Plugin.Bond.Base;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

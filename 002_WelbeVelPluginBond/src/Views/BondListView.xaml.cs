@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using WelbeVel.Core.Interface;
 using WelbeVel.Common;
-using WelbeVel.Common.Model;
 
 namespace WelbeVel.Plugin.Bond.Views
 {

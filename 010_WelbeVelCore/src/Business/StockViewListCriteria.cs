@@ -1,0 +1,20 @@
+using System.ComponentModel;
+using WelbeVel.Model;
+
+namespace WelbeVel.Core.Business
+{
+    /// <summary>
+    /// 行情列表的查询条件：市场范围与排序。
+    /// </summary>
+    public class StockViewListCriteria
+    {
+        public MarketScopeEnum MarketScope { get; set; }
+
+        /// <summary>
+        /// 排序字段码，0为默认顺序。
+        /// </summary>
+        public byte SortFieldId { get; set; }
+
+        public ListSortDirection SortType { get; set; }
+    }
+}
