@@ -15,7 +15,7 @@ namespace WelbeVel.Core.Business
     /// 行情列表与推送订阅：列表一页取自5990，页内证券的行情随后由5978推送，二者都就地更新行情缓存中的对象。
     /// 每个视图模型（vmGuid）同时只有一个推送订阅，新订阅取代旧的。
     /// </summary>
-    public partial class UniversalService
+    public partial class UniversalQuoteService
     {
         /// <summary>
         /// 5990列表所取的附加字段：成交量、量比、换手率、市盈率/市净率、市值、交易状态。
