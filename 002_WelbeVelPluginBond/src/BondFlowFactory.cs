@@ -43,7 +43,7 @@ namespace WelbeVel.Plugin.Bond
             return result;
         }
 
-        public Window CreateWindowInstance(string viewName)
+        public object CreateWindowInstance(string viewName)
         {
             // The named view must derive from Window or the cast throws InvalidCastException.
             Type outType2 = Type.GetType($"WelbeVel.Plugin.Bond.Views.{viewName}");

@@ -171,6 +171,7 @@ namespace WelbeVel.Plugin.Bond.ViewModels
                     short rowcount = 0;
                     TaskUpdateSubscription = new Task(() =>
                     {
+                        rowcount = (short)clientAppContext.UniversalService.SubscribeBondStockViewList(_pageSize, _startIndex, GetOptimizationCriteria(), VMGuid, UpdateItemValues, ref _stockPrices);
                         this.UpdateItemValues();
                         this.ItemsCount = rowcount;
                         _dataGrid.ItemCount = rowcount;

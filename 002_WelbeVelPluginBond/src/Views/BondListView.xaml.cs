@@ -18,5 +18,15 @@ namespace WelbeVel.Plugin.Bond.Views
         {
             InitializeComponent();
         }
+
+        private void OnDataGridExSelectionIndexChanged(object sender, RoutedEventArgs e)
+        {
+            ((ViewModels.BondListViewModel)DataContext).OnDataGridExSelectionIndexChanged((Frameworks.DataGridExSelectionIndexChangedRoutedEventArgs)e);
+        }
+
+        private void OnSorting(object sender, DataGridSortingEventArgs e)
+        {
+            ((Core.ViewModels.DGListSingleViewModelBase)DataContext).Sort(e.Column.SortMemberPath, e.Column.SortDirection ?? System.ComponentModel.ListSortDirection.Ascending);
+        }
     }
 }

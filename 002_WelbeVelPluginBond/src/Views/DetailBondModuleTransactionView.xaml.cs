@@ -15,5 +15,15 @@ namespace WelbeVel.Plugin.Bond.Views
             // call.
             InitializeComponent();
         }
+
+        private void OnMouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            ((ViewModels.DetailBondModuleTransactionViewModel)DataContext).DGMouseDoubleClick();
+        }
+
+        private void OnHistoryClick(object sender, RoutedEventArgs e)
+        {
+            ((ViewModels.DetailBondModuleTransactionViewModel)DataContext).OnHistoryClick();
+        }
     }
 }

@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Threading;
 using Caliburn.Micro;
 using WelbeVel.Base.Log;
 using WelbeVel.Core.Business;
+using WelbeVel.Core.Business.Common;
 using WelbeVel.Core.Interface;
 using WelbeVel.Model;
 
@@ -19,6 +21,7 @@ namespace WelbeVel.Core.ViewModels
         private const string VMGuid = "Shell";
 
         private readonly ClientAppContext clientAppContext;
+        private readonly Dispatcher dispatcher = Dispatcher.CurrentDispatcher;
         private IPluginViewModel currentScreen;
         private bool isExistUnReadMsg;
         private string connectStatusText;
@@ -44,10 +47,20 @@ namespace WelbeVel.Core.ViewModels
             this.clientAppContext = clientAppContext;
             clientAppContext.SignalTools.Subscribe("SetMenuPage", OnSetMenuPage, VMGroup, VMGuid);
             clientAppContext.SignalTools.Subscribe("ConnectStatus_Changed", OnConnectStatusChanged, VMGroup, VMGuid);
+            clientAppContext.SignalTools.Subscribe("DetailCurrentStockChanged", OnDetailCurrentStockChanged, SHELLSIGNAL.SHELLRightChild, VMGuid);
+            Menus.Add(new MenuEntry { Title = "债券行情", MenuCode = "BOND", ModuleName = "Bond", ViewModelName = "BondListViewModel", Args = new object[] { MarketScopeEnum.Bond_RMB_Trade } });
+            Menus.Add(new MenuEntry { Title = "可转债", MenuCode = "CONVBOND", ModuleName = "Bond", ViewModelName = "ConvBondListViewModel", Args = new object[] { MarketScopeEnum.All } });
+            Menus.Add(new MenuEntry { Title = "可转债综合", MenuCode = "CONVBONDCOMPRE", ModuleName = "Bond", ViewModelName = "ConvBondComprehensiveViewModel", Args = new object[] { MarketScopeEnum.All } });
+            Menus.Add(new MenuEntry { Title = "现券买卖", MenuCode = "RRP", ModuleName = "Bond", ViewModelName = "RRPListViewModel", Args = new object[] { MarketScopeEnum.上海现券 } });
             OnConnectStatusChanged(null);
         }
 
         public BindableCollection<MenuEntry> Menus { get; } = new BindableCollection<MenuEntry>();
+
+        /// <summary>
+        /// 右侧详情区的面板，首次收到当前证券时创建。
+        /// </summary>
+        public BindableCollection<IPluginViewModel> RightPanels { get; } = new BindableCollection<IPluginViewModel>();
 
         public IPluginViewModel CurrentScreen
         {
@@ -109,6 +122,27 @@ namespace WelbeVel.Core.ViewModels
                 return;
             }
             OpenMenu(entry);
+        }
+
+        /// <summary>
+        /// 当前证券变化（右侧详情区）：在主窗口线程上创建债券的成交、报价面板（首次），再通知各面板。
+        /// </summary>
+        private void OnDetailCurrentStockChanged(object param)
+        {
+            if (!dispatcher.CheckAccess())
+            {
+                dispatcher.BeginInvoke(new Action(() => OnDetailCurrentStockChanged(param)));
+                return;
+            }
+            if (!(param is StockInfo stock))
+                return;
+            if (RightPanels.Count == 0)
+            {
+                RightPanels.Add(ViewModelManager.CreateViewModelInstance("Bond", "DetailBondModuleTransactionViewModel", SHELLSIGNAL.SHELLRightChild, new object[] { null }));
+                RightPanels.Add(ViewModelManager.CreateViewModelInstance("Bond", "DetailBondModuleZXBJViewModel", SHELLSIGNAL.SHELLRightChild, new object[] { new InformationType { InfoType = InformationTypeEnum.ZXBJZX } }));
+            }
+            foreach (var panel in RightPanels.OfType<IDetailInformationModuleViewModel>())
+                panel.CurStockChanged(stock);
         }
 
         private void OnConnectStatusChanged(object obj)

@@ -1,0 +1,244 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Caliburn.Micro;
+using WelbeVel.Core;
+using WelbeVel.Core.Business;
+using WelbeVel.Core.Business.Common;
+using WelbeVel.Core.Interface;
+using WelbeVel.Core.ViewModels;
+using WelbeVel.DAL;
+using WelbeVel.DAL.Base;
+using WelbeVel.DAL.Bond;
+using WelbeVel.DAL.Entity;
+using WelbeVel.Model;
+using WelbeVel.Plugin.Bond.Business;
+using WelbeVel.Plugin.Bond.ViewModels;
+using Xunit;
+
+namespace WelbeVel.Tests
+{
+    /// <summary>
+    /// 债券插件：经程序的启动接入后的服务、按名称创建的屏幕，以及它们依据的换算规则。
+    /// </summary>
+    public class BondTests
+    {
+        private static readonly Lazy<Bootstrapper> start = new Lazy<Bootstrapper>(() => AppStartup.Run(
+            AppDomain.CurrentDomain.BaseDirectory, null, Path.Combine(Path.GetTempPath(), "welbevel-bond-tests")));
+
+        private static ClientAppContext Context => start.Value.ClientAppContext;
+
+        [Fact]
+        public void StartHandsTheExportedBondServiceToTheContext()
+        {
+            var service = IoC.Get<IBondService>("BondService");
+            Assert.IsType<BondService>(service);
+            Assert.Same(service, Context.BondService);
+        }
+
+        [Theory]
+        [InlineData("BondListViewModel", MarketScopeEnum.Bond_UserOwn)]
+        [InlineData("ConvBondListViewModel", MarketScopeEnum.All)]
+        [InlineData("ConvBondComprehensiveViewModel", MarketScopeEnum.All)]
+        [InlineData("RRPListViewModel", MarketScopeEnum.深圳现券)]
+        public void FactoryCreatesEachListByNameWithItsMarketScope(string name, MarketScopeEnum scope)
+        {
+            Assert.NotNull(start.Value);
+            var screen = (DGListSingleViewModelBase)ViewModelManager.CreateViewModelInstance("Bond", name, "Test", new object[] { scope });
+            Assert.Equal(name, screen.GetType().Name);
+            Assert.Equal(scope, screen.GetStockInfo().MarketScope);
+            Assert.NotEmpty(screen.Columns);
+        }
+
+        [Fact]
+        public void FactoryAndContainerCreateTheDetailPanelAndDialogsByName()
+        {
+            Assert.NotNull(start.Value);
+            Assert.IsAssignableFrom<IDetailInformationModuleViewModel>(
+                ViewModelManager.CreateViewModelInstance("Bond", "DetailBondModuleTransactionViewModel", SHELLSIGNAL.SHELLRightChild, new object[] { null }));
+            foreach (string name in new[] { "TransactionHistoryViewModel", "DeclareHistoryViewModel", "DeclarationInfoViewModel", "ClinchADealInfoViewModel" })
+            {
+                var dialog = ViewModelManager.CreateViewModelInstance("Bond", name, null, new object[] { "SH019547" });
+                Assert.Equal(name, dialog.GetType().Name);
+                Assert.Equal("SH019547", dialog.args[0]);
+            }
+        }
+
+        [Fact]
+        public void SortFieldTablesOfCoreMatchTheServiceAndFallBackToTheDefault()
+        {
+            var service = Context.BondService;
+            Assert.All(BondHandler.SortFieldIdDictionary, p => Assert.Equal(p.Value, service.GetBondSortFieldId(p.Key)));
+            Assert.All(ConvBondHandler.SortFieldIdDictionary, p => Assert.Equal(p.Value, service.GetConvBondSortFieldId(p.Key)));
+            Assert.Equal(9, service.GetBondSortFieldId("NoSuchColumn", 9));
+            Assert.Equal(0, service.GetConvBondSortFieldId(null));
+        }
+
+        [Fact]
+        public void ConvBondListScalesByTheResponseDigitsAndFillsOnlyMaskedFieldsInTheCache()
+        {
+            var bond = new FakeBond();
+            var item = new QueryConvBondStockItem { StockLabel = "SH113001", StockName = "转债一", ZGStockLabel = "SH600001", NewPrice = 123456, LastClosePrice = 120000, PremiumRate = 1234, ExpiryYield = 350 };
+            var response = new QueryConvBondListResponse { PriceDigit = 3, IncreasePrecision = 4, TotalRowCount = 7, ResponseMask = 0b1001, BondStockList = new List<QueryConvBondStockItem> { item, null } };
+            bond.Response = response;
+            short total = 0;
+            var first = WithBond(bond, () => Context.BondService.QueryConvBondList(0, 20, 3, SortTypeEnum.Descending, -1, ref total));
+
+            Assert.Equal(7, total);
+            Assert.Equal(2, first.Count);
+            Assert.Equal(SortTypeEnum.Descending, (SortTypeEnum)((QueryConvBondListRequest)bond.Request).SortType);
+            var price = first[0];
+            Assert.Equal("600001", price.ZGStockDisplayCode);
+            Assert.Equal("113001", price.StockDisplayCode);
+            Assert.Null(price.StockName);
+            Assert.Equal(0m, price.NewPrice);
+            Assert.Equal(StockTypeEnum.ConvBond, price.StockType);
+
+            response.ResponseMask = (1L << 5) | (1L << 7) | (1L << 11);
+            item.ZGStockLabel = "SH600002";
+            WithBond(bond, () => Context.BondService.QueryConvBondList(0, 20, 0, SortTypeEnum.Ascending, -1, ref total));
+            Assert.Same(price, Context.DataContext.Stock.StockPrices["SH113001"]);
+            Assert.Equal("600001", price.ZGStockDisplayCode);
+            Assert.Equal(123.456m, price.NewPrice);
+            Assert.Equal(120m, price.LastClosePrice);
+            Assert.Equal(12.34m, price.PremiumRate);
+            Assert.Equal(0.035m, price.ExpiryYield);
+        }
+
+        [Fact]
+        public void BondListTurnsACachedPlainPriceIntoABondPriceWithItsOwnDigits()
+        {
+            var bond = new FakeBond();
+            Context.DataContext.Stock.StockPrices["SZ101480"] = new StockPrice { StockLabel = "SZ101480", StockName = "旧名" };
+            bond.Response = new QueryBondListResponse
+            {
+                IncreasePrecision = 4, TotalRowCount = 2, ResponseMask = 1 | 1 << 4,
+                BondStockList = new List<QueryBondStockItem>
+                {
+                    new QueryBondStockItem { StockLabel = "SZ101480", StockName = "债一", PriceDigit = 2, LastClosePrice = 10000, NewPrice = 10150, Yield = 325, CouponRate = 41000 },
+                    new QueryBondStockItem { StockLabel = "SH019547", StockName = "债二", PriceDigit = 4, LastClosePrice = 0, NewPrice = 1000000 }
+                }
+            };
+            int total = 0;
+            var list = WithBond(bond, () => Context.BondService.QueryBondList(new QueryBondListRequest(), ref total));
+
+            Assert.Equal(2, total);
+            Assert.Same(list[0], Context.DataContext.Stock.StockPrices["SZ101480"]);
+            Assert.Equal("债一", list[0].StockName);
+            Assert.Equal(101.5m, list[0].NewPrice);
+            Assert.Equal(1.5m, list[0].RoseRateToday);
+            Assert.Equal(100m, list[1].NewPrice);
+            Assert.Equal(0m, list[1].RoseRateToday);
+            Assert.Equal(3.25m, list[0].Yield);
+            Assert.Equal(4.1m, list[0].CouponRate);
+        }
+
+        [Fact]
+        public void TradeHistoryReadsYieldAndSettlementOnlyWhenTheirBitsAreSet()
+        {
+            var bond = new FakeBond();
+            var tick = new QueryHistoryBondVolumeItem { SoldWay = 3, SoldPrice = 101234, SoldVolume = 50, PriceEarning = 31250, Settlement = 1, SettlementWay = 104 };
+            bond.Response = new QueryHistoryBondVolumeResponse { PriceDigit = 3, Attribute = 1, QueryHistoryBondVolumeItems = new List<QueryHistoryBondVolumeItem> { tick } };
+            var result = WithBond(bond, () => Context.BondService.QueryHistoryBondVolume(0, 7, -1, -10, "SH019547"));
+            var request = (QueryHistoryBondVolumeRequest)bond.Request;
+
+            Assert.Equal("SH019547", request.StockLabel);
+            Assert.Equal(-10, request.Numb);
+            var item = Assert.Single(result.QueryHistoryBondVolumeItems);
+            Assert.Equal(BondTradeTypeEnum.点击, item.SoldWay);
+            Assert.Equal(101.234m, item.SoldPrice);
+            Assert.Equal(3.125m, item.PriceEarning);
+            Assert.Equal(0, item.SettlementWay);
+
+            bond.Response = null;
+            Assert.Empty(WithBond(bond, () => Context.BondService.QueryHistoryBondVolume(0, 7, -1, -10, "SH000000")).QueryHistoryBondVolumeItems);
+        }
+
+        [Fact]
+        public void RowCellsShowPricesWithTheRowDigitsAndChangesWithSign()
+        {
+            var row = new BondListItemViewModel { StockLabel = "SZ101480", DecimalDigit = 3 };
+            row.SetStockBaseValue(100m);
+            row.SetNullValues();
+            row.LastClosePrice.SetCellValue(row.StockLabel, 100m);
+
+            Assert.Equal("100.000", row.LastClosePrice.Text);
+            Assert.Equal(0, row.LastClosePrice.RiseFall);
+            Assert.Equal("--", row.NewPrice.Text);
+            Assert.Equal("", row.RoseRateToday.Text);
+            row.NewPrice.SetCellValue(row.StockLabel, 99.5m);
+            row.RoseRateToday.SetCellValue(row.StockLabel, 1.5m);
+            Assert.Equal("99.500", row.NewPrice.Text);
+            Assert.Equal(-1, row.NewPrice.RiseFall);
+            Assert.Equal("+1.50%", row.RoseRateToday.Text);
+            row.Amount.SetCellValue(row.StockLabel, 123456789m);
+            Assert.Equal("1.23亿", row.Amount.Text);
+        }
+
+        private static T WithBond<T>(IBond bond, Func<T> call)
+        {
+            var real = Context.DALServiceContext;
+            Context.DALServiceContext = new BondOnlyContext(real, bond);
+            try
+            {
+                return call();
+            }
+            finally
+            {
+                Context.DALServiceContext = real;
+            }
+        }
+
+        /// <summary>
+        /// 数据访问层，只有债券接口换成给定的应答。
+        /// </summary>
+        private class BondOnlyContext : IDALServiceContext
+        {
+            private readonly IDALServiceContext real;
+
+            public BondOnlyContext(IDALServiceContext real, IBond bond)
+            {
+                this.real = real;
+                Bond = bond;
+            }
+
+            public IBond Bond { get; }
+            public void InitConnServiceContext() => real.InitConnServiceContext();
+            public DAL.TcpSocketBase.ITcpSocketBase TcpSocketBase => real.TcpSocketBase;
+            public IBase BaseService => real.BaseService;
+            public DAL.Universal.IUniversal Universal => real.Universal;
+            public DAL.StockSHSZ.IStockSHSZ StockSHSZ => real.StockSHSZ;
+            public DAL.Information.IInformation Information => real.Information;
+            public DAL.StockOptional.IStockOptional StockOptional => real.StockOptional;
+            public DAL.Fund.IFund Fund => real.Fund;
+            public DAL.Option.IOption Option => real.Option;
+            public DAL.Future.IFuture Future => real.Future;
+        }
+
+        /// <summary>
+        /// 给出预设应答并记下请求的债券接口。
+        /// </summary>
+        private class FakeBond : IBond
+        {
+            public object Response;
+            public object Request;
+
+            private T Answer<T>(object request) where T : class
+            {
+                Request = request;
+                return Response as T;
+            }
+
+            public QueryConvBondListResponse QueryConvBondList(QueryConvBondListRequest request, string serviceKey = "") => Answer<QueryConvBondListResponse>(request);
+            public QueryConvBondResponse QueryConvBond(QueryConvBondRequest request, string serviceKey = "") => Answer<QueryConvBondResponse>(request);
+            public QueryHistoryBondVolumeResponse QueryHistoryBondVolume(QueryHistoryBondVolumeRequest request, string serviceKey = "") => Answer<QueryHistoryBondVolumeResponse>(request);
+            public QueryBondLatestDeclarationResponse QueryBondLatestDeclaration(QueryBondLastesRequest request, string serviceKey = "") => Answer<QueryBondLatestDeclarationResponse>(request);
+            public QueryBondDeclarationFormsResponse QueryBondDeclarationForms(QueryBondDeclarationFormsRequest request, string serviceKey = "") => Answer<QueryBondDeclarationFormsResponse>(request);
+            public QueryBondBidTrendResponse QueryBondBidTrendData(QueryBondBidTrendRequest request, string serviceKey = "") => Answer<QueryBondBidTrendResponse>(request);
+            public QueryBondTrendResponse QueryBondTrendData(QueryBondTrendRequest request, string serviceKey = "") => Answer<QueryBondTrendResponse>(request);
+            public QueryBondListResponse QueryBondList(QueryBondListRequest request, string serviceKey = "") => Answer<QueryBondListResponse>(request);
+            public QueryBondResponse QueryBond(QueryConvBondRequest request, string serviceKey = "") => Answer<QueryBondResponse>(request);
+        }
+    }
+}
