@@ -9,7 +9,6 @@ using System.Threading.Tasks;
 using WelbeVel.Core.Business.Common;
 using WelbeVel.Model;
 using WelbeVel.Frameworks;
-using WelbeVel.Core.Events;
 
 namespace WelbeVel.Plugin.Bond.ViewModels
 {
@@ -172,6 +171,7 @@ namespace WelbeVel.Plugin.Bond.ViewModels
                     short rowcount = 0;
                     TaskUpdateSubscription = new Task(() =>
                     {
+                        rowcount = (short)clientAppContext.UniversalService.SubscribeBondStockViewList(_pageSize, _startIndex, GetOptimizationCriteria(), VMGuid, UpdateItemValues, ref _stockPrices);
                         this.UpdateItemValues();
                         this.ItemsCount = rowcount;
                         _dataGrid.ItemCount = rowcount;

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using WelbeVel.Core.Interface;
 using WelbeVel.Common;
-using WelbeVel.Common.Model;
 
 namespace WelbeVel.Plugin.Bond.Views
 {
@@ -18,6 +17,16 @@ namespace WelbeVel.Plugin.Bond.Views
         public BondListView()
         {
             InitializeComponent();
+        }
+
+        private void OnDataGridExSelectionIndexChanged(object sender, RoutedEventArgs e)
+        {
+            ((ViewModels.BondListViewModel)DataContext).OnDataGridExSelectionIndexChanged((Frameworks.DataGridExSelectionIndexChangedRoutedEventArgs)e);
+        }
+
+        private void OnSorting(object sender, DataGridSortingEventArgs e)
+        {
+            ((Core.ViewModels.DGListSingleViewModelBase)DataContext).Sort(e.Column.SortMemberPath, e.Column.SortDirection ?? System.ComponentModel.ListSortDirection.Ascending);
         }
     }
 }
