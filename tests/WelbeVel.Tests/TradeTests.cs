@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Threading.Tasks;
 using Caliburn.Micro;
-using WelbeVel.Core;
 using WelbeVel.Core.Business;
 using WelbeVel.Core.Interface;
 using WelbeVel.Core.ViewModels;
@@ -11,24 +10,26 @@ using WelbeVel.Stubs.TradeEngine;
 using WelbeVel.Trade;
 using Xunit;
 
+// Each start rebinds the static IoC and loads the parts again: test classes that start the program
+// must not run side by side (until the shared start fixture takes over).
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace WelbeVel.Tests
 {
     /// <summary>
-    /// The real start over this directory with a temporary config (trade module shown embedded, no
-    /// quote server), and the shell view model the WPF program puts on the context.
+    /// The program's start over this directory with its shipped settings, and the shell view model
+    /// the WPF program puts on the context.
     /// </summary>
     public sealed class TradeStartFixture : IDisposable
     {
-        public readonly string ConfigDirectory = Path.Combine(Path.GetTempPath(), "WelbeVelTradeTests" + Guid.NewGuid().ToString("N"));
+        public readonly string UserDirectory = Path.Combine(Path.GetTempPath(), "WelbeVelTradeTests" + Guid.NewGuid().ToString("N"));
         public readonly ClientAppContext Context;
         public readonly ITradeService Trade;
         public readonly StubTradeEngine Engine;
 
         public TradeStartFixture()
         {
-            Directory.CreateDirectory(ConfigDirectory);
-            File.WriteAllText(Path.Combine(ConfigDirectory, AppModuleConfig.FileName), "[{\"ModuleCode\":\"TradeDZHwt\",\"Args\":\"ShowEmbed\"}]");
-            Context = Bootstrapper.Start(AppDomain.CurrentDomain.BaseDirectory, ConfigDirectory, Path.Combine(ConfigDirectory, "user")).ClientAppContext;
+            Context = AppStartup.Run(AppDomain.CurrentDomain.BaseDirectory, null, UserDirectory).ClientAppContext;
             Context.ShellViewModel = new ShellViewModel(Context);
             Trade = IoC.Get<ITradeService>("TradeService");
             Engine = (StubTradeEngine)IoC.Get<IIntegrateTradeService>("IntegrateTradeService");
@@ -36,7 +37,7 @@ namespace WelbeVel.Tests
 
         public void Dispose()
         {
-            Directory.Delete(ConfigDirectory, true);
+            Directory.Delete(UserDirectory, true);
         }
     }
 
@@ -172,7 +173,7 @@ namespace WelbeVel.Tests
         /// </summary>
         private (TradeService, ClientAppContext, bool) StartTradeService(string moduleArgs, IIntegrateTradeService integrateEngine)
         {
-            var context = new ClientAppContext(new ConfigService(app.ConfigDirectory)) { UserSettingInfo = new UserSettingInfo() };
+            var context = new ClientAppContext(new ConfigService(app.UserDirectory)) { UserSettingInfo = new UserSettingInfo() };
             if (moduleArgs != null)
                 context.AppModuleConfigLst.Add(new AppModuleConfig { ModuleCode = "TradeDZHwt", Args = moduleArgs });
             var getInstance = IoC.GetInstance;
