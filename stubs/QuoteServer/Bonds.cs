@@ -33,7 +33,7 @@ namespace WelbeVel.Stubs
                 case "MatchAmount": return q.Amt;
                 case "DealLots": return Math.Round(q.Vol / 10);
                 case "BuyDeclareLots": case "SellDeclareLots": return Hash(s.Code + f + q.Idx) % 300 + 10;
-                case "DealDatetime": case "RecordDateTime": return (int)(IdxTime(Today, q.Idx).ToUniversalTime() - new DateTime(1970, 1, 1)).TotalSeconds;
+                case "DealDatetime": case "RecordDateTime": return Today.Day * 1000000 + HHmm(q.Idx) * 100;   // day*1000000 + hhmmss
                 case "TradingStatus": case "ClickStatus": case "ConsultStatus": case "EnquiryStatus": case "BidStatus": case "MatchStatus": case "IntentionStatus": case "PropertyMark": case "TradeMode": case "DealMode": return 1;
                 case "QuotationDate": return Ymd(Today);
             }
@@ -253,7 +253,7 @@ namespace WelbeVel.Stubs
             if (s == null) return new byte[0];
             var d = M.Path(s, 0); var mins = Enumerable.Range(0, M.NowIdx + 1).ToList(); var rows = Page(mins, start, n);
             var w = new W().U8(s.Type == 3 ? 1 : 0).I32(start).I16(rows.Count);
-            foreach (int i in rows) w.I32(Market.HHmm(i)).I64((long)d[1][i]);
+            foreach (int i in rows) w.I32(Market.HHmm(i) * 100).I64((long)d[1][i]);   // hhmmss
             q.Note += $" from {start} -> {rows.Count}";
             return w.ToArray();
         }
@@ -269,7 +269,7 @@ namespace WelbeVel.Stubs
             {
                 cv += d[1][i]; ca += d[1][i] * d[0][i]; if (i < start) continue;
                 double sc = Math.Pow(10, s.Digit);
-                w.I32(Market.HHmm(i)).I32((long)Math.Round(d[0][i] * sc)).I64((long)d[1][i]).I32((long)Math.Round(ca / cv * sc));
+                w.I32((long)(Market.IdxTime(M.Today, i).ToUniversalTime() - new DateTime(1970, 1, 1)).TotalSeconds).I32((long)Math.Round(d[0][i] * sc)).I64((long)d[1][i]).I32((long)Math.Round(ca / cv * sc));
                 if (yld) w.I32((long)Math.Round((double)M.Get(s, "Yield", new Snap { Price = d[0][i] }) * 1e6));
             }
             q.Note += $" from {start} -> {Math.Max(0, last - start + 1)}";

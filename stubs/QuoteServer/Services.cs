@@ -71,7 +71,8 @@ namespace WelbeVel.Stubs
         {
             switch (f)
             {
-                case "TrendTime": case "DateTime": return Market.HHmm(i);
+                case "TrendTime": return Market.HHmm(i) * 100;
+                case "DateTime": return Market.HHmm(i);
                 case "NewPrice": return d[0][i];
                 case "Volume": case "Amount": return d[1][i];
                 case "AveragePrice": return cumV > 0 ? cumA / cumV : d[0][i];
@@ -241,21 +242,24 @@ namespace WelbeVel.Stubs
             return w.ToArray();
         }
 
+        /// <summary>2942/5942: minute trend of today from StartRow; request TrendTime 0 = 1-minute, 1 = 5-minute points; row time hhmmss.</summary>
         byte[] Trend(Req q, bool withDate)
         {
-            var r = q.Body; var s = Need(q, r.Str()); int start = Math.Max((short)0, r.I16()); int daysBack = r.U8();
+            var r = q.Body; var s = Need(q, r.Str()); int start = Math.Max((short)0, r.I16()); int step = r.U8() == 1 ? 5 : 1;
             if (s == null) return new byte[0];
-            var d = M.Path(s, daysBack); int last = daysBack == 0 ? M.NowIdx : 240; bool pos = HasPosition(s);
+            var d = M.Path(s, 0); int last = M.NowIdx; bool pos = HasPosition(s);
+            var pts = Enumerable.Range(0, last / step + 1).Select(k => k * step).ToList();
             var w = new W().U8(pos ? 1 : 0).U8(Reminders(s).Count()).U8((int)s.N("stars")).I16(start);
-            if (withDate) w.I32(Market.Ymd(M.Day(daysBack)));
-            int n = Math.Max(0, last - start + 1); w.I16(n);
-            double cv = 0, ca = 0;
-            for (int i = 0; i <= last; i++)
+            if (withDate) w.I32(Market.Ymd(M.Today));
+            var page = Page(pts, start, 0); w.I16(page.Count);
+            foreach (int i in page)
             {
-                cv += d[1][i]; ca += d[1][i] * d[0][i];
-                if (i >= start) w.Rec("TrendTime:i NewPrice:i*d Volume:m AveragePrice:i*d" + (pos ? " Position:i" : ""), MinuteRow(s, d, i, cv, ca), s.Digit);
+                double v = 0, cv = 0, ca = 0;
+                for (int j = 0; j <= i; j++) { cv += d[1][j]; ca += d[1][j] * d[0][j]; if (j > i - step) v += d[1][j]; }
+                var row = MinuteRow(s, d, i, cv, ca);
+                w.Rec("TrendTime:i NewPrice:i*d Volume:m AveragePrice:i*d" + (pos ? " Position:i" : ""), f => f == "Volume" ? v : row(f), s.Digit);
             }
-            q.Note += $" day-{daysBack} from {start} -> {n} points";
+            q.Note += $" step={step} from {start} -> {page.Count} points";
             return w.ToArray();
         }
 

@@ -75,7 +75,7 @@ namespace WelbeVel.Stubs
             var w = new W().U8(1).U8(mask).I16(loc).I16(Math.Max(0, to - loc + 1));
             double cv = 0, ca = 0;
             for (int i = 0; i <= to; i++) { cv += d[1][i]; ca += d[1][i] * d[0][i]; if (i >= loc) w.Rec(desc, MinuteRow(s, d, i, cv, ca), s.Digit); }
-            w.I32(Market.Ymd(day)).I32((long)Math.Round(M.Closes(s)[k + 1] * Math.Pow(10, s.Digit))).U8(d[0][last] >= M.Closes(s)[k + 1] ? '1' : '0');
+            w.I32(Market.Ymd(day)).I32((long)Math.Round(M.Closes(s)[k + 1] * Math.Pow(10, s.Digit))).U8(k > 0 || M.NowIdx == 240 ? 2 : M.NowIdx == 120 && M.Now.Hour < 13 && M.Now.Hour >= 11 ? 1 : 0);   // 0 trading, 1 break, 2 closed
             q.Note += $" {Market.Ymd(day)} mask={mask} from {loc} -> {Math.Max(0, to - loc + 1)}";
             return w.ToArray();
         }

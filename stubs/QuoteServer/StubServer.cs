@@ -33,7 +33,7 @@ namespace WelbeVel.Stubs
         public void Send(short sid, byte rid, short attrs, byte[] body)
         {
             body = body ?? new byte[0];
-            if (body.Length > 0xFFFF) throw new InvalidOperationException("reply body over 65535 bytes for " + sid);
+            if (body.Length > 0xFFFF) { Console.WriteLine($"[tcp] {sid} reply of {body.Length} bytes is over 65535: sent empty"); body = new byte[0]; }
             var f = new byte[7 + body.Length];
             f[0] = rid;
             BitConverter.GetBytes(sid).CopyTo(f, 1);
