@@ -22,12 +22,17 @@ namespace WelbeVel.Tests
     /// <summary>
     /// 债券插件：经程序的启动接入后的服务、按名称创建的屏幕，以及它们依据的换算规则。
     /// </summary>
+    [Collection("Start")]
     public class BondTests
     {
-        private static readonly Lazy<Bootstrapper> start = new Lazy<Bootstrapper>(() => AppStartup.Run(
-            AppDomain.CurrentDomain.BaseDirectory, null, Path.Combine(Path.GetTempPath(), "welbevel-bond-tests")));
+        private readonly StartFixture start;
 
-        private static ClientAppContext Context => start.Value.ClientAppContext;
+        public BondTests(StartFixture start)
+        {
+            this.start = start;
+        }
+
+        private ClientAppContext Context => start.Context;
 
         [Fact]
         public void StartHandsTheExportedBondServiceToTheContext()
@@ -44,7 +49,6 @@ namespace WelbeVel.Tests
         [InlineData("RRPListViewModel", MarketScopeEnum.深圳现券)]
         public void FactoryCreatesEachListByNameWithItsMarketScope(string name, MarketScopeEnum scope)
         {
-            Assert.NotNull(start.Value);
             var screen = (DGListSingleViewModelBase)ViewModelManager.CreateViewModelInstance("Bond", name, "Test", new object[] { scope });
             Assert.Equal(name, screen.GetType().Name);
             Assert.Equal(scope, screen.GetStockInfo().MarketScope);
@@ -54,7 +58,6 @@ namespace WelbeVel.Tests
         [Fact]
         public void FactoryAndContainerCreateTheDetailPanelAndDialogsByName()
         {
-            Assert.NotNull(start.Value);
             Assert.IsAssignableFrom<IDetailInformationModuleViewModel>(
                 ViewModelManager.CreateViewModelInstance("Bond", "DetailBondModuleTransactionViewModel", SHELLSIGNAL.SHELLRightChild, new object[] { null }));
             foreach (string name in new[] { "TransactionHistoryViewModel", "DeclareHistoryViewModel", "DeclarationInfoViewModel", "ClinchADealInfoViewModel" })
@@ -176,7 +179,7 @@ namespace WelbeVel.Tests
             Assert.Equal("1.23亿", row.Amount.Text);
         }
 
-        private static T WithBond<T>(IBond bond, Func<T> call)
+        private T WithBond<T>(IBond bond, Func<T> call)
         {
             var real = Context.DALServiceContext;
             Context.DALServiceContext = new BondOnlyContext(real, bond);
