@@ -1,5 +1,5 @@
 using System;
-using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using Caliburn.Micro;
 using WelbeVel.Core.Business;
@@ -10,50 +10,28 @@ using WelbeVel.Stubs.TradeEngine;
 using WelbeVel.Trade;
 using Xunit;
 
-// Each start rebinds the static IoC and loads the parts again: test classes that start the program
-// must not run side by side (until the shared start fixture takes over).
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace WelbeVel.Tests
 {
     /// <summary>
-    /// The program's start over this directory with its shipped settings, and the shell view model
-    /// the WPF program puts on the context.
+    /// Trading after the program's start with the stand-in trade engine, and the shell view model the
+    /// WPF program puts on the context.
     /// </summary>
-    public sealed class TradeStartFixture : IDisposable
+    [Collection("Start")]
+    public class TradeTests
     {
-        public readonly string UserDirectory = Path.Combine(Path.GetTempPath(), "WelbeVelTradeTests" + Guid.NewGuid().ToString("N"));
-        public readonly ClientAppContext Context;
-        public readonly ITradeService Trade;
-        public readonly StubTradeEngine Engine;
-
-        public TradeStartFixture()
-        {
-            Context = AppStartup.Run(AppDomain.CurrentDomain.BaseDirectory, null, UserDirectory).ClientAppContext;
-            Context.ShellViewModel = new ShellViewModel(Context);
-            Trade = IoC.Get<ITradeService>("TradeService");
-            Engine = (StubTradeEngine)IoC.Get<IIntegrateTradeService>("IntegrateTradeService");
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(UserDirectory, true);
-        }
-    }
-
-    public class TradeTests : IClassFixture<TradeStartFixture>
-    {
-        private readonly TradeStartFixture app;
+        private readonly StartFixture start;
         private readonly ClientAppContext ctx;
         private readonly ITradeService trade;
         private readonly StubTradeEngine engine;
 
-        public TradeTests(TradeStartFixture app)
+        public TradeTests(StartFixture start)
         {
-            this.app = app;
-            ctx = app.Context;
-            trade = app.Trade;
-            engine = app.Engine;
+            this.start = start;
+            ctx = start.Context;
+            if (ctx.ShellViewModel == null)
+                ctx.ShellViewModel = new ShellViewModel(ctx);
+            trade = IoC.Get<ITradeService>("TradeService");
+            engine = (StubTradeEngine)IoC.Get<IIntegrateTradeService>("IntegrateTradeService");
             trade.CloseTradeWindow();
             ctx.MainFrameModuleService.CloseTrade();
             ctx.UserSettingInfo.IntegrateTradeUserMode = TradeShowStatusEnum.IntegrateTradeNormal;
@@ -102,6 +80,34 @@ namespace WelbeVel.Tests
             Assert.Equal(2, trade.GetTradeRunStatus());
             Assert.Same(ctx.BRIVIFENTradePageView, ctx.ShellViewModel.TradePageView);
             Assert.Equal((5, "SH600000"), (engine.PageType, engine.PageData));
+        }
+
+        [Fact]
+        public async Task QuickBuyAndSellOpenTheWindowAndPassTheOrderWithoutVolume()
+        {
+            int before = engine.Orders.Count;
+
+            Assert.True(await trade.EntrustFastBuy("SH600000", "浦发银行", "10.85", "100"));
+            Assert.Equal(1, trade.GetTradeRunStatus());
+            Assert.True(await trade.EntrustFastSell("SZ000001", "平安银行", "11.20", "200", true));
+
+            Assert.Equal(new[] { (1, "SH600000", "浦发银行", "", ""), (2, "SZ000001", "平安银行", "11.20", "") },
+                engine.Orders.Skip(before).Select(o => (o.EntrustType, o.StockCode, o.StockName, o.Price, o.Volume)));
+        }
+
+        [Fact]
+        public async Task CodesTheEngineDoesNotTradeOrTheServerDoesNotKnowGetNoOrder()
+        {
+            int before = engine.Orders.Count;
+
+            Assert.False(trade.IsTrade("SH601318"));
+            Assert.False(await trade.EntrustFastBuy("SH601318", "中国平安", "52.30", "100"));
+            Assert.False(trade.IsTrade("SH999999"));
+            Assert.False(await trade.EntrustFastSell("SH999999", "", "", ""));
+
+            Assert.True(trade.IsTrade("SZ300750"));
+            Assert.Equal(before, engine.Orders.Count);
+            Assert.Equal(0, trade.GetTradeRunStatus());
         }
 
         [Fact]
@@ -173,7 +179,7 @@ namespace WelbeVel.Tests
         /// </summary>
         private (TradeService, ClientAppContext, bool) StartTradeService(string moduleArgs, IIntegrateTradeService integrateEngine)
         {
-            var context = new ClientAppContext(new ConfigService(app.UserDirectory)) { UserSettingInfo = new UserSettingInfo() };
+            var context = new ClientAppContext(new ConfigService(start.ConfigDirectory)) { UserSettingInfo = new UserSettingInfo() };
             if (moduleArgs != null)
                 context.AppModuleConfigLst.Add(new AppModuleConfig { ModuleCode = "TradeDZHwt", Args = moduleArgs });
             var getInstance = IoC.GetInstance;
