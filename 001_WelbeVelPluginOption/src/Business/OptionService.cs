@@ -12,13 +12,8 @@ namespace WelbeVel.Plugin.Option.Business
     using WelbeVel.Plugin.Option.Helper;
 
     using Frameworks;
-    using Frameworks.Net;
-    using Frameworks.Net.ReceiveManage;
-    using Frameworks.Net.SendManage;
 
     using Model;
-
-    using Data;
 
     /// <summary>
     /// Exported under the contract name "OptionService" with a Shared creation policy, so every MEF
@@ -372,11 +367,12 @@ namespace WelbeVel.Plugin.Option.Business
             opt.LastClosePrice = opt.LastSettlementPrice;
             // For example, a new price of 1.10 and a settlement of 1.00 give a change of 0.10 and
             // a rate of 10. The rate is skipped, keeping its earlier value, when the base is zero,
-            // which avoids dividing by zero.
+            // which avoids dividing by zero; an untraded contract (no new price) gets a rate of 0,
+            // as in the merged list.
             opt.RoseToday = opt.NewPrice - opt.LastClosePrice;
             if (opt.LastClosePrice != 0)
             {
-                opt.RoseRateToday = ((opt.NewPrice - opt.LastClosePrice) / opt.LastClosePrice) * 100;
+                opt.RoseRateToday = opt.NewPrice == 0 ? 0 : ((opt.NewPrice - opt.LastClosePrice) / opt.LastClosePrice) * 100;
             }
 
             return opt;

@@ -1,8 +1,9 @@
 using WelbeVel.Core.Interface;
-using WelbeVel.DAL.Entity.Base;
-using WelbeVel.DAL.Entity.Base.Const;
 using WelbeVel.Plugin.Option.ViewModels;
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.ComponentModel.Composition;
+using System.Windows;
 using System.Windows.Controls;
 
 namespace WelbeVel.Plugin.Option.Views
@@ -20,6 +21,17 @@ namespace WelbeVel.Plugin.Option.Views
         {
             // Builds the XAML tree, including the context menu item GrpMenuStock.
             InitializeComponent();
+        }
+
+        private void OnSorting(object sender, DataGridSortingEventArgs e)
+        {
+            ((OptionListViewModel)DataContext).Sort(e.Column.SortMemberPath, e.Column.SortDirection ?? ListSortDirection.Ascending);
+        }
+
+        private void OnContractTypeClick(object sender, RoutedEventArgs e)
+        {
+            if ((e.OriginalSource as FrameworkElement)?.DataContext is KeyValuePair<string, byte> type)
+                ((OptionListViewModel)DataContext).ContractType = type.Value;
         }
     }
 }

@@ -52,6 +52,8 @@ namespace WelbeVel.Core.ViewModels
             Menus.Add(new MenuEntry { Title = "可转债", MenuCode = "CONVBOND", ModuleName = "Bond", ViewModelName = "ConvBondListViewModel", Args = new object[] { MarketScopeEnum.All } });
             Menus.Add(new MenuEntry { Title = "可转债综合", MenuCode = "CONVBONDCOMPRE", ModuleName = "Bond", ViewModelName = "ConvBondComprehensiveViewModel", Args = new object[] { MarketScopeEnum.All } });
             Menus.Add(new MenuEntry { Title = "现券买卖", MenuCode = "RRP", ModuleName = "Bond", ViewModelName = "RRPListViewModel", Args = new object[] { MarketScopeEnum.上海现券 } });
+            Menus.Add(new MenuEntry { Title = "期权列表", MenuCode = "OPTION", ModuleName = "Option", ViewModelName = "OptionListViewModel", Args = new object[] { "SH510050" } });
+            Menus.Add(new MenuEntry { Title = "期权T型报价", MenuCode = "OPTIONTQUOTE", ModuleName = "Option", ViewModelName = "TtypeQuotationSetViewModel", Args = new object[] { "SH510050" } });
             OnConnectStatusChanged(null);
         }
 
