@@ -90,16 +90,15 @@ namespace WelbeVel.Tests
         }
 
         [Fact]
-        public void PerStrikeInformationScalesOnlyTheUnderlyingPrices()
+        public void StandInGivesPerStrikeInformationWithTheUnderlyingPriceScaledAndTheFiguresRaw()
         {
-            var fake = new FakeOption(Information());
-            var info = fake.Run(start.Context, () => Service.QuertOptionMergeInformation(Under, 20261223));
-
-            Assert.Equal(new object[] { Under, 20261223 }, fake.Requests);
-            Assert.Equal(("上证50ETF", 2.75m, 2.5m), (info.StockName, info.NewPrice, info.LastClosePrice));
-            Assert.Equal(new[] { 25000, 26000 }, info.OptionInfoItems.Select(i => i.ExercisePrice));
-            Assert.Equal((1200, 800), (info.OptionInfoItems[1].BuyPosition, info.OptionInfoItems[1].SellVolume));
-            Assert.Null(new FakeOption().Run(start.Context, () => Service.QuertOptionMergeInformation("SH999999", 0)));
+            int date = Service.OptionExpirationDate(Under)[0].ExerciseDate;
+            var info = Service.QuertOptionMergeInformation(Under, date);
+            Assert.Equal((Under, "上证50ETF", (byte)3), (info.StockLabel, info.StockName, info.PriceDigit));
+            Assert.InRange(info.NewPrice, 1m, 10m);
+            Assert.Equal(new[] { 2600, 2700, 2800, 2900 }, info.OptionInfoItems.Select(i => i.ExercisePrice));
+            Assert.All(info.OptionInfoItems, i => Assert.True(i.BuyVolume > 0 && i.SellPosition > 0));
+            Assert.Null(Service.QuertOptionMergeInformation("SH999999", date));
         }
 
         [Fact]
@@ -120,6 +119,7 @@ namespace WelbeVel.Tests
         {
             var screen = Open<TtypeQuotationSetViewModel>();
             Assert.Equal(screen.ExpirationDates[0], screen.Date);
+            Assert.StartsWith("上证50ETF（SH510050）  最新 ", screen.Heading);
             Assert.Equal(new[] { "2.6000", "2.7000", "2.8000", "2.9000" }, screen.ExerciseItems.Select(r => r.ExercisePrice.Text));
             Assert.All(screen.BuyItems, r => Assert.Contains("购", r.StockName));
             Assert.All(screen.SellItems, r => Assert.Contains("沽", r.StockName));
