@@ -246,31 +246,36 @@ namespace WelbeVel.Stubs
             return w.ToArray();
         }
 
-        /// <summary>3357: matched trades per minute. The parser reads Price and Yield with 0 bytes, so rows carry only time and volume.</summary>
+        /// <summary>3357: matched trades per minute (time hhmmss, raw price, volume); Tag 1 (cash bonds) adds the yield, percent x1000000.</summary>
         public byte[] S3357(Req q)
         {
             var r = q.Body; var s = Need(q, r.Str()); int start = Math.Max(0, r.I32()), n = r.I16();
             if (s == null) return new byte[0];
             var d = M.Path(s, 0); var mins = Enumerable.Range(0, M.NowIdx + 1).ToList(); var rows = Page(mins, start, n);
-            var w = new W().U8(s.Type == 3 ? 1 : 0).I32(start).I16(rows.Count);
-            foreach (int i in rows) w.I32(Market.HHmm(i) * 100).I64((long)d[1][i]);   // hhmmss
+            var w = new W().U8(s.Type == 3 ? 1 : 2).I32(start).I16(rows.Count);
+            foreach (int i in rows)
+            {
+                w.I32(Market.HHmm(i) * 100).I32((long)Math.Round(d[0][i] * Math.Pow(10, s.Digit))).I64((long)d[1][i]);
+                if (s.Type == 3) w.I32((long)Math.Round((double)M.Get(s, "Yield", new Snap { Price = d[0][i] }) * 1e8));
+            }
             q.Note += $" from {start} -> {rows.Count}";
             return w.ToArray();
         }
 
+        /// <summary>3358: today's minute trend; YieldMark 1 (cash bonds) adds the yield, percent x1000000, 2 sends none.</summary>
         public byte[] S3358(Req q)
         {
             var r = q.Body; var s = Need(q, r.Str()); int start = Math.Max((short)0, r.I16());
             if (s == null) return new byte[0];
             var d = M.Path(s, 0); bool yld = s.Type == 3; int last = M.NowIdx;
-            var w = new W().U8(yld ? '1' : '0').U8(Reminders(s).Count()).U8(0).I16(start).I16(Math.Max(0, last - start + 1));
+            var w = new W().U8(yld ? 1 : 2).U8(Reminders(s).Count()).U8(0).I16(start).I16(Math.Max(0, last - start + 1));
             double cv = 0, ca = 0;
             for (int i = 0; i <= last; i++)
             {
                 cv += d[1][i]; ca += d[1][i] * d[0][i]; if (i < start) continue;
                 double sc = Math.Pow(10, s.Digit);
                 w.I32((long)(Market.IdxTime(M.Today, i).ToUniversalTime() - new DateTime(1970, 1, 1)).TotalSeconds).I32((long)Math.Round(d[0][i] * sc)).I64((long)d[1][i]).I32((long)Math.Round(ca / cv * sc));
-                if (yld) w.I32((long)Math.Round((double)M.Get(s, "Yield", new Snap { Price = d[0][i] }) * 1e6));
+                if (yld) w.I32((long)Math.Round((double)M.Get(s, "Yield", new Snap { Price = d[0][i] }) * 1e8));
             }
             q.Note += $" from {start} -> {Math.Max(0, last - start + 1)}";
             return w.ToArray();

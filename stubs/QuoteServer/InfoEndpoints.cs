@@ -153,7 +153,7 @@ namespace WelbeVel.Stubs
                 }
             }
             catch (Exception e) { r.Note = "bad param"; return HttpResp.Text("bad param: " + e.GetType().Name, 400); }
-            var missing = LogFields.Where(f => log[f] == null).ToList();
+            var missing = LogFields.Where(f => string.IsNullOrEmpty((string)log[f])).ToList();
             if (missing.Count > 0) { r.Note = "missing " + string.Join(",", missing); return HttpResp.Text("missing fields: " + string.Join(",", missing), 400); }
             lock (LoginLogs) LoginLogs.Add(log);
             r.Note = $"login log account={(string)log["accountNo"]} device={(string)log["deviceNo"]} platform={(string)b["platform"]}";

@@ -197,7 +197,7 @@ namespace WelbeVel.Stubs
                         var t = IdxTime(day, i);
                         if (t > end) break;
                         int slot = (i - 1) / per;
-                        if (list.Count <= slot) list.Add(new Bar { T = t, O = d[0][i - 1], H = d[0][i], L = d[0][i] });
+                        if (list.Count <= slot) list.Add(new Bar { T = t, O = d[0][i - 1], H = d[0][i - 1], L = d[0][i - 1] });
                         var b = list[slot]; b.T = t; b.C = d[0][i]; b.H = Math.Max(b.H, d[0][i]); b.L = Math.Min(b.L, d[0][i]);
                         b.V += d[1][i]; b.A += d[1][i] * d[0][i];
                     }

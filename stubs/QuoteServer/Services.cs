@@ -221,6 +221,16 @@ namespace WelbeVel.Stubs
                 f => f == "Nationality" ? "CN" : f == "Currency" ? "CNY" : f == "TradingStatus" ? (object)(Suspended(s) ? 2 : 1) : M.Getter(s)(f), s.Digit).ToArray();
         }
 
+        /// <summary>2681: a relabelled code gives its new code and that code's listing date (data "renamed");
+        /// a current code gives "" and its own listing date (0 if unknown).</summary>
+        public byte[] S2681(Req q)
+        {
+            string code = q.Body.Str(); var renamed = M.Data["renamed"]?[code]; var s = M.Find(code);
+            q.Note = code + (renamed != null ? " -> " + renamed[0] : s == null ? " unknown" : " current");
+            if (renamed != null) return new W().Str((string)renamed[0]).I32((int)renamed[1]).ToArray();
+            return s == null ? new byte[0] : new W().Str("").I32((int?)s.J["fin"]?["ListingDate"] ?? 0).ToArray();
+        }
+
         // ---- ticks and minute trends -----------------------------------------------------------
         public byte[] S2970(Req q)
         {

@@ -132,7 +132,7 @@ namespace WelbeVel.Stubs
                 .I32((long)(f[4] * a)).I32((long)(f[5] * a)).I32((long)(f[6] * a)).I32((long)(f[7] * a)).ToArray();
         }
 
-        /// <summary>2931: big-order ratios (x10000) and the big order at StartRow (the parser reads one record, Quantity as i16).</summary>
+        /// <summary>2931: big-order ratios (x10000) and the big order at StartRow (one record; Quantity i32 in lots).</summary>
         public byte[] S2931(Req q)
         {
             var r = q.Body; var s = Need(q, r.Str()); int start = Math.Max((short)0, r.I16()); r.I16();
@@ -144,7 +144,7 @@ namespace WelbeVel.Stubs
             foreach (var v in new[] { share, share * 0.6, share * 0.2, 0.3, share * 0.5, share * 0.4 }) w.I16((long)(v * 10000));
             w.I16(big.Count(i => d[0][i] >= d[0][i - 1])).I16(big.Count(i => d[0][i] < d[0][i - 1])).I16(1).I16(big.Count).I16(start);
             int rec = start < big.Count ? 1 : 0; w.I16(rec);
-            if (rec == 1) { int i = big[start]; w.U8(d[0][i] >= d[0][i - 1] ? 'B' : 'S').I16(Market.HHmm(i)).I16((long)Math.Min(32767, d[1][i] / 100)); }
+            if (rec == 1) { int i = big[start]; w.U8(d[0][i] >= d[0][i - 1] ? 'B' : 'S').I16(Market.HHmm(i)).I32((long)(d[1][i] / 100)); }
             q.Note += $" {big.Count} big orders";
             return w.ToArray();
         }

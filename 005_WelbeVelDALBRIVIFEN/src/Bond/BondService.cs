@@ -744,7 +744,7 @@ namespace WelbeVel.DAL.BRIVIFEN.Bond
             var tcpSocketResFieldsArr = tcpSocketResFields.ToArray();
             // The count flag here is taken from the reply's message attributes, not fixed as it is
             // in other services.
-            response.QueryBondBidTrendItems = TcpSocketHelper.BToListObject<QueryBondBidTrendItem>(tcpSocketResFieldsArr, msg.ResponseContent, ref pos, attachment.IsIntDataCount);
+            response.QueryBondBidTrendItems = WelbeVel.Base.Mapper.Map<Entity.Tcp3357ResponseItem, QueryBondBidTrendItem>(TcpSocketHelper.BToListObject<Entity.Tcp3357ResponseItem>(tcpSocketResFieldsArr, msg.ResponseContent, ref pos, attachment.IsIntDataCount));
 
             return response;
         }
@@ -811,7 +811,7 @@ namespace WelbeVel.DAL.BRIVIFEN.Bond
             var tcpSocketResFields = new List<string>() { "TrendTime", "NewPrice", "Volume" ,"AveragePrice" };
             // The optional Yield column depends on YieldMark. When it is added, it comes after the
             // four fixed columns.
-            if (response.YieldMark == '1')
+            if (response.YieldMark == 1)
             {
                 tcpSocketResFields.AddRange(new List<string>() { "Yield" });
             }

@@ -78,9 +78,9 @@ namespace WelbeVel.DAL.BRIVIFEN.Common
 
             result.RequestContent = data;
             handler = new AutoResetEvent(false);
+            result.RequestStatus = RequestStatusEnum.RequestSend;
 
             Session?.SendRequest(data, RequestMsg.ServiceId, RequestMsg.RequestId, this);
-            result.RequestStatus = RequestStatusEnum.RequestSend;
 
             // A wait time of 0 means wait with no limit, until a reply or a disconnect sets the
             // handler.
@@ -169,8 +169,8 @@ namespace WelbeVel.DAL.BRIVIFEN.Common
         {
             byte[] data = TcpSocketHelper.TcpMsgToByte(RequestMsg);
             result.RequestContent = data;
-            Session?.SendMutlPartRequest(data, RequestMsg.ServiceId, RequestMsg.RequestId, this);
             result.RequestStatus = RequestStatusEnum.RequestSend;
+            Session?.SendMutlPartRequest(data, RequestMsg.ServiceId, RequestMsg.RequestId, this);
         }
 
 

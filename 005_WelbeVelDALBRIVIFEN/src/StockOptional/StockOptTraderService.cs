@@ -1344,7 +1344,8 @@ namespace WelbeVel.DAL.BRIVIFEN.StockOptional
             // The CRC is taken over the serialized list bytes rather than the strings, so it
             // depends on both the order and the content of StockCodeLst. Writing it back into
             // request.Crc means the caller and the debug log see the value that was actually sent.
-            byte[] crcBytes = Base.Encrypt.CrcHelper.Crc32(TcpSocketHelper.ValueToBytes(request.StockCodeLst), 0, 0);
+            byte[] stockCodeLst = TcpSocketHelper.ValueToBytes(request.StockCodeLst);
+            byte[] crcBytes = Base.Encrypt.CrcHelper.Crc32(stockCodeLst, 0, stockCodeLst.Length);
             request.Crc = BitConverter.ToInt32(crcBytes, 0);
 
             bytes.AddRange(TcpSocketHelper.ValueToBytes(request.Crc));

@@ -353,10 +353,8 @@ namespace WelbeVel.DAL.BRIVIFEN.Universal
                 {
                     QueryStockBelongBlockItem item = new QueryStockBelongBlockItem();
                     item = Mapper.Map<Tcp2969BlockItem, QueryStockBelongBlockItem>(n);
-                    // RoseRateToday arrives scaled by 10000. The division is done before the cast
-                    // to decimal, so if the wire type is an integer, any fraction is lost: 12345
-                    // becomes 1, not 1.2345.
-                    item.RoseRateToday =(decimal)( n.RoseRateToday / 10000);
+                    // RoseRateToday arrives scaled by 10000, so 12345 becomes 1.2345.
+                    item.RoseRateToday =(decimal)n.RoseRateToday / 10000;
                     response.StockBelongBlocks.Add(item);
                 });
             }

@@ -234,7 +234,7 @@ namespace WelbeVel.DAL.BRIVIFEN.Universal
             {
                 response.Type = TcpSocketHelper.BToChar(msg.ResponseContent, ref readStart);
                 response.Time = TcpSocketHelper.BToShort(msg.ResponseContent, ref readStart);
-                response.Quantity = TcpSocketHelper.BToShort(msg.ResponseContent, ref readStart);
+                response.Quantity = TcpSocketHelper.BToInt(msg.ResponseContent, ref readStart);
             }
             return response;
         }

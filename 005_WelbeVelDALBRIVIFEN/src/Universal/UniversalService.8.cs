@@ -220,6 +220,8 @@ namespace WelbeVel.DAL.BRIVIFEN.Universal
 							foreach (subType106Data item in list)
 							{
 								queryStockEventReminderResponse.Datas.Add(Mapper.Map<subType106Data, WelbeVel.DAL.Entity.EventReminderData>(item));
+								queryStockEventReminderResponse.Datas.Last().StockEventType = item.Type;
+								queryStockEventReminderResponse.Datas.Last().StockEventTypeName = item.TypeName;
 							}
 						}
 					}
