@@ -15,8 +15,7 @@ namespace WelbeVel
             base.OnStartup(e);
             var bootstrapper = AppStartup.Run(AppDomain.CurrentDomain.BaseDirectory);
             var context = bootstrapper.ClientAppContext;
-            var shellViewModel = new ShellViewModel(context);
-            context.ShellViewModel = shellViewModel;
+            var shellViewModel = context.ShellViewModel;
             var shell = new ShellView { DataContext = shellViewModel };
             context.ShellV = shell;
             MainWindow = shell;

@@ -1,4 +1,6 @@
 using WelbeVel.Core;
+using WelbeVel.Core.ViewModels;
+using WelbeVel.MessageCenter.Business.Jobs;
 
 namespace WelbeVel
 {
@@ -9,7 +11,13 @@ namespace WelbeVel
     {
         public static Bootstrapper Run(string baseDirectory, string configDirectory = null, string userDataDirectory = null)
         {
-            return Bootstrapper.Start(baseDirectory, configDirectory, userDataDirectory);
+            var bootstrapper = Bootstrapper.Start(baseDirectory, configDirectory, userDataDirectory);
+            var context = bootstrapper.ClientAppContext;
+            context.ShellViewModel = new ShellViewModel(context);
+            context.InitMessageCenter();
+            context.MessageCenterService?.InitMessageTimedTask();
+            new MessageCenterBackendJob().InitJob(context);
+            return bootstrapper;
         }
     }
 }

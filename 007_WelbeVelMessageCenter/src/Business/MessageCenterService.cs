@@ -10,7 +10,6 @@ using System.Windows.Controls;
 using WelbeVel.Base;
 using WelbeVel.Base.Helpers;
 using WelbeVel.Base.Log;
-using WelbeVel.Base.Net;
 using WelbeVel.Base.Utils;
 using WelbeVel.Common;
 using WelbeVel.Core.Business;
@@ -19,7 +18,7 @@ using WelbeVel.Core.ViewModels;
 using WelbeVel.DALMessageCenter;
 using WelbeVel.DALMessageCenter.Entity;
 using WelbeVel.Model;
-using WelbeVel.MessageCenter.Controls.NotifierProPlus;
+using WelbeVel.MessageCenter.ViewModels;
 using WelbeVel.ViewModels;
 
 namespace WelbeVel.MessageCenter.Business

@@ -1,6 +1,5 @@
 using Caliburn.Micro;
 using WelbeVel.Base;
-using WelbeVel.Core.Handler;
 using WelbeVel.Core.Interface;
 using WelbeVel.Core.ViewModels;
 using WelbeVel.DALMessageCenter.Entity;

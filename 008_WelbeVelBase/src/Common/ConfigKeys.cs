@@ -37,5 +37,10 @@ namespace WelbeVel.Common
         /// 检查新公告的间隔（秒）。
         /// </summary>
         public const string JOB_CHECK_NOTICE_INTERVAL = "JOB_CHECK_NOTICE_INTERVAL";
+
+        /// <summary>
+        /// 消息中心的服务方式（MessageCenterServiceModeEnum的名称）。
+        /// </summary>
+        public const string MESSAGE_CENTER_SERVICE_MODE = "MESSAGE_CENTER_SERVICE_MODE";
     }
 }
