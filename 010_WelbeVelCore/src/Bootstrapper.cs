@@ -189,7 +189,7 @@ namespace WelbeVel.Core
                 {
                     try
                     {
-                        if (new TypeCatalog(type).Parts.Any())
+                        if (new TypeCatalog(type).Parts.Any(part => part.ExportDefinitions.Any()))
                             types.Add(type);
                     }
                     catch (Exception ex) when (ex is FileNotFoundException || ex is TypeLoadException)

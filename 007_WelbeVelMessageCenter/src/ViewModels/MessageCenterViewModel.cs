@@ -202,6 +202,7 @@ namespace WelbeVel.MessageCenter.ViewModels
             // The payload must be a boxed MessageSourceTypeEnum; any other type throws on this
             // cast.
             MessageSourceTypeEnum msgType = (MessageSourceTypeEnum)obj;
+            if (msgType == MessageSourceTypeEnum.Notice) msgType = MessageSourceTypeEnum.SYSTEM; // 公告列在系统消息下
             // Only a notice of the type on show triggers a reload; notices of other types are not
             // loaded until that type is selected.
             if (msgType == SelectedMsgType.MessageSourceType)

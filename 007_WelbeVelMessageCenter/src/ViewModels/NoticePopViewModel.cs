@@ -273,11 +273,11 @@ namespace WelbeVel.MessageCenter.ViewModels
                     await Task.Run(() =>
                     {
                         NoticeInfo noticeinfo = null;
-                        // url is still empty here, so in Json mode the notice is built from the
-                        // list item itself.
+                        // In Json mode the detail is fetched by the notice's url; a notice without
+                        // one is shown from the list item itself.
                         if (clientAppContext.MessageCenterServiceMode == MessageCenterServiceModeEnum.Json)
                         {
-                            if (!string.IsNullOrEmpty(url))
+                            if (!string.IsNullOrEmpty(SelectedNotice.Url))
                             {
                                 noticeinfo = clientAppContext.MessageCenterService?.GetNoticeDetail(new GetNoticeDetailRequest { url = SelectedNotice.Url });
                             }
