@@ -5,14 +5,14 @@ using System.Runtime.CompilerServices;
 namespace WelbeVel.Frameworks
 {
     /// <summary>
-    /// 属性变化通知的基类。
+    /// 属性变更通知基类。
     /// </summary>
-    public class NotifyPropertyChanged : INotifyPropertyChanged
+    public abstract class NotifyPropertyChanged : INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
-        /// 值有变化时赋值并通知，返回是否有变化。
+        /// 值有变化时写入并通知，返回是否有变化。
         /// </summary>
         protected bool Set<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
         {
