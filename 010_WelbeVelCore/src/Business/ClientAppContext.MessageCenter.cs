@@ -34,11 +34,6 @@ namespace WelbeVel.Core.Business
         public MainFrameService MainFrameService { get; private set; }
 
         /// <summary>
-        /// 交易是否嵌在主窗口中（由交易服务设置）。
-        /// </summary>
-        public bool IsEmbedTradeMode { get; set; }
-
-        /// <summary>
         /// 按配置建立消息中心的数据访问与服务方式，读入当前用户的数据，取得消息中心服务。
         /// </summary>
         public void InitMessageCenter()
