@@ -1,12 +1,12 @@
 using System;
+using System.Threading.Tasks;
 using System.Windows;
-using WelbeVel.Core.ViewModels;
 using WelbeVel.Views;
 
 namespace WelbeVel
 {
     /// <summary>
-    /// WPF程序：启动后打开主窗口。
+    /// WPF程序：启动后打开主窗口，再显示首页公告。
     /// </summary>
     public partial class App : Application
     {
@@ -20,6 +20,11 @@ namespace WelbeVel
             context.ShellV = shell;
             MainWindow = shell;
             shell.Show();
+            Task.Run(() => shellViewModel.GetHomePageNotices()).ContinueWith(task =>
+            {
+                if (task.Result != null && task.Result.Count > 0)
+                    context.MessageCenterService.ShowNoticeWindow(task.Result);
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
     }
 }

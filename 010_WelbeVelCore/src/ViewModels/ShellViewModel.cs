@@ -123,6 +123,17 @@ namespace WelbeVel.Core.ViewModels
             screen.ViewStatusChanged(ViewStatusEnum.初始);
         }
 
+        /// <summary>
+        /// 首页公告：当日选择了不再提醒的除外（不在当日保存的记录先清掉）。
+        /// </summary>
+        public List<NoticeInfo> GetHomePageNotices()
+        {
+            var remindConfig = clientAppContext.UserAppData?.NoticeRemindConfig;
+            if (remindConfig != null && remindConfig.OptDate.Date != clientAppContext.BusinessTime.Date)
+                remindConfig.NoticeID.Clear();
+            return clientAppContext.MessageCenterService?.GetHomePageNoticeList(remindConfig?.NoticeID);
+        }
+
         private void OnSetMenuPage(object param)
         {
             var parameters = param as IDictionary<string, object>;

@@ -13,6 +13,12 @@ namespace WelbeVel.Core.ViewModels
     {
         private static void AttachView(IPluginViewModel viewModel, IPluginFlowFactory factory, string viewModelName)
         {
+            var application = Application.Current;
+            if (application != null && !application.Dispatcher.CheckAccess())
+            {
+                application.Dispatcher.Invoke(() => AttachView(viewModel, factory, viewModelName));
+                return;
+            }
             string viewName = viewModelName.EndsWith("Model") ? viewModelName.Substring(0, viewModelName.Length - "Model".Length) : viewModelName;
             Type viewModelType = viewModel.GetType();
             Type viewType = viewModelType.Assembly.GetType(viewModelType.Namespace.Replace(".ViewModels", ".Views") + "." + viewName);

@@ -70,7 +70,7 @@ namespace WelbeVel.Core.ViewModels
 
         public static void ShowWithOwnerSizeTheme(string viewModelName, object owner, string theme, int width, int height, object[] args = null, string id = null)
         {
-            var viewModel = CreateViewModelInstance("MainFrame", viewModelName, null, args);
+            var viewModel = CreateViewModelInstance("MainFrame", viewModelName, id, args);
             Open(viewModel, IdOf(viewModelName, id), owner, theme, width, height, WindowKind.Window);
         }
 

@@ -7,9 +7,11 @@ using WelbeVel.Core.ViewModels;
 namespace WelbeVel.ViewModels
 {
     /// <summary>
-    /// 内嵌浏览器：显示SetParam给出的网址。
+    /// 内嵌浏览器：显示SetParam给出的网址。也作弹出浏览窗口（"ChromePopupViewModel"），此时参数在打开时给出，
+    /// 之后发往本分组的"ChromeView_UrlChanged"信号换网址。
     /// </summary>
     [Export("ChromeViewModel", typeof(IPluginViewModel))]
+    [Export("ChromePopupViewModel", typeof(IPluginViewModel))]
     [PartCreationPolicy(CreationPolicy.NonShared)]
     public class ChromeViewModel : ScreenModelBase
     {
@@ -29,6 +31,19 @@ namespace WelbeVel.ViewModels
         {
             get => backgroundColor;
             set => Set(ref backgroundColor, value);
+        }
+
+        public override void Init(object param = null)
+        {
+            base.Init(param);
+            SetParam(args);
+            clientAppContext.SignalTools.Subscribe("ChromeView_UrlChanged", data => SetParam(data as object[]), VMGroup, VMGuid);
+        }
+
+        public override void ViewClose(object obj)
+        {
+            clientAppContext.SignalTools.UnSubscribe("ChromeView_UrlChanged", VMGroup, VMGuid);
+            base.ViewClose(obj);
         }
 
         /// <summary>
