@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Caliburn.Micro;
 using WelbeVel.Core;
 using WelbeVel.Core.Business;
@@ -66,6 +68,51 @@ namespace WelbeVel.Tests
                 Assert.Equal(name, dialog.GetType().Name);
                 Assert.Equal("SH019547", dialog.args[0]);
             }
+        }
+
+        [Fact]
+        public void BondServiceAnswersTheListsAndPanelsFromTheServer()
+        {
+            var service = IoC.Get<IBondService>("BondService");
+            short convTotal = 0;
+            var convertibles = service.QueryConvBondList(0, 20, service.GetConvBondSortFieldId("PremiumRate"), SortTypeEnum.Descending, -1, ref convTotal);
+            Assert.Equal(2, convTotal);
+            Assert.True(convertibles[0].PremiumRate >= convertibles[1].PremiumRate);
+            Assert.All(convertibles, c => Assert.False(string.IsNullOrEmpty(c.ZGStockLabel)));
+
+            int total = 0;
+            var shanghai = service.QueryBondList(BondMarketScopeEnum.上海现券买卖, 0, 20, BondListTypeEnum.现券买卖合集, 0, ListSortDirection.Ascending, -1, ref total);
+            Assert.Equal(new[] { "SH019742", "SH163001" }, shanghai.Select(b => b.StockLabel).OrderBy(l => l));
+            Assert.All(shanghai, b => Assert.True(b.Yield > 0 && b.NewPrice > 90));
+
+            var trades = service.QueryHistoryBondVolume(0, 7, -1, -10, "SZ149567").QueryHistoryBondVolumeItems;
+            Assert.NotEmpty(trades);
+            Assert.All(trades, t => Assert.InRange(t.SoldPrice, 90m, 110m));
+            Assert.NotEmpty(service.QueryBondLatestDeclaration(0, 7, "SH019742").BondLatestDeclarationiItems);
+            Assert.NotEmpty(service.QueryBondDeclarationForms(0, 7, -1, -10, "SH019742").BondLatestDeclarationiItems);
+            Assert.Empty(service.QueryHistoryBondVolume(0, 7, -1, -10, "SH999999").QueryHistoryBondVolumeItems);
+            Assert.Empty(service.QueryBondLatestDeclaration(0, 7, "SH999999").BondLatestDeclarationiItems);
+        }
+
+        [Fact]
+        public void CoreQuoteSubscriptionFillsTheListByKindAndStopsPushingOnCancel()
+        {
+            var convertibles = new List<ConvBondStockPrice>();
+            Assert.Equal(2, Context.UniversalService.SubscribeBondStockViewList(10, 0, new StockViewListCriteria { StockType = StockTypeEnum.Cb }, "BondTestCb", () => { }, ref convertibles));
+            Assert.Equal(new[] { "SH110059", "SZ127010" }, convertibles.Select(p => p.StockLabel).OrderBy(l => l));
+            Context.UniversalService.UnSubscribe5978("BondTestCb");
+
+            var bonds = new List<BondStockPrice>();
+            var pushed = new ManualResetEventSlim();
+            int total = Context.UniversalService.SubscribeBondStockViewList(10, 0, new StockViewListCriteria { StockType = StockTypeEnum.Bond }, "BondTest", () => pushed.Set(), ref bonds);
+            Assert.Equal(3, total);
+            Assert.All(bonds, p => Assert.True(p.NewPrice > 90 && p.NewPrice < 110, p.StockLabel + " " + p.NewPrice));
+            Assert.True(pushed.Wait(8000));
+
+            Context.UniversalService.UnSubscribe5978("BondTest");
+            Thread.Sleep(500);
+            pushed.Reset();
+            Assert.False(pushed.Wait(4000));
         }
 
         [Fact]

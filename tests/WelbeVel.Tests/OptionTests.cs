@@ -108,8 +108,7 @@ namespace WelbeVel.Tests
             Assert.Equal((16, 16), (screen.ItemsCount, screen.Items.Count));
             Assert.Equal(Enumerable.Range(1, 16), screen.Items.Select(r => r.Row));
             screen.ContractType = 2;
-            Assert.True(SpinWait.SpinUntil(() => screen.Items.Count == 8, 5000));
-            Assert.All(screen.Items, r => Assert.Contains("沽", r.StockName));
+            Assert.True(SpinWait.SpinUntil(() => screen.Items.Count == 8 && screen.Items.ToList().All(r => r.StockName.Contains("沽")), 5000));
             Assert.Equal(4, screen.Items[0].BuyPrice.Text.Split('.')[1].Length);
             screen.ViewClose(null);
         }

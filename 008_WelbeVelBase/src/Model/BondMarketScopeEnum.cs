@@ -5,14 +5,14 @@ namespace WelbeVel.Model
     /// </summary>
     public enum BondMarketScopeEnum
     {
-        RMB = 1,
-        ForCurrency = 2,
+        RMB = 0,
+        ForCurrency = 1,
         /// <summary>
         /// 按列表类型（我的债券、各托管机构）取的列表。
         /// </summary>
-        Self = 3,
-        Mycooperateconvertible = 4,
-        上海现券买卖 = 5,
-        深圳现券买卖 = 6
+        Self = 2,
+        Mycooperateconvertible = 3,
+        上海现券买卖 = 4,
+        深圳现券买卖 = 5
     }
 }

@@ -11,6 +11,11 @@ namespace WelbeVel.Core.Business
         public MarketScopeEnum MarketScope { get; set; }
 
         /// <summary>
+        /// 列表的证券类型，如债券、可转债。
+        /// </summary>
+        public StockTypeEnum StockType { get; set; }
+
+        /// <summary>
         /// 排序字段码，0为默认顺序。
         /// </summary>
         public byte SortFieldId { get; set; }

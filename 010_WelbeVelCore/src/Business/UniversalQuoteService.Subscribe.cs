@@ -82,7 +82,7 @@ namespace WelbeVel.Core.Business
             var request = new QueryStockSHSZLstRequest
             {
                 RequestType = 0,
-                MarketScope = (ushort)criteria.MarketScope,
+                MarketScope = ListMarketScope(criteria),
                 FieldAttn = ListFieldAttn,
                 SortFieldId = criteria.SortFieldId,
                 SortType = (byte)(criteria.SortFieldId == 0 ? 0 : criteria.SortType == ListSortDirection.Ascending ? 1 : 2),
@@ -96,6 +96,16 @@ namespace WelbeVel.Core.Business
             stockPrices = response.StockSHSZLst.Where(item => !string.IsNullOrEmpty(item.StockLabel)).Select(item => ToStockPrice<T>(item, fieldAttn)).ToList();
             Subscribe(vmGuid, subscription, stockPrices.Select(p => p.StockLabel).ToList(), null);
             return response.TotalRowCount;
+        }
+
+        /// <summary>
+        /// 5990的市场范围：可转债列表为8192，债券列表（或选了债券市场）为4096，其余为全部A股0。
+        /// </summary>
+        private static ushort ListMarketScope(StockViewListCriteria criteria)
+        {
+            if (criteria.StockType == StockTypeEnum.Cb)
+                return 8192;
+            return (ushort)(criteria.StockType == StockTypeEnum.Bond || criteria.MarketScope != MarketScopeEnum.All ? 4096 : 0);
         }
 
         private void Subscribe(string vmGuid, Subscription subscription, List<string> stockLabels, List<string> fields)

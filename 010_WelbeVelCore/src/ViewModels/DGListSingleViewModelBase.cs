@@ -192,7 +192,7 @@ namespace WelbeVel.Core.ViewModels
         {
             sortId = _sortingProperty != null && ListSortFieldIds.TryGetValue(_sortingProperty, out byte id) ? id : (byte)0;
             sorttype = _sortingDirection ?? ListSortDirection.Ascending;
-            return new StockViewListCriteria { MarketScope = _marketScope, SortFieldId = sortId, SortType = sorttype };
+            return new StockViewListCriteria { MarketScope = _marketScope, StockType = GetStockInfo()?.StockType ?? StockTypeEnum.All, SortFieldId = sortId, SortType = sorttype };
         }
 
         /// <summary>
