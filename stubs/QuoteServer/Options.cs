@@ -91,8 +91,8 @@ namespace WelbeVel.Stubs
                 case "ExerciseDate": return (int)s.N("exp");
                 case "RightType": return call ? 1 : 2;
                 case "USAPrice": return g[0];
-                case "Volatility": return s.N("iv");
-                case "HistoricalVolatility": return s.N("iv") * 0.9;
+                case "Volatility": return s.N("iv") * 100;                 // percent, as the client shows it
+                case "HistoricalVolatility": return s.N("iv") * 90;
                 case "SensibilityPrice": return g[1];
                 case "TwiceSensibilityPrice": return g[2];
                 case "TimeSensibility": case "TimeLoss": return g[3];
@@ -100,7 +100,7 @@ namespace WelbeVel.Stubs
                 case "FreeSensibilityPrice": case "RateRisked": return g[5];
                 case "Lever": return S / P;
                 case "ValidLever": return Math.Abs(g[1]) * S / P;
-                case "PremiumRate": return call ? (K + P) / S - 1 : 1 - (K - P) / S;
+                case "PremiumRate": return 100 * (call ? (K + P) / S - 1 : 1 - (K - P) / S);
                 case "TimeValue": return P - intrinsic;
                 case "IntrinsicValue": return intrinsic;
                 case "ValueType": return intrinsic > 0 ? 1 : Math.Abs(S - K) < K * 0.01 ? 2 : 3;

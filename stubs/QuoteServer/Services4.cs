@@ -113,7 +113,7 @@ namespace WelbeVel.Stubs
             SortIds.TryGetValue(sortId, out var field);
             if (field != null)
             {
-                var order = Sort(pairs.Select(p => p[side == 2 ? 1 : 0]), field, sort == 0 ? -1 : 1);
+                var order = Sort(pairs.Select(p => p[side == 1 ? 1 : 0]), field, sort == 0 ? -1 : 1);   // side 0 calls, 1 puts
                 pairs = order.Select(o => pairs.First(p => p.Contains(o))).ToList();
             }
             else pairs = pairs.OrderBy(p => p[0].N("strike") * (sort == 0 ? -1 : 1)).ToList();
