@@ -52,15 +52,15 @@ namespace WelbeVel.Tests
         }
 
         [Fact]
-        public void FramesSplitAcrossReadsAndSharingOneReadReachTheirRequesters()
+        public async Task FramesSplitAcrossReadsAndSharingOneReadReachTheirRequesters()
         {
             using (var server = new RawServer(frames => frames.Count < 2 ? new List<byte[]>() : frames, splitReplies: true))
             {
                 Connect(server, ServiceTypeEnum.STKey);
                 var first = Task.Run(() => Request(ServiceTypeEnum.STKey, Encoding.ASCII.GetBytes("first body")));
                 var second = Task.Run(() => Request(ServiceTypeEnum.STKey, Encoding.ASCII.GetBytes("second, longer body")));
-                Assert.Equal("first body", Encoding.ASCII.GetString(first.Result.ResponseContent));
-                Assert.Equal("second, longer body", Encoding.ASCII.GetString(second.Result.ResponseContent));
+                Assert.Equal("first body", Encoding.ASCII.GetString((await first).ResponseContent));
+                Assert.Equal("second, longer body", Encoding.ASCII.GetString((await second).ResponseContent));
             }
         }
 
