@@ -87,16 +87,16 @@ namespace WelbeVel.Tests
             public RawServer(Func<List<byte[]>, List<byte[]>> reply, bool splitReplies = false)
             {
                 listener.Start();
-                Task.Run(() =>
+                Task.Factory.StartNew(() =>
                 {
                     while (true)
                     {
                         TcpClient client;
                         try { client = listener.AcceptTcpClient(); } catch (Exception) { return; }
                         lock (clients) clients.Add(client);
-                        Task.Run(() => Serve(client.GetStream(), reply, splitReplies));
+                        Task.Factory.StartNew(() => Serve(client.GetStream(), reply, splitReplies), TaskCreationOptions.LongRunning);
                     }
-                });
+                }, TaskCreationOptions.LongRunning);
             }
 
             public int Port => ((IPEndPoint)listener.LocalEndpoint).Port;
