@@ -1,13 +1,7 @@
-using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
-using System.Threading.Tasks;
-using WelbeVel.Base.Log;
-using WelbeVel.Core.Business.Common;
-using WelbeVel.Core.Utils;
-using WelbeVel.Core.ViewModels;
 using WelbeVel.Model;
 using WelbeVel.Plugin.Option.Helper;
 
@@ -17,12 +11,11 @@ namespace WelbeVel.Plugin.Option.ViewModels
     /// 期权列表：一个标的（参数为标的代码）的期权合约一页，取自3334（按标的查询）。打开或重新显示时查询，
     /// 交易时段内定时重查，按列排序或在右键菜单（GrpMenuStock）中改合约类型时重查；页内合约订阅推送。
     /// </summary>
-    public class OptionListViewModel : DGListSingleViewModelBase
+    public class OptionListViewModel : OptionScreenViewModelBase
     {
         private readonly string stockLabel;
         private byte contractType;
         private List<OptionStockPrice> optionPrices;
-        private bool querying;
 
         public OptionListViewModel(object param) : base(param)
         {
@@ -47,55 +40,9 @@ namespace WelbeVel.Plugin.Option.ViewModels
             }
         }
 
-        /// <summary>
-        /// 打开、重新显示时查询（基类）并在交易时段内启动定时器；隐藏、停用时停定时器并取消推送。
-        /// </summary>
-        public override void ViewStatusChanged(ViewStatusEnum viewStatus)
-        {
-            base.ViewStatusChanged(viewStatus);
-            if ((viewStatus == ViewStatusEnum.初始 || viewStatus == ViewStatusEnum.显示) && StockConvertService.NeedStartTimer(marketCode))
-            {
-                _secondtimer.Start();
-            }
-            else if (viewStatus == ViewStatusEnum.Hide || viewStatus == ViewStatusEnum.DeActive)
-            {
-                _secondtimer.Stop();
-                _preSubscribeStockList.Clear();
-                clientAppContext.UniversalService.UnSubscribe5978(VMGuid);
-            }
-        }
+        protected override string FirstStockLabel => optionPrices?.FirstOrDefault()?.StockLabel;
 
-        public override void ShowMultiStockChart()
-        {
-            clientAppContext.SignalTools.PushMsg("SetMenuPage", new Dictionary<string, object>
-            {
-                { "MenuCode", "MULTISTOCKCHART" }, { "MarketScope", _marketScope }, { "SourceMenuCode", VMGroup },
-                { "sortId", sortId }, { "sorttype", sorttype }, { "StartStockLabel", optionPrices?.FirstOrDefault()?.StockLabel ?? "" }
-            });
-        }
-
-        /// <summary>
-        /// 同时只有一个查询任务；任务进行中又有新条件时，由它再查一次。
-        /// </summary>
-        protected override void UpdateSubscription()
-        {
-            lock (_updateLock)
-            {
-                isHaveNewParam = true;
-                if (querying)
-                    return;
-                querying = true;
-            }
-            TaskUpdateSubscription = Task.Run(OnTaskUpdateSubscription);
-        }
-
-        protected override void OnMsg(object obj)
-        {
-            lock (_updateLock)
-            {
-                UpdateItemValues();
-            }
-        }
+        protected override string QueryErrorText => "期权列表查询异常";
 
         /// <summary>
         /// 行数与查得的合约数一致；未成交（现价为0）的合约不显示现价、最高、最低与涨跌。
@@ -104,10 +51,7 @@ namespace WelbeVel.Plugin.Option.ViewModels
         {
             if (optionPrices == null)
                 return;
-            while (Items.Count > optionPrices.Count)
-                Items.RemoveAt(Items.Count - 1);
-            while (Items.Count < optionPrices.Count)
-                Items.Add(new OptionListItemViewModel());
+            Resize(Items, optionPrices.Count, () => new OptionListItemViewModel());
             for (int i = 0; i < Items.Count; i++)
             {
                 OptionListItemViewModel row = Items[i];
@@ -157,45 +101,23 @@ namespace WelbeVel.Plugin.Option.ViewModels
             }
         }
 
-        private void OnTaskUpdateSubscription()
+        protected override List<string> Query()
         {
-            while (true)
+            int total = 0;
+            sortId = OptionHelper.GetSortFieldId(_sortingProperty);
+            sorttype = _sortingDirection ?? ListSortDirection.Ascending;
+            List<OptionStockPrice> prices = clientAppContext.OptionService.QueryOptionList(1, OptionHelper.AllFields, null, stockLabel, 0, 0, sortId, sorttype, 0, contractType,
+                (short)_startIndex, (short)_pageSize, ref total);
+            lock (_updateLock)
             {
-                lock (_updateLock)
-                {
-                    querying = isHaveNewParam;
-                    if (!querying)
-                        return;
-                    isHaveNewParam = false;
-                }
-                try
-                {
-                    int total = 0;
-                    sortId = OptionHelper.GetSortFieldId(_sortingProperty);
-                    sorttype = _sortingDirection ?? ListSortDirection.Ascending;
-                    List<OptionStockPrice> prices = clientAppContext.OptionService.QueryOptionList(1, OptionHelper.AllFields, null, stockLabel, 0, 0, sortId, sorttype, 0, contractType,
-                        (short)_startIndex, (short)_pageSize, ref total);
-                    lock (_updateLock)
-                    {
-                        optionPrices = prices ?? new List<OptionStockPrice>();
-                        UpdateItemValues();
-                        ItemsCount = prices == null ? 0 : total;
-                        if (_dataGrid != null)
-                            _dataGrid.ItemCount = ItemsCount;
-                        IsShowNoData = Items.Count == 0;
-                    }
-                    List<string> labels = optionPrices.Select(p => p.StockLabel).ToList();
-                    if (!labels.ScrambledEquals(_preSubscribeStockList))
-                    {
-                        _preSubscribeStockList = labels;
-                        clientAppContext.UniversalService.SubscribeStockList(labels, VMGuid, OnMsg);
-                    }
-                }
-                catch (Exception ex)
-                {
-                    Logger.Error("期权列表查询异常", ex);
-                }
+                optionPrices = prices ?? new List<OptionStockPrice>();
+                UpdateItemValues();
+                ItemsCount = prices == null ? 0 : total;
+                if (_dataGrid != null)
+                    _dataGrid.ItemCount = ItemsCount;
+                IsShowNoData = Items.Count == 0;
             }
+            return optionPrices.Select(p => p.StockLabel).ToList();
         }
     }
 }

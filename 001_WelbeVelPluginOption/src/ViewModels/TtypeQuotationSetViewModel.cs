@@ -1,13 +1,7 @@
-using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
-using System.Threading.Tasks;
-using WelbeVel.Base.Log;
-using WelbeVel.Core.Business.Common;
-using WelbeVel.Core.Utils;
-using WelbeVel.Core.ViewModels;
 using WelbeVel.Model;
 using WelbeVel.Plugin.Option.Helper;
 
@@ -18,7 +12,7 @@ namespace WelbeVel.Plugin.Option.ViewModels
     /// 三列按下标对齐，取自3335。到期日取自3203（菜单StockOptionMenuGrp，默认最近的一个），合约类型在菜单
     /// BuyStockOptionMenuGrp中选；标题（txt）为标的行情（3336）。刷新、排序、推送同期权列表。
     /// </summary>
-    public class TtypeQuotationSetViewModel : DGListSingleViewModelBase
+    public class TtypeQuotationSetViewModel : OptionScreenViewModelBase
     {
         private readonly string stockLabel;
         private int date;
@@ -27,7 +21,6 @@ namespace WelbeVel.Plugin.Option.ViewModels
         private List<int> expirationDates = new List<int>();
         private string heading;
         private TTypeOptionStockPrices board;
-        private bool querying;
 
         public TtypeQuotationSetViewModel(object param) : base(param)
         {
@@ -105,52 +98,9 @@ namespace WelbeVel.Plugin.Option.ViewModels
             Sort(sortingProperty, direction);
         }
 
-        public override void ViewStatusChanged(ViewStatusEnum viewStatus)
-        {
-            base.ViewStatusChanged(viewStatus);
-            if ((viewStatus == ViewStatusEnum.初始 || viewStatus == ViewStatusEnum.显示) && StockConvertService.NeedStartTimer(marketCode))
-            {
-                _secondtimer.Start();
-            }
-            else if (viewStatus == ViewStatusEnum.Hide || viewStatus == ViewStatusEnum.DeActive)
-            {
-                _secondtimer.Stop();
-                _preSubscribeStockList.Clear();
-                clientAppContext.UniversalService.UnSubscribe5978(VMGuid);
-            }
-        }
+        protected override string FirstStockLabel => board?.BuyOptionStockPrices.FirstOrDefault()?.StockLabel;
 
-        public override void ShowMultiStockChart()
-        {
-            clientAppContext.SignalTools.PushMsg("SetMenuPage", new Dictionary<string, object>
-            {
-                { "MenuCode", "MULTISTOCKCHART" }, { "MarketScope", _marketScope }, { "SourceMenuCode", VMGroup },
-                { "sortId", sortId }, { "sorttype", sorttype }, { "StartStockLabel", board?.BuyOptionStockPrices.FirstOrDefault()?.StockLabel ?? "" }
-            });
-        }
-
-        /// <summary>
-        /// 同时只有一个查询任务；任务进行中又有新条件时，由它再查一次。
-        /// </summary>
-        protected override void UpdateSubscription()
-        {
-            lock (_updateLock)
-            {
-                isHaveNewParam = true;
-                if (querying)
-                    return;
-                querying = true;
-            }
-            TaskUpdateSubscription = Task.Run(OnTaskUpdateSubscription);
-        }
-
-        protected override void OnMsg(object obj)
-        {
-            lock (_updateLock)
-            {
-                UpdateItemValues();
-            }
-        }
+        protected override string QueryErrorText => "期权T型报价查询异常";
 
         /// <summary>
         /// 三列行数相同：认购、认沽各一行，行权价缺少时该行留空。
@@ -204,61 +154,31 @@ namespace WelbeVel.Plugin.Option.ViewModels
             }
         }
 
-        private static void Resize<T>(ObservableCollection<T> items, int count, Func<T> create)
+        protected override List<string> Query()
         {
-            while (items.Count > count)
-                items.RemoveAt(items.Count - 1);
-            while (items.Count < count)
-                items.Add(create());
-        }
-
-        private void OnTaskUpdateSubscription()
-        {
-            while (true)
+            if (ExpirationDates.Count == 0)
             {
-                lock (_updateLock)
-                {
-                    querying = isHaveNewParam;
-                    if (!querying)
-                        return;
-                    isHaveNewParam = false;
-                }
-                try
-                {
-                    if (ExpirationDates.Count == 0)
-                    {
-                        ExpirationDates = clientAppContext.OptionService.OptionExpirationDate(stockLabel)?.Select(d => d.ExerciseDate).ToList() ?? new List<int>();
-                        if (date == 0)
-                            date = ExpirationDates.FirstOrDefault();
-                        NotifyOfPropertyChange(nameof(Date));
-                    }
-                    int total = 0;
-                    sortId = OptionHelper.GetSortFieldId(_sortingProperty);
-                    sorttype = _sortingDirection ?? ListSortDirection.Ascending;
-                    TTypeOptionStockPrices prices = clientAppContext.OptionService.QuertOptionMergeList(stockLabel, date, OptionHelper.AllFields, contractType, sortId, sorttype, sortOptionType,
-                        (short)_startIndex, (short)_pageSize, ref total);
-                    OptionInformation underlying = clientAppContext.OptionService.QuertOptionMergeInformation(stockLabel, date);
-                    Heading = underlying == null ? stockLabel : string.Format("{0}（{1}）  最新 {2}  涨幅 {3:+0.00;-0.00;0.00}%", underlying.StockName, underlying.StockLabel,
-                        underlying.NewPrice.ToString("F" + underlying.PriceDigit), underlying.LastClosePrice == 0 ? 0 : (underlying.NewPrice - underlying.LastClosePrice) / underlying.LastClosePrice * 100);
-                    lock (_updateLock)
-                    {
-                        board = prices ?? new TTypeOptionStockPrices { BuyOptionStockPrices = new List<OptionStockPrice>(), SellOptionStockPrices = new List<OptionStockPrice>(), OptionExercises = new List<OptionExercise>() };
-                        UpdateItemValues();
-                        ItemsCount = prices == null ? 0 : total;
-                        IsShowNoData = BuyItems.Count == 0;
-                    }
-                    List<string> labels = board.BuyOptionStockPrices.Concat(board.SellOptionStockPrices).Select(p => p.StockLabel).ToList();
-                    if (!labels.ScrambledEquals(_preSubscribeStockList))
-                    {
-                        _preSubscribeStockList = labels;
-                        clientAppContext.UniversalService.SubscribeStockList(labels, VMGuid, OnMsg);
-                    }
-                }
-                catch (Exception ex)
-                {
-                    Logger.Error("期权T型报价查询异常", ex);
-                }
+                ExpirationDates = clientAppContext.OptionService.OptionExpirationDate(stockLabel)?.Select(d => d.ExerciseDate).ToList() ?? new List<int>();
+                if (date == 0)
+                    date = ExpirationDates.FirstOrDefault();
+                NotifyOfPropertyChange(nameof(Date));
             }
+            int total = 0;
+            sortId = OptionHelper.GetSortFieldId(_sortingProperty);
+            sorttype = _sortingDirection ?? ListSortDirection.Ascending;
+            TTypeOptionStockPrices prices = clientAppContext.OptionService.QuertOptionMergeList(stockLabel, date, OptionHelper.AllFields, contractType, sortId, sorttype, sortOptionType,
+                (short)_startIndex, (short)_pageSize, ref total);
+            OptionInformation underlying = clientAppContext.OptionService.QuertOptionMergeInformation(stockLabel, date);
+            Heading = underlying == null ? stockLabel : string.Format("{0}（{1}）  最新 {2}  涨幅 {3:+0.00;-0.00;0.00}%", underlying.StockName, underlying.StockLabel,
+                underlying.NewPrice.ToString("F" + underlying.PriceDigit), underlying.LastClosePrice == 0 ? 0 : (underlying.NewPrice - underlying.LastClosePrice) / underlying.LastClosePrice * 100);
+            lock (_updateLock)
+            {
+                board = prices ?? new TTypeOptionStockPrices { BuyOptionStockPrices = new List<OptionStockPrice>(), SellOptionStockPrices = new List<OptionStockPrice>(), OptionExercises = new List<OptionExercise>() };
+                UpdateItemValues();
+                ItemsCount = prices == null ? 0 : total;
+                IsShowNoData = BuyItems.Count == 0;
+            }
+            return board.BuyOptionStockPrices.Concat(board.SellOptionStockPrices).Select(p => p.StockLabel).ToList();
         }
     }
 }
