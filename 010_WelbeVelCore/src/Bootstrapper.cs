@@ -177,7 +177,7 @@ namespace WelbeVel.Core
         /// </summary>
         private static ComposablePartCatalog CreateCatalog(string baseDirectory)
         {
-            var types = new List<Type>();
+            var catalog = new AggregateCatalog();
             foreach (string file in Directory.GetFiles(baseDirectory, "WelbeVel*.dll"))
             {
                 Type[] assemblyTypes;
@@ -193,8 +193,9 @@ namespace WelbeVel.Core
                 {
                     try
                     {
-                        if (new TypeCatalog(type).Parts.Any(part => part.ExportDefinitions.Any()))
-                            types.Add(type);
+                        var typeCatalog = new TypeCatalog(type);
+                        if (typeCatalog.Parts.Any(part => part.ExportDefinitions.Any()))
+                            catalog.Catalogs.Add(typeCatalog);
                     }
                     catch (Exception ex) when (ex is FileNotFoundException || ex is TypeLoadException)
                     {
@@ -202,7 +203,7 @@ namespace WelbeVel.Core
                     }
                 }
             }
-            return new TypeCatalog(types);
+            return catalog;
         }
 
         private object GetInstance(Type serviceType, string key)
