@@ -10,8 +10,6 @@ using WelbeVel.Core.Business;
 using WelbeVel.Core.Business.Common;
 using WelbeVel.Core.Interface;
 using WelbeVel.Core.ViewModels;
-using WelbeVel.DAL;
-using WelbeVel.DAL.Base;
 using WelbeVel.DAL.Bond;
 using WelbeVel.DAL.Entity;
 using WelbeVel.Model;
@@ -226,45 +224,7 @@ namespace WelbeVel.Tests
             Assert.Equal("1.23亿", row.Amount.Text);
         }
 
-        private T WithBond<T>(IBond bond, Func<T> call)
-        {
-            var real = Context.DALServiceContext;
-            Context.DALServiceContext = new BondOnlyContext(real, bond);
-            try
-            {
-                return call();
-            }
-            finally
-            {
-                Context.DALServiceContext = real;
-            }
-        }
-
-        /// <summary>
-        /// 数据访问层，只有债券接口换成给定的应答。
-        /// </summary>
-        private class BondOnlyContext : IDALServiceContext
-        {
-            private readonly IDALServiceContext real;
-
-            public BondOnlyContext(IDALServiceContext real, IBond bond)
-            {
-                this.real = real;
-                Bond = bond;
-            }
-
-            public IBond Bond { get; }
-            public void InitConnServiceContext() => real.InitConnServiceContext();
-            public DAL.TcpSocketBase.ITcpSocketBase TcpSocketBase => real.TcpSocketBase;
-            public IBase BaseService => real.BaseService;
-            public DAL.Universal.IUniversal Universal => real.Universal;
-            public DAL.StockSHSZ.IStockSHSZ StockSHSZ => real.StockSHSZ;
-            public DAL.Information.IInformation Information => real.Information;
-            public DAL.StockOptional.IStockOptional StockOptional => real.StockOptional;
-            public DAL.Fund.IFund Fund => real.Fund;
-            public DAL.Option.IOption Option => real.Option;
-            public DAL.Future.IFuture Future => real.Future;
-        }
+        private T WithBond<T>(IBond bond, Func<T> call) => start.WithDal(call, bond: bond);
 
         /// <summary>
         /// 给出预设应答并记下请求的债券接口。

@@ -7,7 +7,6 @@ using Caliburn.Micro;
 using WelbeVel.Core.Interface;
 using WelbeVel.Core.ViewModels;
 using WelbeVel.Core.Business;
-using WelbeVel.DAL;
 using WelbeVel.DAL.Entity;
 using WelbeVel.DAL.Option;
 using WelbeVel.Model;
@@ -134,7 +133,7 @@ namespace WelbeVel.Tests
         {
             var fake = new FakeOption(new QueryExpirationDateResponse { ExpirationDateItems = new List<ExpirationDateItem> { new ExpirationDateItem { ExerciseDate = 20261223 } } },
                 MergeResponse(Row(25000, "SH10000301", "SH10000302"), Row(26000, "SH10000303", "SH10000304")), Information());
-            var screen = fake.Run(start.Context, () =>
+            var screen = fake.Run(start, () =>
             {
                 var vm = Open<TtypeQuotationSetViewModel>();
                 vm.Sort("NewPrice", ListSortDirection.Descending, 1);
@@ -175,10 +174,10 @@ namespace WelbeVel.Tests
         public void AnUntradedContractHasNoRiseRateInTheListAsOnTheBoard()
         {
             int total = 0;
-            var listed = new FakeOption(ListResponse(AllFields, Put("SH10000502", 0))).Run(start.Context, () => Service.QueryOptionList(1, AllFields, null, Under, 0, 0, 0, ListSortDirection.Ascending, 0, 0, 0, 50, ref total)).Single();
+            var listed = new FakeOption(ListResponse(AllFields, Put("SH10000502", 0))).Run(start, () => Service.QueryOptionList(1, AllFields, null, Under, 0, 0, 0, ListSortDirection.Ascending, 0, 0, 0, 50, ref total)).Single();
             var row = Row(25000, "SH10000601", "SH10000602");
             row.SellNewPrice = 0;
-            var boarded = new FakeOption(MergeResponse(row)).Run(start.Context, () => Service.QuertOptionMergeList(Under, 0, AllFields, 0, 0, ListSortDirection.Ascending, 0, 0, 50, ref total)).SellOptionStockPrices.Single();
+            var boarded = new FakeOption(MergeResponse(row)).Run(start, () => Service.QuertOptionMergeList(Under, 0, AllFields, 0, 0, ListSortDirection.Ascending, 0, 0, 50, ref total)).SellOptionStockPrices.Single();
 
             Assert.Equal((0m, 0.05m), (listed.NewPrice, listed.LastClosePrice));
             Assert.Equal(0m, listed.RoseRateToday);
@@ -235,19 +234,7 @@ namespace WelbeVel.Tests
                 get { lock (requests) return requests.ToList(); }
             }
 
-            public T Run<T>(ClientAppContext context, Func<T> call)
-            {
-                var real = context.DALServiceContext;
-                context.DALServiceContext = new OptionOnlyContext(real, this);
-                try
-                {
-                    return call();
-                }
-                finally
-                {
-                    context.DALServiceContext = real;
-                }
-            }
+            public T Run<T>(StartFixture start, Func<T> call) => start.WithDal(call, option: this);
 
             private T Answer<T>(params object[] request) where T : class
             {
@@ -260,29 +247,6 @@ namespace WelbeVel.Tests
             public QueryOptionListResponse QueryOptionListDate(QueryOptionListResquest resquest, string serviceKey = "") => Answer<QueryOptionListResponse>(resquest);
             public QueryOptionMergeListResponse QuertOptionMergeList(QueryOptionMergeListRequest request, string serviceKey = "") => Answer<QueryOptionMergeListResponse>(request);
             public QuertOptionInformationResponse QuertOptionMergeInformation(string stockLabel, int date, string serviceKey = "") => Answer<QuertOptionInformationResponse>(stockLabel, date);
-        }
-
-        private class OptionOnlyContext : IDALServiceContext
-        {
-            private readonly IDALServiceContext real;
-
-            public OptionOnlyContext(IDALServiceContext real, IOption option)
-            {
-                this.real = real;
-                Option = option;
-            }
-
-            public IOption Option { get; }
-            public void InitConnServiceContext() => real.InitConnServiceContext();
-            public DAL.TcpSocketBase.ITcpSocketBase TcpSocketBase => real.TcpSocketBase;
-            public DAL.Base.IBase BaseService => real.BaseService;
-            public DAL.Universal.IUniversal Universal => real.Universal;
-            public DAL.StockSHSZ.IStockSHSZ StockSHSZ => real.StockSHSZ;
-            public DAL.Information.IInformation Information => real.Information;
-            public DAL.StockOptional.IStockOptional StockOptional => real.StockOptional;
-            public DAL.Fund.IFund Fund => real.Fund;
-            public DAL.Bond.IBond Bond => real.Bond;
-            public DAL.Future.IFuture Future => real.Future;
         }
     }
 }

@@ -2,6 +2,9 @@ using System;
 using System.IO;
 using WelbeVel.Core;
 using WelbeVel.Core.Business;
+using WelbeVel.DAL;
+using WelbeVel.DAL.Bond;
+using WelbeVel.DAL.Option;
 using WelbeVel.Stubs;
 using Xunit;
 
@@ -39,6 +42,23 @@ namespace WelbeVel.Tests
 
         public ClientAppContext Context => Bootstrapper.ClientAppContext;
 
+        /// <summary>
+        /// call期间程序的数据访问层中只有给定的债券或期权接口换成预设应答，其余不变。
+        /// </summary>
+        public T WithDal<T>(Func<T> call, IBond bond = null, IOption option = null)
+        {
+            var real = Context.DALServiceContext;
+            Context.DALServiceContext = new SwappedDalContext(real, bond, option);
+            try
+            {
+                return call();
+            }
+            finally
+            {
+                Context.DALServiceContext = real;
+            }
+        }
+
         public void Dispose()
         {
             Context.DALServiceContext.TcpSocketBase.CloseAllClientSession();
@@ -51,6 +71,35 @@ namespace WelbeVel.Tests
             {
             }
         }
+    }
+
+    /// <summary>
+    /// 程序的数据访问层，换掉其中的债券或期权接口（给定时）。
+    /// </summary>
+    internal sealed class SwappedDalContext : IDALServiceContext
+    {
+        private readonly IDALServiceContext real;
+        private readonly IBond bond;
+        private readonly IOption option;
+
+        public SwappedDalContext(IDALServiceContext real, IBond bond, IOption option)
+        {
+            this.real = real;
+            this.bond = bond;
+            this.option = option;
+        }
+
+        public IBond Bond => bond ?? real.Bond;
+        public IOption Option => option ?? real.Option;
+        public void InitConnServiceContext() => real.InitConnServiceContext();
+        public DAL.TcpSocketBase.ITcpSocketBase TcpSocketBase => real.TcpSocketBase;
+        public DAL.Base.IBase BaseService => real.BaseService;
+        public DAL.Universal.IUniversal Universal => real.Universal;
+        public DAL.StockSHSZ.IStockSHSZ StockSHSZ => real.StockSHSZ;
+        public DAL.Information.IInformation Information => real.Information;
+        public DAL.StockOptional.IStockOptional StockOptional => real.StockOptional;
+        public DAL.Fund.IFund Fund => real.Fund;
+        public DAL.Future.IFuture Future => real.Future;
     }
 
     [CollectionDefinition("Start")]
