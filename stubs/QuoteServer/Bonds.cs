@@ -25,8 +25,9 @@ namespace WelbeVel.Stubs
                 case "BondRemainSum": return s.N("remain");
                 case "MainGrade": return s.S("main");
                 case "DebtGrade": return s.S("grade");
-                case "ValueDate": case "InterestValueDate": return (int)s.N("value");
-                case "ExpiryDate": return (int)s.N("expiry");
+                case "ValueDate": case "InterestValueDate": case "CanUseDays": return (int)s.N("value");     // CanUseDays, CanGoBackDays: shown as 起息日, 到期日
+                case "ExpiryDate": case "CanGoBackDays": return (int)s.N("expiry");
+                case "TotalDays": return Math.Round((FromYmd((int)s.N("expiry")) - FromYmd((int)s.N("value"))).TotalDays);
                 case "BondMaturity": return Math.Round((FromYmd((int)s.N("expiry")) - FromYmd((int)s.N("value"))).TotalDays / 365);
                 case "MatchNewPrice": case "DealNewPrice": case "DealPrice": case "NewYieldPrice": return P;
                 case "MatchVolume": case "DealVolume": return q.Vol;
@@ -166,6 +167,9 @@ namespace WelbeVel.Stubs
             return new W().U8(s.Digit).U8(RatePrecision).I64(mask).Rec("StockLabel:t StockName:t StockType:b PriceDigit:b" + W.Masked(mask, BitsBond), M.Getter(s), s.Digit).ToArray();
         }
 
+        /// <summary>Settlement way the client names: 103 multilateral net, 104 gross trade by trade.</summary>
+        static int SettlementWay(string key) => 103 + (Market.Hash(key + "settle") >> 8) % 2;
+
         /// <summary>Today's trades of a bond, newest first: one every few minutes from the generated path.</summary>
         List<Func<string, object>> Trades(Sec s)
         {
@@ -176,7 +180,7 @@ namespace WelbeVel.Stubs
                 int no = ++n, ii = i; double px = d[0][i], yld = (double)M.Get(s, "Yield", new Snap { Price = px });
                 long ts = (long)(Market.IdxTime(M.Today, i).ToUniversalTime() - new DateTime(1970, 1, 1)).TotalSeconds + Market.Hash(s.Code + i) % 60;
                 l.Add(f => f == "Bargain" ? no : f == "SoldWay" ? Market.Hash(s.Code + "w" + ii) % 3 + 1 : f == "SoldTime" ? ts : f == "SoldPrice" || f == "BorderPrice" ? px
-                    : f == "SoldVolume" ? d[1][ii] / 10 : f == "PriceEarning" ? yld * 100 : f == "Settlement" ? 1 : f == "SettlementWay" ? 1 : f == "Type" ? 1 : f == "Business" ? 1
+                    : f == "SoldVolume" ? d[1][ii] / 10 : f == "PriceEarning" ? yld * 100 : f == "Settlement" ? 1 : f == "SettlementWay" ? SettlementWay(s.Code + "w" + ii) : f == "Type" ? 1 : f == "Business" ? 1
                     : f == "Number" ? "T" + no.ToString("D5") : f == "SoldFor" ? (object)(d[1][ii] / 10) : 0);
             }
             l.Reverse();
@@ -196,7 +200,7 @@ namespace WelbeVel.Stubs
                 int way = h % 3 + 1;
                 l.Add(f => f == "DeclarationKey" ? h % 100000 : f == "DeclareMeans" ? way : f == "DeclareTime" ? ts : f == "BidPrice" ? bid : f == "SellPrice" ? ask
                     : f == "BidVolume" || f == "SellVolume" ? 100 * (h % 50 + 1) : f == "BuyPriceYield" ? yb * 100 : f == "SellPriceYield" ? ya * 100
-                    : f.EndsWith("Time") ? ts : f.EndsWith("Period") || f.EndsWith("Way") ? 1 : f.EndsWith("Volume") ? 100 * (h % 30)
+                    : f.EndsWith("Time") ? ts : f.EndsWith("Way") ? SettlementWay(f + h) : f.EndsWith("Period") ? 1 : f.EndsWith("Volume") ? 100 * (h % 30)
                     : f == "BuyServiceName" || f == "SellServiceName" ? "做市商" + (h % 4 + 1) : (object)(f.StartsWith("Buy") || f.StartsWith("Bug") || f.StartsWith("Sell") ? "D" + h % 1000 : ""));
             }
             l.Reverse();

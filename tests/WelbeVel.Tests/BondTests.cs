@@ -114,6 +114,38 @@ namespace WelbeVel.Tests
         }
 
         [Fact]
+        public void BondListScreenShowsTheBondFieldsFrom3359AndSortsByPriceAndYield()
+        {
+            start.Stub.PushEvery = TimeSpan.FromSeconds(1);
+            var screen = (BondListViewModel)ViewModelManager.CreateViewModelInstance("Bond", "BondListViewModel", "Test", new object[] { MarketScopeEnum.Bond_RMB_Trade });
+            try
+            {
+                screen.ViewStatusChanged(ViewStatusEnum.初始);
+                Assert.True(SpinWait.SpinUntil(() => screen.ItemsCount == 3, 8000));
+                var row = screen.Items.Single(r => r.StockLabel == "SH163001");
+                Assert.Equal(("3.20%", "AAA", "AAA", "国家电网", "公司债", "2020/04/01", "2030/04/01"),
+                    (row.CouponRate.Text, row.MainGrade, row.DebtGrade, row.IssuerName, row.BondTypeName, row.ValueDate, row.ExpiryDate));
+
+                foreach (string column in new[] { "NewPrice", "NewYield" })
+                {
+                    Func<BondListItemViewModel, decimal> value = r => decimal.Parse((column == "NewPrice" ? r.NewPrice : r.NewYield).Text.TrimEnd('%'));
+                    foreach (var direction in new[] { ListSortDirection.Ascending, ListSortDirection.Descending })
+                    {
+                        screen.Sort(column, direction);
+                        Func<bool> sorted = () => screen.Items.Select(value).SequenceEqual(direction == ListSortDirection.Ascending
+                            ? screen.Items.Select(value).OrderBy(v => v) : screen.Items.Select(value).OrderByDescending(v => v));
+                        Assert.True(SpinWait.SpinUntil(sorted, 5000), column + " " + direction);
+                    }
+                }
+            }
+            finally
+            {
+                screen.ViewClose(null);
+                start.Stub.PushEvery = TimeSpan.FromSeconds(3);
+            }
+        }
+
+        [Fact]
         public void SortFieldTablesOfCoreMatchTheServiceAndFallBackToTheDefault()
         {
             var service = Context.BondService;
@@ -143,8 +175,9 @@ namespace WelbeVel.Tests
             Assert.Equal(0m, price.NewPrice);
             Assert.Equal(StockTypeEnum.ConvBond, price.StockType);
 
-            response.ResponseMask = (1L << 5) | (1L << 7) | (1L << 11);
+            response.ResponseMask = (1L << 5) | (1L << 7) | (1L << 11) | (1L << 15);
             item.ZGStockLabel = "SH600002";
+            item.CirculateBalance = 5000000;
             WithBond(bond, () => Context.BondService.QueryConvBondList(0, 20, 0, SortTypeEnum.Ascending, -1, ref total));
             Assert.Same(price, Context.DataContext.Stock.StockPrices["SH113001"]);
             Assert.Equal("600001", price.ZGStockDisplayCode);
@@ -152,6 +185,7 @@ namespace WelbeVel.Tests
             Assert.Equal(120m, price.LastClosePrice);
             Assert.Equal(12.34m, price.PremiumRate);
             Assert.Equal(0.035m, price.ExpiryYield);
+            Assert.Equal(50000000000, price.CirculateBalance);
         }
 
         [Fact]

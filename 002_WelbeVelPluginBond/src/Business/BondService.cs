@@ -310,9 +310,8 @@ namespace WelbeVel.Plugin.Bond.Business
             // 流通份额
             if (fieldAttnStr[48] == '1')
             {
-                // CirculateBalance arrives in units of 10000, so a raw 12 is stored as 120000. A
-                // very large raw value can overflow.
-                bondStockPrice.CirculateBalance = item.CirculateBalance * 10000;
+                // CirculateBalance arrives in units of 10000, so a raw 12 is stored as 120000.
+                bondStockPrice.CirculateBalance = item.CirculateBalance * 10000L;
             }
 
             // 付息日

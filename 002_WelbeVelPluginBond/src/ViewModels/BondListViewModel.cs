@@ -266,11 +266,11 @@ namespace WelbeVel.Plugin.Bond.ViewModels
 								_dataGrid.ItemCount = rowcount;
 								IsShowNoData = ItemsCount == 0;
 							};
-							rowcount = clientAppContext.UniversalService.SubscribeBondStockViewList(_pageSize, _startIndex, GetOptimizationCriteria(), VMGuid, subscribe, ref _stockPrices);
+							rowcount = clientAppContext.UniversalService.SubscribeBondStockViewList(_pageSize, _startIndex, GetOptimizationCriteria(_bondMarketScop, _listType), VMGuid, subscribe, ref _stockPrices);
 						}
 						else
 						{
-							rowcount = clientAppContext.UniversalService.SubscribeBondStockViewListFilter(VMGuid, GetOptimizationCriteria(), ref _stockPrices);
+							rowcount = clientAppContext.UniversalService.SubscribeBondStockViewListFilter(VMGuid, GetOptimizationCriteria(_bondMarketScop, _listType), ref _stockPrices);
 						}
 					});
 					TaskUpdateSubscription.Start();

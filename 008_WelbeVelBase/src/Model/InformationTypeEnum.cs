@@ -8,6 +8,11 @@ namespace WelbeVel.Model
         /// <summary>
         /// 最新报价资讯
         /// </summary>
-        ZXBJZX = 1
+        ZXBJZX = 1,
+
+        /// <summary>
+        /// 历史报价资讯（申报）
+        /// </summary>
+        LSBJZX = 2
     }
 }

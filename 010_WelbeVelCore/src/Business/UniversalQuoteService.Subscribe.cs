@@ -12,7 +12,7 @@ using WelbeVel.Model;
 namespace WelbeVel.Core.Business
 {
     /// <summary>
-    /// 行情列表与推送订阅：列表一页取自5990，页内证券的行情随后由5978推送，二者都就地更新行情缓存中的对象。
+    /// 行情列表与推送订阅：列表一页取自5990（债券列表取自3359），页内证券的行情随后由5978推送，二者都就地更新行情缓存中的对象。
     /// 每个视图模型（vmGuid）同时只有一个推送订阅，新订阅取代旧的。
     /// </summary>
     public partial class UniversalQuoteService
@@ -21,6 +21,11 @@ namespace WelbeVel.Core.Business
         /// 5990列表所取的附加字段：成交量、量比、换手率、市盈率/市净率、市值、交易状态。
         /// </summary>
         private const int ListFieldAttn = (1 << 0) | (1 << 3) | (1 << 4) | (1 << 8) | (1 << 19) | (1 << 30);
+
+        /// <summary>
+        /// 3359债券列表所取的字段：全部。
+        /// </summary>
+        private const long BondListFieldMark = -1;
 
         private readonly ConcurrentDictionary<string, Subscription> subscriptions = new ConcurrentDictionary<string, Subscription>();
 
@@ -79,6 +84,24 @@ namespace WelbeVel.Core.Business
         private int QueryAndSubscribe<T>(StockViewListCriteria criteria, string vmGuid, Subscription subscription, ref List<T> stockPrices)
             where T : StockPrice, new()
         {
+            int total = 0;
+            List<T> page = criteria.BondMarketScope.HasValue
+                ? clientAppContext.BondService.QueryBondList(criteria.BondMarketScope.Value, subscription.StartIndex, subscription.PageSize, criteria.BondListType,
+                    criteria.SortFieldId, criteria.SortType, BondListFieldMark, ref total)?.OfType<T>().ToList()
+                : QueryStockList<T>(criteria, subscription, ref total);
+            if (page == null)
+                return 0;
+            stockPrices = page;
+            Subscribe(vmGuid, subscription, stockPrices.Select(p => p.StockLabel).ToList(), null);
+            return total;
+        }
+
+        /// <summary>
+        /// 5990的一页，失败为null。
+        /// </summary>
+        private List<T> QueryStockList<T>(StockViewListCriteria criteria, Subscription subscription, ref int total)
+            where T : StockPrice, new()
+        {
             var request = new QueryStockSHSZLstRequest
             {
                 RequestType = 0,
@@ -91,11 +114,10 @@ namespace WelbeVel.Core.Business
             };
             QueryStockSHSZLstResponse response = clientAppContext.DALServiceContext.Universal.QueryStockSHSZLst(request);
             if (response?.StockSHSZLst == null)
-                return 0;
+                return null;
+            total = response.TotalRowCount;
             string fieldAttn = Convert.ToString(response.FieldAttn, 2).PadLeft(32, '0');
-            stockPrices = response.StockSHSZLst.Where(item => !string.IsNullOrEmpty(item.StockLabel)).Select(item => ToStockPrice<T>(item, fieldAttn)).ToList();
-            Subscribe(vmGuid, subscription, stockPrices.Select(p => p.StockLabel).ToList(), null);
-            return response.TotalRowCount;
+            return response.StockSHSZLst.Where(item => !string.IsNullOrEmpty(item.StockLabel)).Select(item => ToStockPrice<T>(item, fieldAttn)).ToList();
         }
 
         /// <summary>

@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
 using WelbeVel.Core.Business;
+using WelbeVel.Core.Business.Common;
 using WelbeVel.Frameworks;
 using WelbeVel.Model;
 
@@ -193,6 +194,18 @@ namespace WelbeVel.Core.ViewModels
             sortId = _sortingProperty != null && ListSortFieldIds.TryGetValue(_sortingProperty, out byte id) ? id : (byte)0;
             sorttype = _sortingDirection ?? ListSortDirection.Ascending;
             return new StockViewListCriteria { MarketScope = _marketScope, StockType = GetStockInfo()?.StockType ?? StockTypeEnum.All, SortFieldId = sortId, SortType = sorttype };
+        }
+
+        /// <summary>
+        /// 债券列表（3359）的查询条件：该市场与列表类型，排序字段码取自债券列表的排序表。
+        /// </summary>
+        public StockViewListCriteria GetOptimizationCriteria(BondMarketScopeEnum bondMarketScope, BondListTypeEnum bondListType)
+        {
+            StockViewListCriteria criteria = GetOptimizationCriteria();
+            criteria.SortFieldId = sortId = _sortingProperty != null && BondHandler.SortFieldIdDictionary.TryGetValue(_sortingProperty, out byte id) ? id : (byte)0;
+            criteria.BondMarketScope = bondMarketScope;
+            criteria.BondListType = bondListType;
+            return criteria;
         }
 
         /// <summary>

@@ -148,7 +148,7 @@ namespace WelbeVel.Core.ViewModels
         }
 
         /// <summary>
-        /// 当前证券变化（右侧详情区）：在主窗口线程上创建债券的成交、报价面板（首次），再通知各面板。
+        /// 当前证券变化（右侧详情区）：在主窗口线程上创建债券的成交、最新报价与申报面板（首次），再通知各面板。
         /// </summary>
         private void OnDetailCurrentStockChanged(object param)
         {
@@ -163,6 +163,7 @@ namespace WelbeVel.Core.ViewModels
             {
                 RightPanels.Add(ViewModelManager.CreateViewModelInstance("Bond", "DetailBondModuleTransactionViewModel", SHELLSIGNAL.SHELLRightChild, new object[] { null }));
                 RightPanels.Add(ViewModelManager.CreateViewModelInstance("Bond", "DetailBondModuleZXBJViewModel", SHELLSIGNAL.SHELLRightChild, new object[] { new InformationType { InfoType = InformationTypeEnum.ZXBJZX } }));
+                RightPanels.Add(ViewModelManager.CreateViewModelInstance("Bond", "DetailBondModuleZXBJViewModel", SHELLSIGNAL.SHELLRightChild, new object[] { new InformationType { InfoType = InformationTypeEnum.LSBJZX } }));
             }
             foreach (var panel in RightPanels.OfType<IDetailInformationModuleViewModel>())
                 panel.CurStockChanged(stock);

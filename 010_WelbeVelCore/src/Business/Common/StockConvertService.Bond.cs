@@ -34,7 +34,7 @@ namespace WelbeVel.Core.Business.Common
             { "CONVBOND", "StockDisplayCode:代码,StockName:名称,NewPrice:最新,RoseRateToday:涨幅%,RoseToday:涨跌,VolPercentage:量比,TurnoverRate:换手%,Amplitude:振幅%,HighPrice:最高,LowPrice:最低,"
                 + "OpenPrice:开盘,LastClosePrice:昨收,Volume:总量,Amount:成交额" },
             { "CONVBONDCOMPRE", "StockDisplayCode:转债代码,StockName:转债名称,NewPrice:转债价格,RoseRateToday:涨幅%,ZGStockDisplayCode:正股代码,ZGStockName:正股名称,ZGNewPrice:正股价格,ZGIncrease:正股涨幅%,"
-                + "ConvBondNewPrice:转股价值,Worth:理论价值,PremiumRate:溢价率,BondPremium:债券溢价,ArbitrageInterestRate:套利成本,ExpiryYield:到期收益率,DebtGrade:债项评级,MainGrade:主体评级,"
+                + "ConvBondNewPrice:转股价,Worth:转股价值,PremiumRate:溢价率,BondPremium:纯债价值,ArbitrageInterestRate:套利成本,ExpiryYield:到期收益率,DebtGrade:债项评级,MainGrade:主体评级,"
                 + "CirculateBalance:流通余额,VolPercentage:量比,Amount:成交额,ExpiryDate:到期日,NextInterestPaymentDate:下一付息日,NextRedeemDate:赎回日,NextResaleDate:回售日,StartDate:转股起始日" },
             { "RRP", "StockDisplayCode:代码,StockName:名称,NewPrice:最新,RoseToday:涨跌,RoseRateToday:涨幅,Amount:成交额,Volume:成交量,HighPrice:最高,LowPrice:最低,CanUseDays:起息日,CanGoBackDays:到期日,TotalDays:期限" }
         };
