@@ -17,13 +17,19 @@ namespace WelbeVel.Stubs
         public Services(StubServer s) { server = s; }
 
         // ---- shared helpers ------------------------------------------------------------------
-        /// <summary>Sort field ids (the server's generic numbering, as listed in the option plug-in's docs).</summary>
+        /// <summary>Sort field ids of the services other than 5990 and 5000 (the numbering listed in the option plug-in's docs).</summary>
         static readonly Dictionary<int, string> SortIds = new Dictionary<int, string>
         {
             {1,"BuyVol1"},{2,"BuyPrice1"},{3,"NewPrice"},{4,"SellPrice1"},{5,"SellVol1"},{6,"RoseRateToday"},{7,"RaisingSpeed"},
             {8,"NewTickVol"},{9,"Volume"},{10,"Amount"},{11,"Position"},{12,"LastPosition"},{14,"AveragePrice"},{16,"EntrustPercentage"},
             {19,"OpenPrice"},{20,"LastClosePrice"},{21,"Amount"},{22,"Amount"},{29,"PE"},{31,"PB"},{32,"HighPrice"},{33,"LowPrice"},
             {34,"RaisingSpeed"},{36,"Change"},{38,"VolPercentage"},{39,"TurnoverRate"},{40,"Amplitude"},{85,"Volatility"},{86,"USAPrice"}
+        };
+
+        /// <summary>Sort field ids of the stock lists 5990 and 5000: 1 price, 2 rise, 3 volume, 4 and 5 amount.</summary>
+        static readonly Dictionary<int, string> ListSortIds = new Dictionary<int, string>
+        {
+            {1,"NewPrice"},{2,"RoseRateToday"},{3,"Volume"},{4,"Amount"},{5,"Amount"}
         };
 
         /// <summary>Orders by a field; dir &gt; 0 ascending, &lt; 0 descending, 0 keeps code order.</summary>
@@ -155,7 +161,7 @@ namespace WelbeVel.Stubs
                     if (multi > 0) src = src.Where(s => s.Code.StartsWith(multi == 1 ? "SH" : "SZ"));
                     kind = block != null ? "block " + block : multi >= 0 ? "multi-market " + multi : "scope " + scope;
                 }
-                SortIds.TryGetValue(sortId, out var field);
+                ListSortIds.TryGetValue(sortId, out var field);
                 var all = Sort(src, field, Dir3(sortType)); total = all.Count; rows = Page(all, start, count);
                 kind += $" sort={sortId}/{sortType} start={start} n={count}";
             }

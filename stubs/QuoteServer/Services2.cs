@@ -84,7 +84,7 @@ namespace WelbeVel.Stubs
         public byte[] S5000(Req q)
         {
             var r = q.Body; int scope = (ushort)r.I16(); int sortId = r.U8(), sortType = r.U8(), start = r.I16(), count = r.I16(); string block = r.Str();
-            SortIds.TryGetValue(sortId, out var field);
+            ListSortIds.TryGetValue(sortId, out var field);
             var all = Sort(string.IsNullOrEmpty(block) ? Scope(scope) : M.BlockMembers(block), field, Dir3(sortType));
             var rows = Page(all, start, count);
             int parts = Math.Max(1, (rows.Count + 3) / 4);

@@ -180,7 +180,7 @@ namespace WelbeVel.Stubs
         }
 
         /// <summary>5929: constituent contributions to the index (points x100); MarketCode 2 = first SZ index, else first SH index;
-        /// SortType 0 = largest first, 1 = smallest first.</summary>
+        /// SortType 1 = risers first, 2 = fallers first (0 as 1).</summary>
         public byte[] S5929(Req q)
         {
             var r = q.Body; int mc = r.I16(), sortType = r.U8(), start = r.I16(), count = r.I16();
@@ -188,7 +188,7 @@ namespace WelbeVel.Stubs
             if (idx == null) return new byte[0];
             var weights = (JObject)idx.J["cons"]; double level = M.Q(idx).Last;
             var rows = M.Constituents(idx).Select(c => { var x = M.Q(c); double rose = (x.Price - x.Last) / x.Last; return new { c, rose, pts = level * (double)weights[c.Code] * rose }; })
-                .OrderBy(z => sortType == 1 ? z.pts : -z.pts).ToList();
+                .OrderBy(z => sortType == 2 ? z.pts : -z.pts).ToList();
             var page = Page(rows, start, count); var w = new W().I16(rows.Count).I16(page.Count);
             foreach (var z in page) w.Str(z.c.Code).Str(z.c.Name).I32((long)Math.Round(z.pts * 100)).I16((long)Math.Round(z.rose * 10000));
             q.Note = $"{idx.Code} -> {page.Count}/{rows.Count}";

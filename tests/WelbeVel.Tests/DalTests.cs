@@ -53,7 +53,7 @@ namespace WelbeVel.Tests
             Assert.Equal(new[] { "浦发银行", "宁德时代" }, list.StockSHSZLst.Select(r => r.StockName));
             Assert.All(list.StockSHSZLst, r => Assert.True(r.NewPrice > 0 && r.VolUnit == 100 && r.Volume > 0));
 
-            var sorted = u.QueryStockSHSZLst(new QueryStockSHSZLstRequest { RequestType = 0, SortFieldId = 3, SortType = 2, RowCount = 3 });
+            var sorted = u.QueryStockSHSZLst(new QueryStockSHSZLstRequest { RequestType = 0, SortFieldId = 1, SortType = 2, RowCount = 3 });
             Assert.Equal(6, sorted.TotalRowCount);
             Assert.Equal(sorted.StockSHSZLst.Select(r => r.NewPrice).OrderByDescending(p => p), sorted.StockSHSZLst.Select(r => r.NewPrice));
 

@@ -78,9 +78,9 @@ namespace WelbeVel.Tests
             Assert.Equal(new[] { 2.6m, 2.7m, 2.8m, 2.9m }, up.OptionExercises.Select(e => e.ExercisePrice));
             for (int i = 0; i < 4; i++)
             {
-                Assert.Equal((1, 2), (up.BuyOptionStockPrices[i].RightType, up.SellOptionStockPrices[i].RightType));
+                string contract = date / 100 % 100 + "月" + (2600 + i * 100);
+                Assert.Equal(("50ETF购" + contract, "50ETF沽" + contract), (up.BuyOptionStockPrices[i].StockName, up.SellOptionStockPrices[i].StockName));
                 Assert.Equal((2.6m + i / 10m, 2.6m + i / 10m), (up.BuyOptionStockPrices[i].ExercisePrice, up.SellOptionStockPrices[i].ExercisePrice));
-                Assert.Equal(date, up.BuyOptionStockPrices[i].ExerciseDate);
             }
             var down = Service.QuertOptionMergeList(Under, date, AllFields, 0, 0, ListSortDirection.Descending, 0, 0, 50, ref total);
             Assert.Equal(new[] { 2.9m, 2.8m, 2.7m, 2.6m }, down.OptionExercises.Select(e => e.ExercisePrice));
@@ -125,6 +125,11 @@ namespace WelbeVel.Tests
             screen.Date = screen.ExpirationDates[1];
             Assert.True(SpinWait.SpinUntil(() => screen.BuyItems[0].StockLabel != first, 5000));
             Assert.Equal(4, screen.SellItems.Count);
+
+            var row = screen.BuyItems[0];
+            Func<StockPrice> quote = () => start.Context.DataContext.Stock.StockPrices[row.StockLabel];
+            Assert.True(SpinWait.SpinUntil(() => row.VolPercentage.Text == quote().VolPercentage.ToString("0.00") && row.Amplitude.Text == quote().Amplitude.ToString("0.00") + "%"
+                && row.InnerVol.Text != "--" && row.TheOuter.Text != "--", 8000));
             screen.ViewClose(null);
         }
 

@@ -147,6 +147,12 @@ namespace WelbeVel.Plugin.Option.ViewModels
                 row.LowPrice.SetCellValue(label, price.LowPrice);
                 row.RoseToday.SetCellValue(label, price.RoseToday);
                 row.RoseRateToday.SetCellValue(label, price.RoseRateToday);
+                row.VolPercentage.SetCellValue(label, price.VolPercentage);
+                row.TurnoverRate.SetCellValue(label, price.TurnoverRate);
+                row.Amplitude.SetCellValue(label, price.Amplitude);
+                row.RaisingSpeed.SetCellValue(label, price.RaisingSpeed);
+                row.InnerVol.SetCellValue(label, price.InnerVol);
+                row.TheOuter.SetCellValue(label, price.Volume - price.InnerVol);
             }
             else
             {

@@ -31,12 +31,20 @@ namespace WelbeVel.Model
         public decimal Amplitude { get; set; }
         public decimal TurnoverRate { get; set; }
         public decimal VolPercentage { get; set; }
+        /// <summary>
+        /// 涨速（百分数）。
+        /// </summary>
+        public decimal RaisingSpeed { get; set; }
         public decimal PE { get; set; }
         public decimal PB { get; set; }
         public decimal TotalValue { get; set; }
         public decimal CirculationValue { get; set; }
         public long Volume { get; set; }
         public long Amount { get; set; }
+        /// <summary>
+        /// 内盘成交量（外盘为成交量减内盘）。
+        /// </summary>
+        public long InnerVol { get; set; }
         /// <summary>
         /// 基础数据最近更新时间（10位时间戳）。
         /// </summary>

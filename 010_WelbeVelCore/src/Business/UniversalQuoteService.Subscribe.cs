@@ -260,8 +260,12 @@ namespace WelbeVel.Core.Business
                 price.Volume = item.Volume.MWORD2Long();
             if (fieldAttn[15] == '1')
                 price.Amount = item.Amount.MWORD2Long();
+            if (fieldAttn[14] == '1')
+                price.InnerVol = item.InnerVol.MWORD2Long();
             if (fieldAttn[6] == '1')
                 price.VolPercentage = item.VolPercentage / 100m;
+            if (fieldAttn[5] == '1')
+                price.RaisingSpeed = item.RaisingSpeed / 100m;
             if (fieldAttn[4] == '1')
                 price.TurnoverRate = item.TurnoverRate / 100m;
             if (fieldAttn[3] == '1')
