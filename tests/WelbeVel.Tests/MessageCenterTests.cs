@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using Caliburn.Micro;
 using WelbeVel.Base.Helpers;
 using WelbeVel.Core.Business;
 using WelbeVel.Core.ViewModels;
@@ -12,6 +13,8 @@ using WelbeVel.MessageCenter.Business.Jobs;
 using WelbeVel.MessageCenter.ViewModels;
 using WelbeVel.Model;
 using WelbeVel.Stubs;
+using WelbeVel.Stubs.TradeEngine;
+using WelbeVel.Trade;
 using Xunit;
 
 namespace WelbeVel.Tests
@@ -66,16 +69,29 @@ namespace WelbeVel.Tests
                 Assert.Equal("20240305", info.header.vs);
                 var popup = (NewShareNotificationViewModel)ViewModelManager.CreateViewModelInstance("IPO", "NewShareNotificationViewModel", null, new object[] { "新股提醒", info.data, info.header.vs });
                 Assert.Equal("今日可申购：【华信科技301601】【中原电气603801】【恒达转债113688】。新股新债均有破发风险，投资需谨慎。", popup.MessageText);
+                // The check counts the batch as unread; closing the popup tells the shell, which shows the mark.
+                ctx.UserAppData.UnReadNewStockMsgCount = 1;
+                popup.OnClose();
+                Assert.True(ctx.ShellViewModel.IsExistUnReadMsg);
             });
             WithStubClock(new DateTime(2024, 3, 7, 10, 0, 0), () => Assert.Empty(ctx.MessageCenterService.GetNewShareInfo().data));
 
             // The start registered "NewShareClear" for 15:01-8:29: it runs on entering that window.
             ctx.TimedTaskHandler.Check(new DateTime(2024, 3, 5, 9, 0, 0));
-            ctx.ShellViewModel.IsExistUnReadMsg = true;
-            ctx.UserAppData.UnReadNewStockMsgCount = 1;
             ctx.TimedTaskHandler.Check(new DateTime(2024, 3, 5, 15, 30, 0));
             Assert.False(ctx.ShellViewModel.IsExistUnReadMsg);
             Assert.Equal(0, NewtonJsonHelper.ToObject<UserAppData>(File.ReadAllText(UserFile("UserAppData.json"))).UnReadNewStockMsgCount);
+        }
+
+        [Fact]
+        public void NewSharePopupOpensTheTradeEnginesSubscriptionPageForTheFirstShare()
+        {
+            var engine = (StubTradeEngine)IoC.Get<IIntegrateTradeService>("IntegrateTradeService");
+            var popup = (NewShareNotificationViewModel)ViewModelManager.CreateViewModelInstance("IPO", "NewShareNotificationViewModel", null,
+                new object[] { "新股提醒", new List<NewShareData> { new NewShareData { name = "新海股份", code = "001326", DSymbol = "SZ001326" } }, "20240306" });
+            popup.OnNewStocksSub();
+            WaitFor(() => engine.PageData == "SZ001326");
+            Assert.Equal(MainFrameService.NewStocksSubTradePage, engine.PageType);
         }
 
         [Fact]

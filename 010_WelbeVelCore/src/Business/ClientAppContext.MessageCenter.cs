@@ -43,7 +43,7 @@ namespace WelbeVel.Core.Business
             TimedTaskHandler = new TimedTaskHandler(() => BusinessTime);
             UserDataService = new UserDataService(this);
             UserAppData = UserDataService.LoadLocalUserAppData();
-            MainFrameService = new MainFrameService(this);
+            MainFrameService = new MainFrameService();
             MessageCenterService = IoC.GetAllInstances(typeof(IMessageCenterService)).OfType<IMessageCenterService>().FirstOrDefault();
         }
     }

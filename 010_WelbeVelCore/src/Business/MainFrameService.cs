@@ -1,4 +1,5 @@
-using System.Collections.Generic;
+using Caliburn.Micro;
+using WelbeVel.Core.Interface;
 
 namespace WelbeVel.Core.Business
 {
@@ -7,21 +8,17 @@ namespace WelbeVel.Core.Business
     /// </summary>
     public class MainFrameService
     {
-        public const string NewStocksSubMenuCode = "NewStocksSub";
-
-        private readonly ClientAppContext clientAppContext;
-
-        public MainFrameService(ClientAppContext clientAppContext)
-        {
-            this.clientAppContext = clientAppContext;
-        }
+        /// <summary>
+        /// 交易引擎的新股申购页。
+        /// </summary>
+        public const int NewStocksSubTradePage = 1;
 
         /// <summary>
-        /// 打开新股申购页：推送"SetMenuPage"，菜单代码NewStocksSub，DynamicCode为申购代码。
+        /// 打开交易引擎的新股申购页，带上申购代码。
         /// </summary>
         public void NewStocksSub(string stockCode)
         {
-            clientAppContext.SignalTools.PushMsg("SetMenuPage", new Dictionary<string, object> { { "MenuCode", NewStocksSubMenuCode }, { "DynamicCode", stockCode } });
+            _ = IoC.Get<ITradeService>("TradeService").SubmitTradePage(NewStocksSubTradePage, stockCode);
         }
     }
 }

@@ -12,8 +12,8 @@ using WelbeVel.Model;
 namespace WelbeVel.Core.ViewModels
 {
     /// <summary>
-    /// 主窗口的视图模型：菜单、当前屏幕、连接状态。屏幕按名称经插件工厂创建；
-    /// 响应"SetMenuPage"（参数中的MenuCode）与"ConnectStatus_Changed"信号。
+    /// 主窗口的视图模型：菜单、当前屏幕、连接状态、消息中心入口。屏幕按名称经插件工厂创建；
+    /// 响应"SetMenuPage"（参数中的MenuCode）、"ConnectStatus_Changed"与"SubscribeTopic_MessageCenter_Changed"信号。
     /// </summary>
     public class ShellViewModel : Screen
     {
@@ -49,6 +49,7 @@ namespace WelbeVel.Core.ViewModels
             clientAppContext.SignalTools.Subscribe("SetMenuPage", OnSetMenuPage, VMGroup, VMGuid);
             clientAppContext.SignalTools.Subscribe("ConnectStatus_Changed", OnConnectStatusChanged, VMGroup, VMGuid);
             clientAppContext.SignalTools.Subscribe("DetailCurrentStockChanged", OnDetailCurrentStockChanged, SHELLSIGNAL.SHELLRightChild, VMGuid);
+            clientAppContext.SignalTools.Subscribe("SubscribeTopic_MessageCenter_Changed", OnMessageCenterChanged, VMGroup, VMGuid);
             Menus.Add(new MenuEntry { Title = "债券行情", MenuCode = "BOND", ModuleName = "Bond", ViewModelName = "BondListViewModel", Args = new object[] { MarketScopeEnum.Bond_RMB_Trade } });
             Menus.Add(new MenuEntry { Title = "可转债", MenuCode = "CONVBOND", ModuleName = "Bond", ViewModelName = "ConvBondListViewModel", Args = new object[] { MarketScopeEnum.All } });
             Menus.Add(new MenuEntry { Title = "可转债综合", MenuCode = "CONVBONDCOMPRE", ModuleName = "Bond", ViewModelName = "ConvBondComprehensiveViewModel", Args = new object[] { MarketScopeEnum.All } });
@@ -124,6 +125,14 @@ namespace WelbeVel.Core.ViewModels
         }
 
         /// <summary>
+        /// 打开消息中心窗口。
+        /// </summary>
+        public void ShowMessageCenter()
+        {
+            clientAppContext.MessageCenterService?.ShowMessageCenterWindow();
+        }
+
+        /// <summary>
         /// 首页公告：当日选择了不再提醒的除外（不在当日保存的记录先清掉）。
         /// </summary>
         public List<NoticeInfo> GetHomePageNotices()
@@ -138,6 +147,12 @@ namespace WelbeVel.Core.ViewModels
         {
             var parameters = param as IDictionary<string, object>;
             string menuCode = parameters != null && parameters.TryGetValue("MenuCode", out object code) ? code as string : null;
+            // 交易引擎要看的证券（详情页）显示在右侧详情区。
+            if (menuCode == "StockDetail" && parameters.TryGetValue("CurStockInfo", out object stock))
+            {
+                OnDetailCurrentStockChanged(stock);
+                return;
+            }
             var entry = Menus.FirstOrDefault(m => m.MenuCode == menuCode);
             if (entry == null)
             {
@@ -167,6 +182,14 @@ namespace WelbeVel.Core.ViewModels
             }
             foreach (var panel in RightPanels.OfType<IDetailInformationModuleViewModel>())
                 panel.CurStockChanged(stock);
+        }
+
+        /// <summary>
+        /// 消息中心的未读数有变化：有未读的新股提醒时显示未读标记。
+        /// </summary>
+        private void OnMessageCenterChanged(object obj)
+        {
+            IsExistUnReadMsg = clientAppContext.UserAppData?.UnReadNewStockMsgCount > 0;
         }
 
         private void OnConnectStatusChanged(object obj)

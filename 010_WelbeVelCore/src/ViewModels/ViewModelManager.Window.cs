@@ -22,6 +22,12 @@ namespace WelbeVel.Core.ViewModels
             string viewName = viewModelName.EndsWith("Model") ? viewModelName.Substring(0, viewModelName.Length - "Model".Length) : viewModelName;
             Type viewModelType = viewModel.GetType();
             Type viewType = viewModelType.Assembly.GetType(viewModelType.Namespace.Replace(".ViewModels", ".Views") + "." + viewName);
+            if (viewType == null && viewModelType.Name != viewModelName)
+            {
+                // 以别名（契约名）打开的视图模型用其类的视图，如ChromePopupViewModel用ChromeView。
+                AttachView(viewModel, factory, viewModelType.Name);
+                return;
+            }
             if (viewType == null)
                 return;
             object view = factory != null ? factory.CreateViewInstance(viewName) : Activator.CreateInstance(viewType);

@@ -13,6 +13,7 @@ namespace WelbeVel.Views
         public ChromeView()
         {
             InitializeComponent();
+            Browser.ObjectForScripting = new ChromeScriptingObject();
             DataContextChanged += OnDataContextChanged;
         }
 
