@@ -374,6 +374,7 @@ namespace WelbeVel.Tests
             bool more = true;
             Assert.Equal(new[] { "1008", "1001" }, info.GetStockInformationDALLst(ref more, 1, "SH600000", StockTypeEnum.All, "SH", 1).Select(n => n.Id));
             Assert.False(more);
+            Assert.Equal(new[] { "1005" }, info.GetStockInformationDALLst(ref more, 2, "SZ000001", StockTypeEnum.All, "SZ", 1).Select(n => n.Id));
             Assert.Contains("现金管理类", info.GetInformationJsonDALDetail(firstPage[0].Url).Content);
             Assert.Null(info.GetInformationJsonDALDetail(firstPage[0].Url.Replace("id=1008", "id=9")));
             int count = 0;
