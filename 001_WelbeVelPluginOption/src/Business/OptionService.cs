@@ -454,14 +454,26 @@ namespace WelbeVel.Plugin.Option.Business
             //期权结构体
             var buyOpt = (OptionStockPrice)StockPropertiesService.CreateStockPrice(Model.StockCategory.Option);
             //存放认购期权行情
-            clientAppContext.DataContext.Stock.StockPrices.TryAdd(item.BuyStockLabel, buyOpt);
+            if (!clientAppContext.DataContext.Stock.StockPrices.TryAdd(item.BuyStockLabel, buyOpt))
+            {
+                if (clientAppContext.DataContext.Stock.StockPrices[item.BuyStockLabel] == null)
+                {
+                    clientAppContext.DataContext.Stock.StockPrices[item.BuyStockLabel] = buyOpt;
+                }
+            }
             //可能会有索引引发异常
             buyOpt = clientAppContext.DataContext.Stock.StockPrices[item.BuyStockLabel] as OptionStockPrice;
 
             //期权结构体
             var sellOpt = (OptionStockPrice)StockPropertiesService.CreateStockPrice(Model.StockCategory.Option);
             //存放认沽期权行情
-            clientAppContext.DataContext.Stock.StockPrices.TryAdd(item.SellStockLabel, sellOpt);
+            if (!clientAppContext.DataContext.Stock.StockPrices.TryAdd(item.SellStockLabel, sellOpt))
+            {
+                if (clientAppContext.DataContext.Stock.StockPrices[item.SellStockLabel] == null)
+                {
+                    clientAppContext.DataContext.Stock.StockPrices[item.SellStockLabel] = sellOpt;
+                }
+            }
             //可能会有索引引发异常
             sellOpt = clientAppContext.DataContext.Stock.StockPrices[item.SellStockLabel] as OptionStockPrice;
 
