@@ -197,6 +197,7 @@ namespace WelbeVel.Plugin.Bond.ViewModels
                         //在UI线程上调用
                         Application.Current.Dispatcher.Invoke(delegate
                         {
+                            lock (_updateLock)
                             foreach (StockPrice item in StockPriceChangeds)
                             {
                                 // Pushed quotes are matched by label. Quotes for bonds not on the
