@@ -29,6 +29,8 @@ namespace WelbeVel.Plugin.Bond.ViewModels
 
         private decimal _lastClosePrice;
 
+        private bool _viewClosed;
+
         /// <summary>
         /// Refreshing only runs while one of these bond markets is open, as decided by
         /// StockConvertService.NeedStartTimer.
@@ -137,6 +139,7 @@ namespace WelbeVel.Plugin.Bond.ViewModels
         /// </summary>
         public void OnViewLoaded()
         {
+            _viewClosed = false;
             if (this.args != null)
             {
                 _stocklabel = this.args[0].ToString();
@@ -161,6 +164,7 @@ namespace WelbeVel.Plugin.Bond.ViewModels
         /// </summary>
         public void HistoryViewClose()
         {
+            _viewClosed = true;
             secondtimer.Stop();
             clientAppContext.SignalTools.UnSubscribe("MarketStatusChanged", VMGroup, VMGuid);
         }
@@ -242,12 +246,15 @@ namespace WelbeVel.Plugin.Bond.ViewModels
 
                 }
 
-                // Restarts the timer from the worker thread, after the dispatcher update has
-                // finished.
-                if (StockConvertService.NeedStartTimer(_marketScope))
+                // Restarts the timer on the UI thread, after the dispatcher update has
+                // finished, unless the dialog was closed or hidden meanwhile.
+                Application.Current.Dispatcher.Invoke(() =>
                 {
-                    secondtimer.Start();
-                }
+                    if (!_viewClosed && CurViewStatus != ViewStatusEnum.Hide && StockConvertService.NeedStartTimer(_marketScope))
+                    {
+                        secondtimer.Start();
+                    }
+                });
             });
             task.Start();
         }
