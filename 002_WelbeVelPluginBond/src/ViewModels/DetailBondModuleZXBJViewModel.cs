@@ -195,73 +195,84 @@ namespace WelbeVel.Plugin.Bond.ViewModels
             secondtimer.Stop();
             Task task = new Task(() =>
             {
-                // declarationList and _decimalDigit are written on a pool thread but read on the
-                // UI thread by the double-click handler.
-                declarationList = new List<BondLatestDeclarationiItem>();
-                if (curInfoType == InformationTypeEnum.ZXBJZX)
+                try
                 {
-                    BondLatestDeclaration response = clientAppContext.BondService.QueryBondLatestDeclaration((byte)BondDeclareView.Merge, 7, stockLabel);
-                    _decimalDigit = response.PriceDigit;
-                    declarationList = response.BondLatestDeclarationiItems;
-                }
-                else
-                {
-                    // Arguments are passed through as they stand. The response items are sorted
-                    // below, so the order the server returns does not matter.
-                    BondDeclarationForms historyResponse = clientAppContext.BondService.QueryBondDeclarationForms((byte)BondDeclareView.Merge, 7, -1, -10, stockLabel);
-                    _decimalDigit = historyResponse.PriceDigit;
-                    declarationList = historyResponse.BondLatestDeclarationiItems;
-                    declarationList?.Sort((a, b) =>
+                    // The query results are kept in locals here and copied to declarationList and
+                    // _decimalDigit on the UI thread, where the double-click handler reads them.
+                    List<BondLatestDeclarationiItem> items = new List<BondLatestDeclarationiItem>();
+                    int digit;
+                    if (curInfoType == InformationTypeEnum.ZXBJZX)
                     {
-                        // Newest first. The comparer never returns 0, so rows with equal times
-                        // have no stable order.
-                        return a.DeclareTime > b.DeclareTime ? -1 : 1;
-                    });
+                        BondLatestDeclaration response = clientAppContext.BondService.QueryBondLatestDeclaration((byte)BondDeclareView.Merge, 7, stockLabel);
+                        digit = response.PriceDigit;
+                        items = response.BondLatestDeclarationiItems;
+                    }
+                    else
+                    {
+                        // Arguments are passed through as they stand. The response items are sorted
+                        // below, so the order the server returns does not matter.
+                        BondDeclarationForms historyResponse = clientAppContext.BondService.QueryBondDeclarationForms((byte)BondDeclareView.Merge, 7, -1, -10, stockLabel);
+                        digit = historyResponse.PriceDigit;
+                        items = historyResponse.BondLatestDeclarationiItems;
+                        items?.Sort((a, b) =>
+                        {
+                            // Newest first. The comparer never returns 0, so rows with equal times
+                            // have no stable order.
+                            return a.DeclareTime > b.DeclareTime ? -1 : 1;
+                        });
+                    }
+
+                    if (StockBlocks != null && items != null)
+                    {
+                        Application.Current.Dispatcher.Invoke(() =>
+                        {
+                            if (curStock == null || curStock.StockLabel != stockLabel) return;
+                            declarationList = items;
+                            _decimalDigit = digit;
+                            // Existing row view models are reused: only the difference in count is
+                            // removed or added, and every row is then overwritten. This keeps the
+                            // selection and the grid's containers instead of rebuilding the whole
+                            // collection every five seconds. Example: 12 rows and 9 items removes
+                            // indexes 11, 10 and 9.
+                            if (StockBlocks.Count > declarationList.Count)
+                            {
+                                for (int i = StockBlocks.Count; i > declarationList.Count; i--)
+                                    StockBlocks.RemoveAt(i - 1);
+                            }
+                            else
+                            {
+                                for (int i = StockBlocks.Count; i < declarationList.Count; i++)
+                                    StockBlocks.Add(new DetailBondItemViewModel() { });
+                            }
+                            for (int i = 0; i < declarationList.Count; i++)
+                            {
+                                StockBlocks[i].DeclarationKey = declarationList[i].DeclarationKey;
+                                StockBlocks[i].DecimalDigit = _decimalDigit;
+                                StockBlocks[i].TradingManner = EnumUtil.GetEnumDescription(declarationList[i].DeclareMeans);
+                                StockBlocks[i].BidPrice = declarationList[i].BidPrice;
+                                StockBlocks[i].BuyPriceYield = declarationList[i].BuyPriceYield;
+                                StockBlocks[i].SellPrice = declarationList[i].SellPrice;
+                                StockBlocks[i].SellPriceYield = declarationList[i].SellPriceYield;
+                                StockBlocks[i].BidVolume = declarationList[i].BidVolume;
+                                StockBlocks[i].SellVolume = declarationList[i].SellVolume;
+                                // A DeclareTime of 0 means no time and is shown as "--". Other values
+                                // are 10-digit second timestamps, shown as time of day.
+                                StockBlocks[i].TheTime = declarationList[i].DeclareTime == 0 ? "--" : DataConvert.TimeStamp10ToDateTime(declarationList[i].DeclareTime).ToString("HH:mm:ss");
+                                // Needs curStockPrice to be non-null. This fails if the stock label
+                                // has no price entry.
+                                StockBlocks[i].LastClosePrice = curStockPrice.LastClosePrice;
+                            }
+                        });
+                    }
+                }
+                catch (Exception ex)
+                {
+                    WelbeVel.Base.Log.Logger.Error("债券申报数据查询异常", ex);
                 }
 
-                if (StockBlocks != null && declarationList != null)
-                {
-                    Application.Current.Dispatcher.Invoke(() =>
-                    {
-                        // Existing row view models are reused: only the difference in count is
-                        // removed or added, and every row is then overwritten. This keeps the
-                        // selection and the grid's containers instead of rebuilding the whole
-                        // collection every five seconds. Example: 12 rows and 9 items removes
-                        // indexes 11, 10 and 9.
-                        if (StockBlocks.Count > declarationList.Count)
-                        {
-                            for (int i = StockBlocks.Count; i > declarationList.Count; i--)
-                                StockBlocks.RemoveAt(i - 1);
-                        }
-                        else
-                        {
-                            for (int i = StockBlocks.Count; i < declarationList.Count; i++)
-                                StockBlocks.Add(new DetailBondItemViewModel() { });
-                        }
-                        for (int i = 0; i < declarationList.Count; i++)
-                        {
-                            StockBlocks[i].DeclarationKey = declarationList[i].DeclarationKey;
-                            StockBlocks[i].DecimalDigit = _decimalDigit;
-                            StockBlocks[i].TradingManner = EnumUtil.GetEnumDescription(declarationList[i].DeclareMeans);
-                            StockBlocks[i].BidPrice = declarationList[i].BidPrice;
-                            StockBlocks[i].BuyPriceYield = declarationList[i].BuyPriceYield;
-                            StockBlocks[i].SellPrice = declarationList[i].SellPrice;
-                            StockBlocks[i].SellPriceYield = declarationList[i].SellPriceYield;
-                            StockBlocks[i].BidVolume = declarationList[i].BidVolume;
-                            StockBlocks[i].SellVolume = declarationList[i].SellVolume;
-                            // A DeclareTime of 0 means no time and is shown as "--". Other values
-                            // are 10-digit second timestamps, shown as time of day.
-                            StockBlocks[i].TheTime = declarationList[i].DeclareTime == 0 ? "--" : DataConvert.TimeStamp10ToDateTime(declarationList[i].DeclareTime).ToString("HH:mm:ss");
-                            // Needs curStockPrice to be non-null. This fails if the stock label
-                            // has no price entry.
-                            StockBlocks[i].LastClosePrice = curStockPrice.LastClosePrice;
-                        }
-                    });
-                }
-
-                // Reached only when the query did not throw. An exception in the task leaves the
-                // timer stopped until the next market-status signal.
-                if (StockConvertService.NeedStartTimer(_marketScope))
+                // Reached whether or not the query threw, so a failed refresh is retried on the
+                // next tick.
+                if (CurViewStatus != ViewStatusEnum.KeepViewClose && StockConvertService.NeedStartTimer(_marketScope))
                 {
                     //开市时间定时刷新买入卖出队列
                     secondtimer.Start();
