@@ -176,14 +176,13 @@ namespace WelbeVel.Plugin.Bond.ViewModels
         }
         protected override void UpdateSubscription()
         {
-            isHaveNewParam = true;
             try
             {
                 // Only one fetch task runs at a time. A call that arrives while it is running only
-                // sets isHaveNewParam, and the running loop picks that up.
-                if (TaskUpdateSubscription == null || TaskUpdateSubscription.Status != TaskStatus.Running)
+                // sets isHaveNewParam, and the running task fetches again with the new values.
+                if (BeginFetchTask())
                 {
-                    TaskUpdateSubscription = new Task(() =>
+                    Action fetch = () =>
                     {
                         // rowcount is filled by QueryBondList through ref and then used as the
                         // total row count for the grid, not the length of the returned page.
@@ -264,7 +263,8 @@ namespace WelbeVel.Plugin.Bond.ViewModels
                         // This is written after every fetch, so the next run can tell whether the
                         // page start changed.
                         _prevStartIndex = _startIndex;
-                    });
+                    };
+                    TaskUpdateSubscription = new Task(() => { do fetch(); while (ContinueFetchTask()); });
                     TaskUpdateSubscription.Start();
 
                 }

@@ -70,6 +70,8 @@ namespace WelbeVel.Core.ViewModels
         protected bool isHaveNewParam;
         protected Task TaskUpdateSubscription;
         protected readonly object _updateLock = new object();
+        private readonly object _fetchTaskLock = new object();
+        private bool _fetchTaskActive;
         protected IDataGridExControl _dataGrid;
         protected List<StockPrice> _stockPrices;
 
@@ -223,6 +225,36 @@ namespace WelbeVel.Core.ViewModels
         public abstract void ShowMultiStockChart();
 
         protected abstract void UpdateSubscription();
+
+        /// <summary>
+        /// 记下新条件（isHaveNewParam）。没有查询任务在跑时返回true，由调用方启动一个；在跑时返回false，
+        /// 由它查完本轮后按新条件再查（ContinueFetchTask）。
+        /// </summary>
+        protected bool BeginFetchTask()
+        {
+            lock (_fetchTaskLock)
+            {
+                isHaveNewParam = true;
+                if (_fetchTaskActive && TaskUpdateSubscription != null && !TaskUpdateSubscription.IsCompleted)
+                    return false;
+                _fetchTaskActive = true;
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// 查询任务每轮结束时调用：其间又有新条件时返回true再查一轮，否则任务就此结束。
+        /// </summary>
+        protected bool ContinueFetchTask()
+        {
+            lock (_fetchTaskLock)
+            {
+                if (isHaveNewParam)
+                    return true;
+                _fetchTaskActive = false;
+                return false;
+            }
+        }
 
         /// <summary>
         /// 行情推送：参数为更新了的行情对象列表（List&lt;StockPrice&gt;）。
