@@ -217,6 +217,7 @@ namespace WelbeVel.Plugin.Bond.ViewModels
         private string _stocklabel;
         private decimal _lastClosePrice;
         private List<string> _marketScope = new List<string>() { "BZ", "JZ" };
+        private bool _historyClosed;
         private BindableCollection<DetailBondTranHistoryItemViewModel> stockBlocks;
         private Dictionary<byte, string> comboxItemsSource;
         private byte selectedValue;
@@ -298,6 +299,7 @@ namespace WelbeVel.Plugin.Bond.ViewModels
 
         public void OnViewLoaded()
         {
+            _historyClosed = false;
             // The dialog passes the stock label as args[0]. Without args, _stocklabel stays null
             // and ContainsKey would throw.
             if (args != null)
@@ -333,6 +335,7 @@ namespace WelbeVel.Plugin.Bond.ViewModels
         /// </summary>
         public void HistoryViewClose()
         {
+            _historyClosed = true;
             secondtimer.Stop();
             clientAppContext.SignalTools.UnSubscribe("MarketStatusChanged", VMGroup, VMGuid);
         }
@@ -358,57 +361,67 @@ namespace WelbeVel.Plugin.Bond.ViewModels
             secondtimer.Stop();
             Task task = new Task(() =>
             {
-                // SelectedValue is read on the pool thread. A filter change during the query is
-                // picked up by the reload that OnSelectionChanged starts.
-                HistoryBondVolume response = clientAppContext.BondService.QueryHistoryBondVolume(SelectedValue, 7, -1, -100, _stocklabel);
-                List<HistoryBondVolumeItem> transactionList;
-                // A null item list leaves the current rows as they are, instead of clearing the
-                // grid.
-                if (StockBlocks != null && response.QueryHistoryBondVolumeItems != null)
+                try
                 {
-                    transactionList = response.QueryHistoryBondVolumeItems;
-                    transactionList?.Sort((a, b) =>
+                    // SelectedValue is read on the pool thread. A filter change during the query is
+                    // picked up by the reload that OnSelectionChanged starts.
+                    HistoryBondVolume response = clientAppContext.BondService.QueryHistoryBondVolume(SelectedValue, 7, -1, -100, _stocklabel);
+                    List<HistoryBondVolumeItem> transactionList;
+                    // A null item list leaves the current rows as they are, instead of clearing the
+                    // grid.
+                    if (StockBlocks != null && response.QueryHistoryBondVolumeItems != null)
                     {
-                        // Newest trade first. The comparer never returns 0, so trades with equal
-                        // times can swap places between refreshes.
-                        return a.SoldTime > b.SoldTime ? -1 : 1;
-                    });
-                    Application.Current.Dispatcher.Invoke(() =>
-                    {
-                        // Rows are trimmed or padded to the new count and then overwritten, so the
-                        // collection is not rebuilt every tick. Example: 3 rows and 5 items adds
-                        // two blank rows, then fills all five.
-                        if (StockBlocks.Count > transactionList.Count)
+                        transactionList = response.QueryHistoryBondVolumeItems;
+                        transactionList?.Sort((a, b) =>
                         {
-                            for (int i = StockBlocks.Count; i > transactionList.Count; i--)
-                                StockBlocks.RemoveAt(i - 1);
-                        }
-                        else
+                            // Newest trade first. The comparer never returns 0, so trades with equal
+                            // times can swap places between refreshes.
+                            return a.SoldTime > b.SoldTime ? -1 : 1;
+                        });
+                        Application.Current.Dispatcher.Invoke(() =>
                         {
-                            for (int i = StockBlocks.Count; i < transactionList.Count; i++)
-                                StockBlocks.Add(new DetailBondTranHistoryItemViewModel() { });
-                        }
-                        for (int i = 0; i < transactionList.Count; i++)
-                        {
-                            StockBlocks[i].TradingManner = EnumUtil.GetEnumDescription(transactionList[i].SoldWay);
-                            StockBlocks[i].TransactionPrice = transactionList[i].SoldPrice;
-                            StockBlocks[i].YieldRate = transactionList[i].PriceEarning;
-                            StockBlocks[i].Denomination = transactionList[i].SoldVolume;
-                            // A SoldTime of 0 means no time and shows "--". Other values are
-                            // 10-digit second timestamps, shown as HH:mm:ss.
-                            StockBlocks[i].TheTime = transactionList[i].SoldTime == 0 ? "--" : DataConvert.TimeStamp10ToDateTime(transactionList[i].SoldTime).ToString("HH:mm:ss");
-                            StockBlocks[i].DecimalDigit = response.PriceDigit;
-                            StockBlocks[i].LastClosePrice = _lastClosePrice;
-                        }
-                    });
+                            // Rows are trimmed or padded to the new count and then overwritten, so the
+                            // collection is not rebuilt every tick. Example: 3 rows and 5 items adds
+                            // two blank rows, then fills all five.
+                            if (StockBlocks.Count > transactionList.Count)
+                            {
+                                for (int i = StockBlocks.Count; i > transactionList.Count; i--)
+                                    StockBlocks.RemoveAt(i - 1);
+                            }
+                            else
+                            {
+                                for (int i = StockBlocks.Count; i < transactionList.Count; i++)
+                                    StockBlocks.Add(new DetailBondTranHistoryItemViewModel() { });
+                            }
+                            for (int i = 0; i < transactionList.Count; i++)
+                            {
+                                StockBlocks[i].TradingManner = EnumUtil.GetEnumDescription(transactionList[i].SoldWay);
+                                StockBlocks[i].TransactionPrice = transactionList[i].SoldPrice;
+                                StockBlocks[i].YieldRate = transactionList[i].PriceEarning;
+                                StockBlocks[i].Denomination = transactionList[i].SoldVolume;
+                                // A SoldTime of 0 means no time and shows "--". Other values are
+                                // 10-digit second timestamps, shown as HH:mm:ss.
+                                StockBlocks[i].TheTime = transactionList[i].SoldTime == 0 ? "--" : DataConvert.TimeStamp10ToDateTime(transactionList[i].SoldTime).ToString("HH:mm:ss");
+                                StockBlocks[i].DecimalDigit = response.PriceDigit;
+                                StockBlocks[i].LastClosePrice = _lastClosePrice;
+                            }
+                        });
+                    }
+                }
+                catch (Exception ex)
+                {
+                    WelbeVel.Base.Log.Logger.Error("债券成交数据查询异常", ex);
                 }
 
-                // Restarts only when the market scope still needs refreshing. An exception in the
-                // query leaves the timer stopped.
-                if (StockConvertService.NeedStartTimer(_marketScope))
+                // Restarts only when the market scope still needs refreshing and the dialog is
+                // still open, also after an exception in the query.
+                Application.Current.Dispatcher.Invoke(() =>
                 {
-                    secondtimer.Start();
-                }
+                    if (!_historyClosed && StockConvertService.NeedStartTimer(_marketScope))
+                    {
+                        secondtimer.Start();
+                    }
+                });
             });
             task.Start();
         }
