@@ -64,6 +64,17 @@ namespace WelbeVel.Tests
             }
         }
 
+        [Fact]
+        public void AHostNameThatDoesNotResolveGoesToTheSessionsExceptionHandler()
+        {
+            object reported = null;
+            var host = new ServiceHost { Host = "no-such-host.invalid", Port = "1" };
+            var status = start.Context.DALServiceContext.TcpSocketBase.InitClientSession(host, ServiceTypeEnum.STKey, Key, Key, 5000, 5000, s => reported = s);
+            TcpSocketManager.Instance.CloseClientSession(Key, null);
+            Assert.Equal(ConnectStatusEnum.ConnectException, status);
+            Assert.Equal(Key, Assert.IsType<ClientSessionStatus>(reported).ServiceKey);
+        }
+
         private void Connect(RawServer server, ServiceTypeEnum type)
         {
             var host = new ServiceHost { Host = "127.0.0.1", Port = server.Port.ToString() };

@@ -76,6 +76,7 @@ namespace WelbeVel.DAL.BRIVIFEN.Common
             try
             {
                 sessionRequestHandler = new SessionRequestHandler();
+                this.ExceptionHandler = exceptionHandler;
 
                 WaitSendRquests = new ConcurrentQueue<byte[]>();
                 MutilPartResponseQueue = new ConcurrentQueue<TcpSocketMsg>();
@@ -109,7 +110,6 @@ namespace WelbeVel.DAL.BRIVIFEN.Common
                     }
 
                     this.Port = serviceHost.Port;
-                    this.ExceptionHandler = exceptionHandler;
 
                     this.ClientConnect();
                 }
@@ -287,9 +287,11 @@ namespace WelbeVel.DAL.BRIVIFEN.Common
             {
                 sessionRequestHandler.OnClientSessionDisconnect();
 
-                threadClientSend?.Abort();
-                threadClientRec?.Abort();
-                threadMutilPartResponse?.Abort();
+                handler?.Set();
+                handlerMutilPartResponse?.Set();
+                AbortWorker(threadClientSend);
+                AbortWorker(threadClientRec);
+                AbortWorker(threadMutilPartResponse);
                 threadClientSend = null;
                 threadClientRec = null;
                 threadMutilPartResponse = null;
@@ -321,6 +323,20 @@ namespace WelbeVel.DAL.BRIVIFEN.Common
                 {
                     Logger.Debug("关闭连接：serviceType:{0}, serviceKey:{1}", this.ServiceType, this.ServiceKey);
                 }
+            }
+        }
+
+        private static void AbortWorker(Thread thread)
+        {
+            if (thread == null || thread == Thread.CurrentThread)
+                return;
+            try
+            {
+                thread.Abort();
+            }
+            catch (Exception)
+            {
+                //No Operation
             }
         }
 
