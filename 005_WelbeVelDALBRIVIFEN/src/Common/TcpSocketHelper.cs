@@ -504,14 +504,15 @@ namespace WelbeVel.DAL.BRIVIFEN.Common
                             // Seq is numbered from 1 in the order records appear.
                             t.GetType().GetProperty("Seq").SetValue(t, j);
                         }
-                        // Any parse error ends the loop and is swallowed, so the list holds the
-                        // records read so far and index stops partway into the data.
+                        // Any parse error ends the loop and is passed on to the caller as a
+                        // SocketResolutionException.
                         ts.Add(BToObject<T>(t, po, bytes, ref index));
                     }
                 }
             }
             catch (Exception ex)
             {
+                throw new SocketResolutionException("BToListObject" + " Error:" + ex.Message);
             }
 
             return ts;
@@ -548,53 +549,53 @@ namespace WelbeVel.DAL.BRIVIFEN.Common
                     switch (propertiesType)
                     {
                         case "sbyte":
-                            t.GetType().GetProperty(po[i]).SetValue(t, BToSByte(bytes, ref index));
+                            t.GetType().GetProperty(poSplit[0]).SetValue(t, BToSByte(bytes, ref index));
                             break;
                         case "byte":
-                            t.GetType().GetProperty(po[i]).SetValue(t, BToByte(bytes, ref index));
+                            t.GetType().GetProperty(poSplit[0]).SetValue(t, BToByte(bytes, ref index));
                             break;
                         case "string":
-                            t.GetType().GetProperty(po[i]).SetValue(t, BToString(bytes, ref index, isIntDataCount));
+                            t.GetType().GetProperty(poSplit[0]).SetValue(t, BToString(bytes, ref index, isIntDataCount));
                             break;
                         case "char":
-                            t.GetType().GetProperty(po[i]).SetValue(t, BToChar(bytes, ref index));
+                            t.GetType().GetProperty(poSplit[0]).SetValue(t, BToChar(bytes, ref index));
                             break;
                         case "int16":
-                            t.GetType().GetProperty(po[i]).SetValue(t, BToShort(bytes, ref index));
+                            t.GetType().GetProperty(poSplit[0]).SetValue(t, BToShort(bytes, ref index));
                             break;
                         case "uint16":
-                            t.GetType().GetProperty(po[i]).SetValue(t, BToUShort(bytes, ref index));
+                            t.GetType().GetProperty(poSplit[0]).SetValue(t, BToUShort(bytes, ref index));
                             break;
                         case "int32":
-                            t.GetType().GetProperty(po[i]).SetValue(t, BToInt(bytes, ref index));
+                            t.GetType().GetProperty(poSplit[0]).SetValue(t, BToInt(bytes, ref index));
                             break;
                         case "uint32":
-                            t.GetType().GetProperty(po[i]).SetValue(t, BToUInt(bytes, ref index));
+                            t.GetType().GetProperty(poSplit[0]).SetValue(t, BToUInt(bytes, ref index));
                             break;
                         case "int64":
-                            t.GetType().GetProperty(po[i]).SetValue(t, BToLong(bytes, ref index));
+                            t.GetType().GetProperty(poSplit[0]).SetValue(t, BToLong(bytes, ref index));
                             break;
                         case "uint64":
-                            t.GetType().GetProperty(po[i]).SetValue(t, BToULong(bytes, ref index));
+                            t.GetType().GetProperty(poSplit[0]).SetValue(t, BToULong(bytes, ref index));
                             break;
                         case "single":
-                            t.GetType().GetProperty(po[i]).SetValue(t, BToFloat(bytes, ref index));
+                            t.GetType().GetProperty(poSplit[0]).SetValue(t, BToFloat(bytes, ref index));
                             break;
                         case "string[]":
-                            t.GetType().GetProperty(po[i]).SetValue(t, BToStringArray(bytes, ref index, isIntDataCount));
+                            t.GetType().GetProperty(poSplit[0]).SetValue(t, BToStringArray(bytes, ref index, isIntDataCount));
                             break;
                         case "int32[]":
-                            t.GetType().GetProperty(po[i]).SetValue(t, BToIntArray(bytes, ref index, isIntDataCount));
+                            t.GetType().GetProperty(poSplit[0]).SetValue(t, BToIntArray(bytes, ref index, isIntDataCount));
                             break;
                         case "int64?":
-                            // Only this case uses poSplit[0]; every other case looks up the whole
-                            // entry, so "name|type" works only for "int64?".
+                            // Every case looks up the property by poSplit[0], the name part of the
+                            // entry.
                             t.GetType().GetProperty(poSplit[0]).SetValue(t, BToNullableLong(bytes, ref index));
                             break;
                         default:
                             // An unknown type reads no bytes, so index no longer lines up with the
                             // following fields.
-                            Logger.Error("Btye转换:" + t.GetType().GetProperty(po[i]).PropertyType.Name + "未定义", null);
+                            Logger.Error("Btye转换:" + t.GetType().GetProperty(poSplit[0]).PropertyType.Name + "未定义", null);
                             break;
                     }
                 }
