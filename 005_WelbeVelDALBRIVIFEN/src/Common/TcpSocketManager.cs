@@ -242,8 +242,8 @@ namespace WelbeVel.DAL.BRIVIFEN.Common
         /// <summary>
         /// The subscription is recorded before it is sent, so ReSubscribe can replay it even if
         /// this send fails. An earlier entry with the same ServiceId and RequestId is replaced
-        /// rather than duplicated. The entry is stored with an empty service key, so ReSubscribe
-        /// will look it up with an empty key.
+        /// rather than duplicated. The entry is stored with the key of the given session, so
+        /// ReSubscribe will look it up with that key.
         /// </summary>
         public byte? TcpSubscribe(TcpSocketMsg request, Action<object> method, ServiceTypeEnum serviceType, ClientSession session)
 
@@ -251,7 +251,7 @@ namespace WelbeVel.DAL.BRIVIFEN.Common
             lock (subscribeRequestLock)
             {
                 this.SubscribeRequests.RemoveAll(n => n.ServiceId == request.ServiceId && n.RequestId == request.RequestId);
-                this.SubscribeRequests.Add(new SubscribeRequest(request, request.ServiceId, request.RequestId, method, serviceType, ""));
+                this.SubscribeRequests.Add(new SubscribeRequest(request, request.ServiceId, request.RequestId, method, serviceType, session != null ? session.ServiceKey : ""));
 
             }
 
@@ -296,8 +296,8 @@ namespace WelbeVel.DAL.BRIVIFEN.Common
 
         /// <summary>
         /// Sends every remembered subscription again on its current session, for example after
-        /// sessions have been replaced. The loop stops entirely at the first subscription that has
-        /// no connected session, so the subscriptions after it are not re-sent on this pass.
+        /// sessions have been replaced. A subscription that has no connected session is skipped
+        /// on this pass, and the subscriptions after it are still re-sent.
         /// </summary>
         public void ReSubscribe()
         {
@@ -310,7 +310,7 @@ namespace WelbeVel.DAL.BRIVIFEN.Common
                         ClientSession session = GetClientSessionByServiceTypeKey(n.ServiceType, n.ServiceKey);
                         if (session == null)
                         {
-                            return;
+                            continue;
                         }
 
                         TcpSocketRequester requester = new TcpSocketRequester();
