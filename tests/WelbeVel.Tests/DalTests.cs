@@ -320,6 +320,9 @@ namespace WelbeVel.Tests
             var w = new StockOptTraderService();
             int maxGroups = 0, maxStocks = 0;
             w.InitUserStockOptionalGroups("dal-cat", UserTypeEnum.UnActivate, "", ref maxGroups, ref maxStocks, "qs");
+            // Signing in again starts from the local system group alone, listed once.
+            w.InitUserStockOptionalGroups("dal-cat", UserTypeEnum.UnActivate, "", ref maxGroups, ref maxStocks, "qs");
+            Assert.Equal(new long[] { 0 }, w.QueryUserStockOptionalGroups("dal-cat", "qs").grpsInfo.Select(g => g.id));
             Assert.True(w.DownloadOptGrpStocks("dal-cat", UserTypeEnum.UnActivate, ref maxGroups, ref maxStocks, "qs"));
             Assert.Equal((20, 200), (maxGroups, maxStocks));
             Assert.Equal(new[] { "SH600000", "SH600519", "SZ000001" }, w.QuerySysOptGrpStocks());

@@ -101,11 +101,10 @@ namespace WelbeVel.DAL.BRIVIFEN.StockOptional
             // The user type is kept in a static field that every instance shares. It decides
             // whether later edits go to the server or stay local only.
             userType = _userType;
-            // GroupInfs is cleared here but DicKeysSortedList is not. Keys from an earlier call
-            // can remain in the list, and calling Add again with the same key puts a duplicate
-            // into the list. Readers that walk the list check ContainsKey, but a key listed twice
-            // is output twice.
+            // GroupInfs and DicKeysSortedList are cleared together, so keys from an earlier call
+            // do not remain in the list.
             GroupInfs.Clear();
+            DicKeysSortedList.Clear();
             // With no local JSON, or JSON that yields no groups, a single system group is built
             // with ID "0", Order "0" and version "0". It holds the comma-separated default stocks
             // from config, added as-is without trimming, so a trailing comma adds an empty code.
@@ -440,6 +439,10 @@ namespace WelbeVel.DAL.BRIVIFEN.StockOptional
                     // After any server edit the cache is resynced, whatever the result code. This
                     // pulls in the server's view even after a rejected change.
                     UpdateGroupInfoFromSvr(p_username, userType, qsId);
+                }
+                else
+                {
+                    resp.errCode = (int)BrivifenTraderErrCode.QS_ERR_OTHER;
                 }
 
             }
@@ -1069,6 +1072,10 @@ namespace WelbeVel.DAL.BRIVIFEN.StockOptional
                         Log.Logger.Debug("response 3003:208 {0}", jsonStr);
 
                     UpdateGroupInfoFromSvr(p_username, userType, qsId);
+                }
+                else
+                {
+                    resp.errCode = (int)BrivifenTraderErrCode.QS_ERR_OTHER;
                 }
             }
             return resp;
