@@ -234,17 +234,17 @@ namespace WelbeVel.MessageCenter.ViewModels
         public void OnScrollViewerScrollEnd(ScrollEndEventArgs e)
         {
             // isHaveMoreData is only set in NetService mode (set to true on the first page, then
-            // updated by the service through ref). In LocalFile mode it stays at its default, so
-            // this guard returns before any load.
-            if (!isHaveMoreData)
+            // updated by the service through ref). In LocalFile mode it is not used, so this guard
+            // applies only in NetService mode.
+            if (clientAppContext.MessageCenterServiceMode == MessageCenterServiceModeEnum.NetService && !isHaveMoreData)
             {
                 return;
             }
             //加载更多消息
             Task.Run(() =>
             {
-                // Throws if no message is selected; the value is not used afterwards.
-                var curId = SelectedMsg.ID;
+                // The value is null if no message is selected, and is not used afterwards.
+                var curId = SelectedMsg?.ID;
                 List<NoticeInfo> resultData = null;
                 if (clientAppContext.MessageCenterServiceMode == MessageCenterServiceModeEnum.LocalFile && !string.IsNullOrEmpty(this.NextPageUrl))
                 {
