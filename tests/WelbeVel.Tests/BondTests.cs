@@ -133,8 +133,8 @@ namespace WelbeVel.Tests
                     {
                         Func<bool> sorted = () => screen.Items.Select(value).SequenceEqual(direction == ListSortDirection.Ascending
                             ? screen.Items.Select(value).OrderBy(v => v) : screen.Items.Select(value).OrderByDescending(v => v));
-                        // The screen drops a sort asked for while its previous query still runs; the user clicks again.
-                        Assert.True(Enumerable.Range(0, 3).Any(click => { screen.Sort(column, direction); return SpinWait.SpinUntil(sorted, 3000); }), column + " " + direction);
+                        screen.Sort(column, direction);
+                        Assert.True(SpinWait.SpinUntil(sorted, 3000), column + " " + direction);
                     }
                 }
             }
@@ -143,6 +143,24 @@ namespace WelbeVel.Tests
                 screen.ViewClose(null);
                 start.Stub.PushEvery = TimeSpan.FromSeconds(3);
             }
+        }
+
+        [Fact]
+        public void BondListQueriesAgainForASortMadeWhileItsQueryRuns()
+        {
+            var bond = new FakeBond { Response = new QueryBondListResponse { BondStockList = new List<QueryBondStockItem>() }, Gate = new SemaphoreSlim(0) };
+            var screen = (BondListViewModel)ViewModelManager.CreateViewModelInstance("Bond", "BondListViewModel", "Test", new object[] { MarketScopeEnum.Bond_RMB_Trade });
+            var sortTypes = WithBond(bond, () =>
+            {
+                screen.Sort("NewPrice", ListSortDirection.Ascending);
+                Assert.True(SpinWait.SpinUntil(() => bond.Requests.Count == 1, 3000));
+                screen.Sort("NewPrice", ListSortDirection.Descending);
+                bond.Gate.Release(2);
+                SpinWait.SpinUntil(() => bond.Requests.Count == 2, 3000);
+                return bond.Requests.Select(r => ((QueryBondListRequest)r).SortType).ToList();
+            });
+            screen.ViewClose(null);
+            Assert.Equal(new byte[] { 0, 1 }, sortTypes);
         }
 
         [Fact]
@@ -266,11 +284,15 @@ namespace WelbeVel.Tests
         private class FakeBond : IBond
         {
             public object Response;
-            public object Request;
+            public readonly List<object> Requests = new List<object>();
+            public SemaphoreSlim Gate;
+
+            public object Request => Requests.Last();
 
             private T Answer<T>(object request) where T : class
             {
-                Request = request;
+                Requests.Add(request);
+                Gate?.Wait();
                 return Response as T;
             }
 

@@ -15,8 +15,6 @@ namespace WelbeVel.Plugin.Option.ViewModels
     /// </summary>
     public abstract class OptionScreenViewModelBase : DGListSingleViewModelBase
     {
-        private bool querying;
-
         protected OptionScreenViewModelBase(object param) : base(param)
         {
         }
@@ -62,14 +60,8 @@ namespace WelbeVel.Plugin.Option.ViewModels
 
         protected override void UpdateSubscription()
         {
-            lock (_updateLock)
-            {
-                isHaveNewParam = true;
-                if (querying)
-                    return;
-                querying = true;
-            }
-            TaskUpdateSubscription = Task.Run(OnTaskUpdateSubscription);
+            if (BeginFetchTask())
+                TaskUpdateSubscription = Task.Run(OnTaskUpdateSubscription);
         }
 
         protected override void OnMsg(object obj)
@@ -93,15 +85,9 @@ namespace WelbeVel.Plugin.Option.ViewModels
 
         private void OnTaskUpdateSubscription()
         {
-            while (true)
+            do
             {
-                lock (_updateLock)
-                {
-                    querying = isHaveNewParam;
-                    if (!querying)
-                        return;
-                    isHaveNewParam = false;
-                }
+                isHaveNewParam = false;
                 try
                 {
                     List<string> labels = Query();
@@ -115,7 +101,7 @@ namespace WelbeVel.Plugin.Option.ViewModels
                 {
                     Logger.Error(QueryErrorText, ex);
                 }
-            }
+            } while (ContinueFetchTask());
         }
     }
 }

@@ -242,17 +242,15 @@ namespace WelbeVel.Plugin.Bond.ViewModels
 		#region UpdateSubscription更新订阅
 		protected override void UpdateSubscription()
 		{
-			// Set before the task check, so a request made while a task is still running is
-			// recorded even though no new task starts.
-			this.isHaveNewParam = true;
 			try
 			{
-				// Only one subscription task at a time; a created-but-unstarted or finished task
-				// is replaced.
-				if (TaskUpdateSubscription == null || TaskUpdateSubscription.Status != TaskStatus.Running)
+				// Only one subscription task at a time. A request made while it runs is recorded,
+				// and the task subscribes again with the new values.
+				if (BeginFetchTask())
 				{
-					TaskUpdateSubscription = new Task(() =>
+					Action fetch = () =>
 					{
+						this.isHaveNewParam = false;
 						int rowcount = 0;
 						// With no tracked bond the paged subscription is used and its callback
 						// refreshes the grid and row count; with a tracked bond the filter
@@ -272,7 +270,8 @@ namespace WelbeVel.Plugin.Bond.ViewModels
 						{
 							rowcount = clientAppContext.UniversalService.SubscribeBondStockViewListFilter(VMGuid, GetOptimizationCriteria(_bondMarketScop, _listType), ref _stockPrices);
 						}
-					});
+					};
+					TaskUpdateSubscription = new Task(() => { do fetch(); while (ContinueFetchTask()); });
 					TaskUpdateSubscription.Start();
 
 				}

@@ -148,14 +148,13 @@ namespace WelbeVel.Plugin.Bond.ViewModels
 
         protected override void UpdateSubscription()
         {
-            isHaveNewParam = true;
             try
             {
                 // Only one subscription task runs at a time. If it is already running, the flag
-                // set above makes its loop query again, so this call needs no task of its own.
-                if (TaskUpdateSubscription == null || TaskUpdateSubscription.Status != System.Threading.Tasks.TaskStatus.Running)
+                // set by BeginFetchTask makes it query again, so this call needs no task of its own.
+                if (BeginFetchTask())
                 {
-                    TaskUpdateSubscription = new System.Threading.Tasks.Task(OnTaskUpdateSubscription);
+                    TaskUpdateSubscription = new System.Threading.Tasks.Task(() => { do OnTaskUpdateSubscription(); while (ContinueFetchTask()); });
                     TaskUpdateSubscription.Start();
                 }
             }

@@ -160,23 +160,24 @@ namespace WelbeVel.Plugin.Bond.ViewModels
 
         protected override void UpdateSubscription()
         {
-            this.isHaveNewParam = true;
             try
             {
-                // A new fill task starts only when no earlier one is running. isHaveNewParam is
-                // set either way.
-                if (TaskUpdateSubscription == null || TaskUpdateSubscription.Status!=System.Threading.Tasks.TaskStatus.Running)
+                // A new fill task starts only when no earlier one is running. A call made while it
+                // runs makes it fill again with the new values.
+                if (BeginFetchTask())
                 {
                     //先更新行情值
                     short rowcount = 0;
-                    TaskUpdateSubscription = new Task(() =>
+                    Action fetch = () =>
                     {
+                        this.isHaveNewParam = false;
                         rowcount = (short)clientAppContext.UniversalService.SubscribeBondStockViewList(_pageSize, _startIndex, GetOptimizationCriteria(), VMGuid, UpdateItemValues, ref _stockPrices);
                         this.UpdateItemValues();
                         this.ItemsCount = rowcount;
                         _dataGrid.ItemCount = rowcount;
                         this.IsShowNoData = this.ItemsCount == 0;
-                    });
+                    };
+                    TaskUpdateSubscription = new Task(() => { do fetch(); while (ContinueFetchTask()); });
                     TaskUpdateSubscription.Start();
                 }
             }
