@@ -203,72 +203,81 @@ namespace WelbeVel.Plugin.Bond.ViewModels
             Task task;
             task = new Task(() =>
             {
-                // The 0 filter is the same code the declaration list uses for all trading methods.
-                var response = clientAppContext.BondService.QueryHistoryBondVolume(0, 7, -1, -10, stockLabel);
-                if (StockBlocks != null && response.QueryHistoryBondVolumeItems != null)
+                try
                 {
-                    var transactionList = response.QueryHistoryBondVolumeItems;
-
-                    // Newest trade first. Equal times have no stable order because the comparer
-                    // never returns 0.
-                    transactionList?.Sort((a, b) => { return a.SoldTime > b.SoldTime ? -1 : 1; });
-
-                    Application.Current.Dispatcher.Invoke(() =>
+                    // The 0 filter is the same code the declaration list uses for all trading methods.
+                    var response = clientAppContext.BondService.QueryHistoryBondVolume(0, 7, -1, -10, stockLabel);
+                    if (StockBlocks != null && response.QueryHistoryBondVolumeItems != null)
                     {
-                        // Resize to the response count and reuse existing items, so the grid
-                        // updates in place.
-                        if (StockBlocks.Count > transactionList.Count)
+                        var transactionList = response.QueryHistoryBondVolumeItems;
+
+                        // Newest trade first. Equal times have no stable order because the comparer
+                        // never returns 0.
+                        transactionList?.Sort((a, b) => { return a.SoldTime > b.SoldTime ? -1 : 1; });
+
+                        Application.Current.Dispatcher.Invoke(() =>
                         {
-                            for (var i = StockBlocks.Count; i > transactionList.Count; i--)
+                            if (curStock == null || curStock.StockLabel != stockLabel) return;
+                            // Resize to the response count and reuse existing items, so the grid
+                            // updates in place.
+                            if (StockBlocks.Count > transactionList.Count)
                             {
-                                StockBlocks.RemoveAt(i - 1);
+                                for (var i = StockBlocks.Count; i > transactionList.Count; i--)
+                                {
+                                    StockBlocks.RemoveAt(i - 1);
+                                }
                             }
-                        }
-                        else
-                        {
-                            for (var i = StockBlocks.Count; i < transactionList.Count; i++)
+                            else
                             {
-                                StockBlocks.Add(new DetailBondTransactionItemViewModel());
+                                for (var i = StockBlocks.Count; i < transactionList.Count; i++)
+                                {
+                                    StockBlocks.Add(new DetailBondTransactionItemViewModel());
+                                }
+
                             }
 
-                        }
-
-                        for (var i = 0; i < transactionList.Count; i++)
-                        {
+                            for (var i = 0; i < transactionList.Count; i++)
+                            {
                    
-                            StockBlocks[i].TradingManner = EnumUtil.GetEnumDescription(transactionList[i].SoldWay);
-                            StockBlocks[i].TransactionPrice = transactionList[i].SoldPrice;
-                            StockBlocks[i].YieldRate = transactionList[i].PriceEarning;
-                            StockBlocks[i].Denomination = transactionList[i].SoldVolume;
-                            // A time of 0 shows "--"; any other value is a 10-digit Unix timestamp
-                            // in seconds.
-                            StockBlocks[i].TheTime = transactionList[i].SoldTime == 0 ? "--" : DataConvert.TimeStamp10ToDateTime(transactionList[i].SoldTime).ToString("HH:mm:ss");
-                            StockBlocks[i].DecimalDigit = response.PriceDigit;
-                            StockBlocks[i].LastClosePrice = curStockPrice.LastClosePrice;
-                            // Settlement is a day count, so a value of 1 displays as "T+1".
-                            StockBlocks[i].SettlementInterval = "T+" + response.QueryHistoryBondVolumeItems[i].Settlement;
+                                StockBlocks[i].TradingManner = EnumUtil.GetEnumDescription(transactionList[i].SoldWay);
+                                StockBlocks[i].TransactionPrice = transactionList[i].SoldPrice;
+                                StockBlocks[i].YieldRate = transactionList[i].PriceEarning;
+                                StockBlocks[i].Denomination = transactionList[i].SoldVolume;
+                                // A time of 0 shows "--"; any other value is a 10-digit Unix timestamp
+                                // in seconds.
+                                StockBlocks[i].TheTime = transactionList[i].SoldTime == 0 ? "--" : DataConvert.TimeStamp10ToDateTime(transactionList[i].SoldTime).ToString("HH:mm:ss");
+                                StockBlocks[i].DecimalDigit = response.PriceDigit;
+                                StockBlocks[i].LastClosePrice = curStockPrice.LastClosePrice;
+                                // Settlement is a day count, so a value of 1 displays as "T+1".
+                                StockBlocks[i].SettlementInterval = "T+" + response.QueryHistoryBondVolumeItems[i].Settlement;
 
-                            // Only codes 103 and 104 have labels; any other code shows "--".
-                            switch (transactionList[i].SettlementWay)
-                            {
-                                case 103:
-                                    StockBlocks[i].SettlementWay = "多边净额";
-                                    break;
-                                case 104:
-                                    StockBlocks[i].SettlementWay = "逐笔全额";
-                                    break;
-                                default:
-                                    StockBlocks[i].SettlementWay = "--";
-                                    break;
+                                // Only codes 103 and 104 have labels; any other code shows "--".
+                                switch (transactionList[i].SettlementWay)
+                                {
+                                    case 103:
+                                        StockBlocks[i].SettlementWay = "多边净额";
+                                        break;
+                                    case 104:
+                                        StockBlocks[i].SettlementWay = "逐笔全额";
+                                        break;
+                                    default:
+                                        StockBlocks[i].SettlementWay = "--";
+                                        break;
+                                }
+
                             }
-
-                        }
-                    });
+                        });
 
 
+                    }
+                }
+                catch (Exception ex)
+                {
+                    WelbeVel.Base.Log.Logger.Error("债券成交数据查询异常", ex);
                 }
 
-                if (StockConvertService.NeedStartTimer(_marketScope))
+                // Also after a failed query; not once the panel is hidden or closed.
+                if (CurViewStatus != ViewStatusEnum.Hide && CurViewStatus != ViewStatusEnum.KeepViewClose && StockConvertService.NeedStartTimer(_marketScope))
                 {
                     secondtimer.Start();
                 }
