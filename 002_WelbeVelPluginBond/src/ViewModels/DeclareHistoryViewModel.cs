@@ -196,58 +196,66 @@ namespace WelbeVel.Plugin.Bond.ViewModels
             // back through the dispatcher.
             var task = new Task(() =>
             {
-                var response = clientAppContext.BondService.QueryBondDeclarationForms(SelectedValue, 7, -1, -100, _stocklabel);
-                // A null item list leaves the rows unchanged, but the timer still restarts below.
-                if (StockBlocks != null && response.BondLatestDeclarationiItems != null)
+                try
                 {
-                    var declarationList = response.BondLatestDeclarationiItems;
-
-                    // Newest first. The comparer never returns 0, so rows with equal times can
-                    // come out in any order.
-                    declarationList?.Sort((a, b) => { return a.DeclareTime > b.DeclareTime ? -1 : 1; });
-
-                    Application.Current.Dispatcher.Invoke(() =>
+                    var response = clientAppContext.BondService.QueryBondDeclarationForms(SelectedValue, 7, -1, -100, _stocklabel);
+                    // A null item list leaves the rows unchanged, but the timer still restarts below.
+                    if (StockBlocks != null && response.BondLatestDeclarationiItems != null)
                     {
-                        // Rows are trimmed from the end or padded with empty items so the count
-                        // matches the response. Existing item objects are reused, which keeps the
-                        // grid and its selection from being rebuilt every tick.
-                        if (StockBlocks.Count > declarationList.Count)
+                        var declarationList = response.BondLatestDeclarationiItems;
+
+                        // Newest first. The comparer never returns 0, so rows with equal times can
+                        // come out in any order.
+                        declarationList?.Sort((a, b) => { return a.DeclareTime > b.DeclareTime ? -1 : 1; });
+
+                        Application.Current.Dispatcher.Invoke(() =>
                         {
-                            for (var i = StockBlocks.Count; i > declarationList.Count; i--)
+                            // Rows are trimmed from the end or padded with empty items so the count
+                            // matches the response. Existing item objects are reused, which keeps the
+                            // grid and its selection from being rebuilt every tick.
+                            if (StockBlocks.Count > declarationList.Count)
                             {
-                                StockBlocks.RemoveAt(i - 1);
+                                for (var i = StockBlocks.Count; i > declarationList.Count; i--)
+                                {
+                                    StockBlocks.RemoveAt(i - 1);
+                                }
                             }
-                        }
-                        else
-                        {
-                            for (var i = StockBlocks.Count; i < declarationList.Count; i++)
+                            else
                             {
-                                StockBlocks.Add(new DetailBondItemViewModel());
+                                for (var i = StockBlocks.Count; i < declarationList.Count; i++)
+                                {
+                                    StockBlocks.Add(new DetailBondItemViewModel());
+                                }
                             }
-                        }
 
-                        for (var i = 0; i < declarationList.Count; i++)
-                        {
-                            StockBlocks[i].DecimalDigit = response.PriceDigit;
-                            StockBlocks[i].TradingManner = EnumUtil.GetEnumDescription(declarationList[i].DeclareMeans);
-                            StockBlocks[i].BidPrice = declarationList[i].BidPrice;
-                            StockBlocks[i].BuyPriceYield = declarationList[i].BuyPriceYield;
-                            StockBlocks[i].SellPrice = declarationList[i].SellPrice;
-                            StockBlocks[i].SellPriceYield = declarationList[i].SellPriceYield;
-                            StockBlocks[i].BidVolume = declarationList[i].BidVolume;
-                            StockBlocks[i].SellVolume = declarationList[i].SellVolume;
-                            // A time of 0 shows "--"; any other value is read as a 10-digit Unix
-                            // timestamp in seconds and shown as time of day.
-                            StockBlocks[i].TheTime = declarationList[i].DeclareTime == 0 ? "--" : DataConvert.TimeStamp10ToDateTime(declarationList[i].DeclareTime).ToString("HH:mm:ss"); ;
-                            StockBlocks[i].LastClosePrice = _lastClosePrice;
-                        }
-                    });
+                            for (var i = 0; i < declarationList.Count; i++)
+                            {
+                                StockBlocks[i].DecimalDigit = response.PriceDigit;
+                                StockBlocks[i].TradingManner = EnumUtil.GetEnumDescription(declarationList[i].DeclareMeans);
+                                StockBlocks[i].BidPrice = declarationList[i].BidPrice;
+                                StockBlocks[i].BuyPriceYield = declarationList[i].BuyPriceYield;
+                                StockBlocks[i].SellPrice = declarationList[i].SellPrice;
+                                StockBlocks[i].SellPriceYield = declarationList[i].SellPriceYield;
+                                StockBlocks[i].BidVolume = declarationList[i].BidVolume;
+                                StockBlocks[i].SellVolume = declarationList[i].SellVolume;
+                                // A time of 0 shows "--"; any other value is read as a 10-digit Unix
+                                // timestamp in seconds and shown as time of day.
+                                StockBlocks[i].TheTime = declarationList[i].DeclareTime == 0 ? "--" : DataConvert.TimeStamp10ToDateTime(declarationList[i].DeclareTime).ToString("HH:mm:ss"); ;
+                                StockBlocks[i].LastClosePrice = _lastClosePrice;
+                            }
+                        });
 
 
+                    }
+                }
+                catch (Exception ex)
+                {
+                    WelbeVel.Base.Log.Logger.Error("债券申报数据查询异常", ex);
                 }
 
                 // Restarts the timer on the UI thread, after the dispatcher update has
-                // finished, unless the dialog was closed or hidden meanwhile.
+                // finished, also after a failed query, unless the dialog was closed or hidden
+                // meanwhile.
                 Application.Current.Dispatcher.Invoke(() =>
                 {
                     if (!_viewClosed && CurViewStatus != ViewStatusEnum.Hide && StockConvertService.NeedStartTimer(_marketScope))
