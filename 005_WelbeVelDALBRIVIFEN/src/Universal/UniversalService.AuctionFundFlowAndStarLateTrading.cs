@@ -445,7 +445,7 @@ namespace WelbeVel.DAL.BRIVIFEN.Universal
             response.TurnoverVolumeRecords = new List<TurnoverVolumeFrontRecordItem>();
             // The request DTO is built first, because the end date and the K-line type have to be
             // encoded before serialising.
-            var tcprequest = this.ConvertQuerySTARTurnoverVolumeFrontRequestToBytes(request);
+            var tcprequest = this.ConvertQuerySTARTurnoverVolumeFrontRequestToTcp3303Request(request);
             var req = new TcpSocketMsg
             {
                 IsSubscribe = false,
@@ -472,7 +472,7 @@ namespace WelbeVel.DAL.BRIVIFEN.Universal
             return response;
         }
 
-        public Tcp3303Request ConvertQuerySTARTurnoverVolumeFrontRequestToBytes(QuerySTARTurnoverVolumeFrontRequest request)
+        public Tcp3303Request ConvertQuerySTARTurnoverVolumeFrontRequestToTcp3303Request(QuerySTARTurnoverVolumeFrontRequest request)
         {
             var response = new Tcp3303Request();
             // The mapping copies the matching fields. EndData and KLineType are then overwritten

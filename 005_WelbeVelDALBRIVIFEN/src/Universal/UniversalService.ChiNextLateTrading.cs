@@ -206,7 +206,7 @@ namespace WelbeVel.DAL.BRIVIFEN.Universal
             if (rsp != null && rsp.ResponseContent != null && rsp.ResponseContent.Length > 0)
             {
                 var responsetcp = ConvertTcpSocketMsgToTcp3312Response(rsp);
-                response = ConvertTcp3312ResponseToQuerySTARHandicapLateTradingDataResponse(responsetcp);
+                response = ConvertTcp3312ResponseToQuerySBMHandicapLateTradingDataResponse(responsetcp);
             }
             return response;
 
@@ -215,7 +215,7 @@ namespace WelbeVel.DAL.BRIVIFEN.Universal
         /// <summary>
         /// 转换请求盘后交易盘口数据返回实体
         /// </summary>
-        public QuerySBMHandicapLateTradingDataResponse ConvertTcp3312ResponseToQuerySTARHandicapLateTradingDataResponse(Tcp3312Response rsp)
+        public QuerySBMHandicapLateTradingDataResponse ConvertTcp3312ResponseToQuerySBMHandicapLateTradingDataResponse(Tcp3312Response rsp)
         {
             // The (decimal) casts copy the raw numeric values unchanged. Only the volume, amount
             // and cancellation-count fields go through MWORD2Long.
@@ -276,7 +276,7 @@ namespace WelbeVel.DAL.BRIVIFEN.Universal
             response.TurnoverVolumeRecords = new List<TurnoverVolumeFrontRecordItem>();
             // This builds the 3313 request entity from the caller's request (the method name reads
             // the other way round). It also encodes EndDate for the chosen K-line type.
-            var reqtcp3313 = ConvertTcp3313ResponseToQuerySBMTurnoverVolumeFrontResponse(request);
+            var reqtcp3313 = ConvertQuerySBMTurnoverVolumeFrontRequestToTcp3313Request(request);
 
             var requestMsg = new TcpSocketMsg
             {
@@ -306,7 +306,7 @@ namespace WelbeVel.DAL.BRIVIFEN.Universal
         /// <summary>
         /// 将请求实体转换为3313请求实体
         /// </summary>
-        public Tcp3313Request ConvertTcp3313ResponseToQuerySBMTurnoverVolumeFrontResponse(QuerySBMTurnoverVolumeFrontRequest request)
+        public Tcp3313Request ConvertQuerySBMTurnoverVolumeFrontRequestToTcp3313Request(QuerySBMTurnoverVolumeFrontRequest request)
         {
             Tcp3313Request tcprequest = new Tcp3313Request();
             // The mapper fills the common fields; EndData and KLineType are then set by hand

@@ -385,7 +385,7 @@ namespace WelbeVel.DAL.BRIVIFEN.Universal
             if (response1 != null && response1.ResponseContent != null && response1.ResponseContent.Length > 0)
             {
                 var rsp = this.ConvertTcpSocketMsgToTcp3366Response(response1);
-                response = this.ConvertTcp3366ResponseToQueryBalanceTwoFinancialResponse(rsp);
+                response = this.ConvertTcp3366ResponseToQueryMajorCapitalFlowResponse(rsp);
             }
             else
             {
@@ -423,7 +423,7 @@ namespace WelbeVel.DAL.BRIVIFEN.Universal
         /// </summary>
         /// <param name="rsp"></param>
         /// <returns></returns>
-        public List<QueryMajorCapitalFlowResponse> ConvertTcp3366ResponseToQueryBalanceTwoFinancialResponse(List<Tcp3366Response> rsp)
+        public List<QueryMajorCapitalFlowResponse> ConvertTcp3366ResponseToQueryMajorCapitalFlowResponse(List<Tcp3366Response> rsp)
         {
             List<QueryMajorCapitalFlowResponse> reps = new List<QueryMajorCapitalFlowResponse>();
 
