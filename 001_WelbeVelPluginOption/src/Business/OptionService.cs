@@ -429,7 +429,6 @@ namespace WelbeVel.Plugin.Option.Business
                 // the result through the ref parameter, and null rows are skipped.
                 foreach (var item in queryOptionInfo.OptionMergeListItems)
                 {
-                    var list = new OptionStockPrice();
                     if (item != null)
                     {
                         OptionMergeListToOptionStockPrice(fieldAttnStr, item, ref opts);

@@ -243,8 +243,6 @@ namespace WelbeVel.MessageCenter.ViewModels
             //加载更多消息
             Task.Run(() =>
             {
-                // The value is null if no message is selected, and is not used afterwards.
-                var curId = SelectedMsg?.ID;
                 List<NoticeInfo> resultData = null;
                 if (clientAppContext.MessageCenterServiceMode == MessageCenterServiceModeEnum.LocalFile && !string.IsNullOrEmpty(this.NextPageUrl))
                 {
