@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Threading.Tasks;
 using WelbeVel.Base.Log;
 using WelbeVel.Core.Business.Common;
 using WelbeVel.Core.Utils;
@@ -61,7 +60,7 @@ namespace WelbeVel.Plugin.Option.ViewModels
         protected override void UpdateSubscription()
         {
             if (BeginFetchTask())
-                TaskUpdateSubscription = Task.Run(OnTaskUpdateSubscription);
+                StartFetchTask(OnTaskUpdateSubscription);
         }
 
         protected override void OnMsg(object obj)
@@ -85,23 +84,20 @@ namespace WelbeVel.Plugin.Option.ViewModels
 
         private void OnTaskUpdateSubscription()
         {
-            do
+            isHaveNewParam = false;
+            try
             {
-                isHaveNewParam = false;
-                try
+                List<string> labels = Query();
+                if (!labels.ScrambledEquals(_preSubscribeStockList))
                 {
-                    List<string> labels = Query();
-                    if (!labels.ScrambledEquals(_preSubscribeStockList))
-                    {
-                        _preSubscribeStockList = labels;
-                        clientAppContext.UniversalService.SubscribeStockList(labels, VMGuid, OnMsg);
-                    }
+                    _preSubscribeStockList = labels;
+                    clientAppContext.UniversalService.SubscribeStockList(labels, VMGuid, OnMsg);
                 }
-                catch (Exception ex)
-                {
-                    Logger.Error(QueryErrorText, ex);
-                }
-            } while (ContinueFetchTask());
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(QueryErrorText, ex);
+            }
         }
     }
 }

@@ -271,8 +271,7 @@ namespace WelbeVel.Plugin.Bond.ViewModels
 							rowcount = clientAppContext.UniversalService.SubscribeBondStockViewListFilter(VMGuid, GetOptimizationCriteria(_bondMarketScop, _listType), ref _stockPrices);
 						}
 					};
-					TaskUpdateSubscription = new Task(() => { do fetch(); while (ContinueFetchTask()); });
-					TaskUpdateSubscription.Start();
+					StartFetchTask(fetch);
 
 				}
 			}

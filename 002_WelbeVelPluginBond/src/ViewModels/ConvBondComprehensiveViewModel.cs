@@ -154,8 +154,7 @@ namespace WelbeVel.Plugin.Bond.ViewModels
                 // set by BeginFetchTask makes it query again, so this call needs no task of its own.
                 if (BeginFetchTask())
                 {
-                    TaskUpdateSubscription = new System.Threading.Tasks.Task(() => { do OnTaskUpdateSubscription(); while (ContinueFetchTask()); });
-                    TaskUpdateSubscription.Start();
+                    StartFetchTask(OnTaskUpdateSubscription);
                 }
             }
             catch (Exception ex)

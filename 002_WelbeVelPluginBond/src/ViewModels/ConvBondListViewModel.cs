@@ -177,8 +177,7 @@ namespace WelbeVel.Plugin.Bond.ViewModels
                         _dataGrid.ItemCount = rowcount;
                         this.IsShowNoData = this.ItemsCount == 0;
                     };
-                    TaskUpdateSubscription = new Task(() => { do fetch(); while (ContinueFetchTask()); });
-                    TaskUpdateSubscription.Start();
+                    StartFetchTask(fetch);
                 }
             }
             catch (Exception ex)

@@ -264,8 +264,7 @@ namespace WelbeVel.Plugin.Bond.ViewModels
                         // page start changed.
                         _prevStartIndex = _startIndex;
                     };
-                    TaskUpdateSubscription = new Task(() => { do fetch(); while (ContinueFetchTask()); });
-                    TaskUpdateSubscription.Start();
+                    StartFetchTask(fetch);
 
                 }
             }

@@ -243,9 +243,17 @@ namespace WelbeVel.Core.ViewModels
         }
 
         /// <summary>
+        /// 启动查询任务（BeginFetchTask返回true之后）：执行fetch，其间又有新条件时再执行，直到没有新条件。
+        /// </summary>
+        protected void StartFetchTask(Action fetch)
+        {
+            TaskUpdateSubscription = Task.Run(() => { do fetch(); while (ContinueFetchTask()); });
+        }
+
+        /// <summary>
         /// 查询任务每轮结束时调用：其间又有新条件时返回true再查一轮，否则任务就此结束。
         /// </summary>
-        protected bool ContinueFetchTask()
+        private bool ContinueFetchTask()
         {
             lock (_fetchTaskLock)
             {
