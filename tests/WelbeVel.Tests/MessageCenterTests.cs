@@ -153,6 +153,17 @@ namespace WelbeVel.Tests
             ctx.UserAppData.NoticeRemindConfig.NoticeID.Clear();
         }
 
+        [Fact]
+        public void UserMessagePopupOpensAnArticleUrlWithAnEndMarkerBeforeItsSizeBlock()
+        {
+            var message = new PcMessageInfo { MenuType = "2", ArticleUrl = "news.htm?k=(1)#p2#DZHPOPUP(600,400)#title=News" };
+            // Under Mono the container leaves the popup out (it names WPF types), and the popup browser needs WPF:
+            // the url must get as far as a plain one does.
+            var popup = new NotifierProPlusViewModel { PcMessage = message };
+            var plain = Record.Exception(() => popup.getnavigate("news.htm#DZHPOPUP(600,400)#title=News"));
+            Assert.Equal(plain?.GetType(), Record.Exception(() => popup.GetToUrl())?.GetType());
+        }
+
         [Theory]
         [InlineData(MessageCenterServiceModeEnum.Json)]
         [InlineData(MessageCenterServiceModeEnum.Database)]

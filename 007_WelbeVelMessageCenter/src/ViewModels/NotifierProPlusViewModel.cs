@@ -202,7 +202,7 @@ namespace WelbeVel.MessageCenter.ViewModels
             // Expected form: "page#DZHPOPUP(w,h)#title=..&theme=..". Example
             // "a.htm#DZHPOPUP(600,400)#title=News" opens "a.htm" at 600 by 400 titled "News".
             var posPopupBegin = popUrl.IndexOf("#DZHPOPUP");
-            var posPopupEnd = popUrl.IndexOf(")#");
+            var posPopupEnd = popUrl.IndexOf(")#", posPopupBegin + 1);
             if (posPopupBegin == -1 || posPopupEnd == -1)
             {
                 this.ShowChromePopupUrl(popUrl, width, height);
@@ -212,8 +212,8 @@ namespace WelbeVel.MessageCenter.ViewModels
 
             posPopupBegin += "#DZHPOPUP(".Length;
             var popLen = posPopupEnd - posPopupBegin;
-            // popLen is -1 only when ")#" starts right after "#DZHPOPUP"; other negative lengths
-            // would make Substring throw.
+            // ")#" is looked for after "#DZHPOPUP", so popLen is -1 only when it starts right
+            // after "#DZHPOPUP".
             if (popLen == -1)
             {
                 this.ShowChromePopupUrl(popUrl, width, height);
