@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using WelbeVel.Base.Exceptions;
 using WelbeVel.DAL;
 using WelbeVel.DAL.BRIVIFEN.Common;
 using WelbeVel.Model;
@@ -61,6 +62,18 @@ namespace WelbeVel.Tests
                 var second = Task.Run(() => Request(ServiceTypeEnum.STKey, Encoding.ASCII.GetBytes("second, longer body")));
                 Assert.Equal("first body", Encoding.ASCII.GetString((await first).ResponseContent));
                 Assert.Equal("second, longer body", Encoding.ASCII.GetString((await second).ResponseContent));
+            }
+        }
+
+        [Fact]
+        public void AReplyThatEndsInsideARecordIsAnErrorNotAHalfFilledRecord()
+        {
+            using (var server = new RawServer(frames => frames))
+            {
+                Connect(server, ServiceTypeEnum.STKey);
+                // The echoed 5939 request holds only the code, so the reply ends before the name.
+                var error = Assert.Throws<SocketResolutionException>(() => start.Context.DALServiceContext.Universal.QueryStockStaticData("SH600000", Key));
+                Assert.StartsWith("BToObject", error.Message);
             }
         }
 

@@ -614,8 +614,7 @@ namespace WelbeVel.DAL.BRIVIFEN.Common
         public static T BToObject<T>(string[] po, byte[] bytes, ref int index)
         {
 
-            // On error the partly filled object is returned and the caller cannot tell it failed;
-            // index may have moved.
+            // Any parse error is passed on to the caller as a SocketResolutionException.
             T t = (T)Activator.CreateInstance(typeof(T));
             try
             {
@@ -623,7 +622,7 @@ namespace WelbeVel.DAL.BRIVIFEN.Common
             }
             catch (Exception ex)
             {
-
+                throw new SocketResolutionException("BToObject" + " Error:" + ex.Message);
             }
 
             return t;
