@@ -23,13 +23,22 @@ namespace WelbeVel.Tests
     /// 债券插件：经程序的启动接入后的服务、按名称创建的屏幕，以及它们依据的换算规则。
     /// </summary>
     [Collection("Start")]
-    public class BondTests
+    public class BondTests : IDisposable
     {
         private readonly StartFixture start;
+        private readonly Func<DateTime> realClock;
 
         public BondTests(StartFixture start)
         {
             this.start = start;
+            // Before the session opens the stand-in has no trades today, so it answers as on a trading afternoon.
+            realClock = start.Stub.Market.Clock;
+            start.Stub.Market.Clock = () => new DateTime(2026, 12, 11, 14, 30, 0);
+        }
+
+        public void Dispose()
+        {
+            start.Stub.Market.Clock = realClock;
         }
 
         private ClientAppContext Context => start.Context;
