@@ -33,7 +33,7 @@ namespace WelbeVel.Tests
             this.start = start;
             // Before the session opens the stand-in has no trades today, so it answers as on a trading afternoon.
             realClock = start.Stub.Market.Clock;
-            start.Stub.Market.Clock = () => new DateTime(2026, 12, 11, 14, 30, 0);
+            start.Stub.Market.Clock = () => DalTests.Afternoon;
         }
 
         public void Dispose()

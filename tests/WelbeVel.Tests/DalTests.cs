@@ -26,7 +26,7 @@ namespace WelbeVel.Tests
     [Collection("Start")]
     public class DalTests : IDisposable
     {
-        private static readonly DateTime Afternoon = new DateTime(2026, 12, 11, 14, 30, 0);
+        internal static readonly DateTime Afternoon = new DateTime(2026, 12, 11, 14, 30, 0);
         private readonly StartFixture start;
         private readonly Func<DateTime> realClock;
 
